@@ -1,0 +1,7 @@
+public enum DorvilioIGAType
+{
+	Banner,
+	Hoarding,
+	Collectible,
+	Floating
+}
