@@ -1,0 +1,5 @@
+// Stands in for the Unity engine: placeholder until the engine stand-in lands.
+namespace UnityEngine
+{
+    internal class Placeholder { }
+}
