@@ -1,5 +1,0 @@
-// Stands in for the Unity engine: placeholder until the engine stand-in lands.
-namespace UnityEngine
-{
-    internal class Placeholder { }
-}
