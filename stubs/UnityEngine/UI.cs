@@ -16,7 +16,8 @@ namespace UnityEngine.UI
 
     public class Text : MaskableGraphic
     {
-        public string text { get; set; } = "";
+        string _text = "";
+        public string text { get => _text; set => _text = value ?? ""; }
         public Font font { get; set; }
         public int fontSize { get; set; } = 14;
         public float lineSpacing { get; set; } = 1f;
@@ -81,7 +82,7 @@ namespace UnityEngine.UI
                 _group?._toggles.Remove(this);
                 _group = value;
                 value?._toggles.Add(this);
-                if (_isOn) SwitchOthersOff();
+                if (_isOn && isActiveAndEnabled) SwitchOthersOff();
             }
         }
 
@@ -91,7 +92,7 @@ namespace UnityEngine.UI
             set
             {
                 _isOn = value;
-                if (value) SwitchOthersOff();
+                if (value && isActiveAndEnabled) SwitchOthersOff();
             }
         }
 
@@ -119,7 +120,8 @@ namespace UnityEngine.UI
 
     public class InputField : Selectable
     {
-        public string text { get; set; } = "";
+        string _text = "";
+        public string text { get => _text; set => _text = value ?? ""; }
         public void ActivateInputField() { }
         public void DeactivateInputField() { }
     }
