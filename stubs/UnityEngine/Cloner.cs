@@ -61,7 +61,7 @@ namespace UnityEngine
             {
                 GameObject c = CopyTree(child.gameObject, map, pairs);
                 c._activeSelf = child.gameObject._activeSelf;
-                Player.roots.Remove(c);
+                Player.roots.RemoveRef(c);
                 c.transform._parent = go.transform;
                 go.transform._children.Add(c.transform);
             }

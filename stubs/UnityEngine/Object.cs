@@ -210,7 +210,7 @@ namespace UnityEngine
             r._parent = old._parent;
             r._children.AddRange(old._children);
             foreach (Transform child in r._children) child._parent = r;
-            if (old._parent != null) old._parent._children[old._parent._children.IndexOf(old)] = r;
+            if (old._parent != null) old._parent._children[old._parent._children.FindIndex(x => ReferenceEquals(x, old))] = r;
             r._localPosition = old._localPosition;
             r._localScale = old._localScale;
             r._rotation = old._rotation;

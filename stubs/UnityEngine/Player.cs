@@ -82,12 +82,9 @@ namespace UnityEngine
             Call(all, "LateUpdate");
             Call(all, "OnGUI");
             RunCoroutines(true);
-            foreach (var d in destroyQueue.ToArray())
-                if (d.time <= Time.time + Eps)
-                {
-                    destroyQueue.Remove(d);
-                    DestroyNow(d.obj);
-                }
+            var due = destroyQueue.FindAll(d => d.time <= Time.time + Eps);
+            destroyQueue.RemoveAll(d => d.time <= Time.time + Eps);
+            foreach (var d in due) DestroyNow(d.obj);
         }
 
         static void Call(MonoBehaviour[] all, string message)
@@ -98,12 +95,10 @@ namespace UnityEngine
 
         static void RunInvokes()
         {
-            foreach (var inv in invokes.ToArray())
-                if (inv.time <= Time.time + Eps)
-                {
-                    invokes.Remove(inv);
-                    if (!Object.IsNull(inv.owner)) Send(inv.owner, inv.method);
-                }
+            var due = invokes.FindAll(i => i.time <= Time.time + Eps);
+            invokes.RemoveAll(i => i.time <= Time.time + Eps);
+            foreach (var inv in due)
+                if (!Object.IsNull(inv.owner)) Send(inv.owner, inv.method);
         }
 
         // ---- messages ----
@@ -227,15 +222,15 @@ namespace UnityEngine
                 if (go.activeInHierarchy) Deactivate(go);
                 DestroyTree(go);
                 Transform t = go.transform;
-                if (t._parent != null) t._parent._children.Remove(t);
-                else roots.Remove(go);
+                if (t._parent != null) t._parent._children.RemoveRef(t);
+                else roots.RemoveRef(go);
             }
             else if (o is Transform)
                 Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead.");
             else if (o is Component c)
             {
                 DestroyComponent(c);
-                c.gameObject?._components.Remove(c);
+                c.gameObject?._components.RemoveRef(c);
             }
             else o._destroyed = true;
         }
@@ -254,11 +249,18 @@ namespace UnityEngine
             {
                 Disable(mb);
                 if (mb._awoken) Send(mb, "OnDestroy");
-                behaviours.Remove(mb);
+                behaviours.RemoveRef(mb);
                 StopAll(mb);
                 invokes.RemoveAll(i => ReferenceEquals(i.owner, mb));
             }
             c._destroyed = true;
+        }
+
+        // Removes by identity: Object.Equals holds two destroyed objects equal, as Unity's does.
+        internal static void RemoveRef<T>(this List<T> list, T item) where T : class
+        {
+            int i = list.FindIndex(x => ReferenceEquals(x, item));
+            if (i >= 0) list.RemoveAt(i);
         }
 
         internal static IEnumerable<GameObject> AllGameObjects()

@@ -57,8 +57,8 @@ namespace UnityEngine
             bool was = go.activeInHierarchy;
             Vector3 world = position;
             int index = GetSiblingIndex();
-            if (_parent != null) _parent._children.Remove(this);
-            else Player.roots.Remove(go);
+            if (_parent != null) _parent._children.RemoveRef(this);
+            else Player.roots.RemoveRef(go);
             _parent = p;
             if (p != null) p._children.Add(this);
             else if (!go._isAsset) Player.roots.Add(go);
@@ -91,17 +91,17 @@ namespace UnityEngine
             return list;
         }
 
-        public int GetSiblingIndex() => Siblings().IndexOf(this);
+        public int GetSiblingIndex() => Siblings().FindIndex(x => ReferenceEquals(x, this));
 
         public void SetSiblingIndex(int index)
         {
             if (_parent == null)
             {
-                Player.roots.Remove(gameObject);
+                Player.roots.RemoveRef(gameObject);
                 Player.roots.Insert(System.Math.Clamp(index, 0, Player.roots.Count), gameObject);
                 return;
             }
-            _parent._children.Remove(this);
+            _parent._children.RemoveRef(this);
             _parent._children.Insert(System.Math.Clamp(index, 0, _parent._children.Count), this);
         }
 

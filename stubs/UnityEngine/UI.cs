@@ -79,7 +79,7 @@ namespace UnityEngine.UI
             get => _group;
             set
             {
-                _group?._toggles.Remove(this);
+                _group?._toggles.RemoveRef(this);
                 _group = value;
                 value?._toggles.Add(this);
                 if (_isOn && isActiveAndEnabled) SwitchOthersOff();
