@@ -14,6 +14,7 @@ public class ZENMEZOBoard {
 	public const int BLACK_KING  = BLACK | KING_BIT; // 5
 	public const int WHITE_KING  = WHITE | KING_BIT; // 6
 	public const int KING_BIT    = 0x04;
+	public const int COLOR_BLACK = BLACK, COLOR_WHITE = WHITE, COLOR_BLACK_KING = BLACK_KING, COLOR_WHITE_KING = WHITE_KING;
 	
 	private List<HistoryCode> history = new List<HistoryCode>();
 

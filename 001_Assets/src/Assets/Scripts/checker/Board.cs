@@ -15,6 +15,9 @@ namespace checker
 		public const int BLACK_KING = (BLACK | 0x4);
 		public const int WHITE_KING = (WHITE | 0x4);
 		public const int KING_BIT = 0x4;
+		public const int BLUE_NORMAL = BLACK, BLUE_KING = BLACK_KING, RED_NORMAL = WHITE, RED_KING = WHITE_KING;
+		public const int B_MAN = BLACK, B_KING = BLACK_KING, W_MAN = WHITE, W_KING = WHITE_KING;
+		public const int WHITE_STONE = BLACK, WHITE_QUEEN = BLACK_KING, BLACK_STONE = WHITE, BLACK_QUEEN = WHITE_KING;
 		
 		private class MoveDirection
 		{

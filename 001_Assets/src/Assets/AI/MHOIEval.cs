@@ -1,0 +1,7 @@
+namespace checker
+{
+    public interface MHOIEval
+    {
+        int CalculateScore(ZENMEZOBoard b);
+    }
+}

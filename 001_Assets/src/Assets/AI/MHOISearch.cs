@@ -1,0 +1,7 @@
+namespace checker
+{
+    public interface MHOISearch
+    {
+        ZENMEZOMove Search(ZENMEZOBoard root);
+    }
+}

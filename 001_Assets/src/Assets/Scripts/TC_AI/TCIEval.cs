@@ -1,0 +1,7 @@
+namespace checker
+{
+	public interface TCIEval
+	{
+		int CalculateScore(Board b);
+	}
+}

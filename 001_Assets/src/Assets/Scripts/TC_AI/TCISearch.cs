@@ -1,0 +1,7 @@
+namespace checker
+{
+	public interface TCISearch
+	{
+		Move Search(Board root);
+	}
+}
