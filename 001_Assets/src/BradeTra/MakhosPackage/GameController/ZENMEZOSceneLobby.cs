@@ -144,8 +144,8 @@ public class ZENMEZOSceneLobby : MonoBehaviour {
     VideoChangeIconOnOff();
   }
   void NoticeCheckVersion() {
-    Pritaza.Notice.Setup("https://cdn.studio.example/zenmezo/notice_tc");
-    Pritaza.Notice.Show();
+    Pritaza.NoticeManager.Setup("https://cdn.studio.example/zenmezo/notice_tc");
+    Pritaza.NoticeManager.Show();
   }
 
   protected void Update() {

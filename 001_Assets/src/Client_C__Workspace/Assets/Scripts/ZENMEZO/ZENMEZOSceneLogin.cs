@@ -132,7 +132,7 @@ public class ZENMEZOSceneLogin : MonoBehaviour
             string loggedInUserName = PlayerPrefs.GetString("LoggedInUserName", string.Empty);
             if (false == string.IsNullOrEmpty(loggedInUserName))
             {
-                Texture2D texCacheImage = CacheImage.Get(loggedInUserName);
+                Texture2D texCacheImage = TCCacheImage.Get(loggedInUserName);
                 if (texCacheImage == null)
                 {
                     texCacheImage = ZENMEZOGame.GetInstance().GetDefaultImageSprite().texture;

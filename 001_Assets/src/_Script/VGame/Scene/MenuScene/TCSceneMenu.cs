@@ -803,8 +803,8 @@ public class TCSceneMenu : MonoBehaviour
 
     private void NoticeCheckVersion()
     {     
-        Pritaza.Notice.Setup("https://cdn.boardgames.example/thaicheckers/notice_tc_" + TCLangDB.Text("version"));
-        Pritaza.Notice.Show();
+        Pritaza.NoticeManager.Setup("https://cdn.boardgames.example/thaicheckers/notice_tc_" + TCLangDB.Text("version"));
+        Pritaza.NoticeManager.Show();
     }
 
     void ShowNotice(string version)
