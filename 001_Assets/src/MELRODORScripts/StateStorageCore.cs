@@ -1,0 +1,6 @@
+namespace StateStorageCore
+{
+    public static class StateStorage
+    {
+    }
+}
