@@ -72,9 +72,9 @@ public class iTween : MonoBehaviour
                 complete_target = gameObject;
             object complete_params = _Args["oncompleteparams"];
             if (complete_params != null)
-                complete_target.SendMessage(oncomplete, complete_params, SendMessageOptions.DontRequireReceiver);
+                complete_target.SendMessage(oncomplete, complete_params);
             else
-                complete_target.SendMessage(oncomplete, SendMessageOptions.DontRequireReceiver);
+                complete_target.SendMessage(oncomplete);
         }
         Destroy(this);
     }

@@ -55,6 +55,12 @@ namespace UnityEngine
         }
 
         public byte[] EncodeToPNG() => _data ?? new byte[0];
+
+        // Pixels are kept only for what the code writes itself (a loaded image is not decoded).
+        Color[] _pixels;
+        public Color[] GetPixels() => (Color[])(_pixels ??= new Color[_width * _height]).Clone();
+        public void SetPixels(Color[] colors) => _pixels = (Color[])colors.Clone();
+        public void Apply() { }
     }
 
     public sealed class Sprite : Object

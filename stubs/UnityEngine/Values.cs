@@ -63,6 +63,11 @@ namespace UnityEngine
         public static Color green => new Color(0f, 1f, 0f, 1f);
         public static Color black => new Color(0f, 0f, 0f, 1f);
         internal static Color white => new Color(1f, 1f, 1f, 1f);
+        public static Color Lerp(Color a, Color b, float t)
+        {
+            t = Math.Clamp(t, 0f, 1f);
+            return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
+        }
     }
 
     public struct Rect
@@ -136,7 +141,7 @@ namespace UnityEngine
 
     public enum VerticalWrapMode { Truncate = 0, Overflow = 1 }
 
-    public enum TextureFormat { RGB24 = 3 }
+    public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
 
     public enum TextAnchor { MiddleCenter = 4 }
 

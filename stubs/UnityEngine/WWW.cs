@@ -64,6 +64,15 @@ namespace UnityEngine
             }
         }
 
+        public byte[] bytes
+        {
+            get
+            {
+                Wait();
+                return _bytes;
+            }
+        }
+
         public Texture2D texture
         {
             get

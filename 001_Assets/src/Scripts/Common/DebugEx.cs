@@ -6,7 +6,10 @@ namespace Pritaza
     {
         public static void Log(string message)
         {
-            Debug.Log(message);
+            if (LogManager.IsEnabled())
+            {
+                Debug.Log(message);
+            }
         }
     }
 }

@@ -2,11 +2,19 @@ using UnityEngine;
 
 namespace Pritaza
 {
+    // switch of the studio's debug log (DebugEx)
     public static class LogManager
     {
+        private static bool _Enabled = false;
+
         public static void DoEnabled()
         {
-            Debug.unityLogger.logEnabled = true;
+            _Enabled = true;
+        }
+
+        public static bool IsEnabled()
+        {
+            return _Enabled;
         }
     }
 

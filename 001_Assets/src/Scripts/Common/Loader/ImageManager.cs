@@ -61,34 +61,39 @@ public static class ImageManager
 
     public static Texture2D Resize(Texture2D source, int width, int height)
     {
-        Texture2D result = new Texture2D(width, height, TextureFormat.RGBA32, false);
+        Color[] src = source.GetPixels();
+        Color[] dst = new Color[width * height];
         for (int y = 0; y < height; y++)
         {
             for (int x = 0; x < width; x++)
             {
-                result.SetPixel(x, y, source.GetPixel(x * source.width / width, y * source.height / height));
+                dst[y * width + x] = src[(y * source.height / height) * source.width + (x * source.width / width)];
             }
         }
+        Texture2D result = new Texture2D(width, height, TextureFormat.RGBA32, false);
+        result.SetPixels(dst);
         result.Apply();
         return result;
     }
 
     public static Sprite CombineSprite(Texture2D background, Texture2D image, Rect at)
     {
-        Texture2D result = new Texture2D(background.width, background.height, TextureFormat.RGBA32, false);
-        result.SetPixels(background.GetPixels());
-        for (int y = 0; y < (int)at.height; y++)
+        Color[] dst = background.GetPixels();
+        Color[] src = image.GetPixels();
+        for (int y = 0; y < (int)at.height && y < image.height; y++)
         {
-            for (int x = 0; x < (int)at.width; x++)
+            for (int x = 0; x < (int)at.width && x < image.width; x++)
             {
                 int px = (int)at.x + x;
                 int py = (int)at.y + y;
-                if (px < 0 || py < 0 || px >= result.width || py >= result.height)
+                if (px < 0 || py < 0 || px >= background.width || py >= background.height)
                     continue;
-                Color top = image.GetPixel(x, y);
-                result.SetPixel(px, py, Color.Lerp(result.GetPixel(px, py), top, top.a));
+                Color top = src[y * image.width + x];
+                dst[py * background.width + px] = Color.Lerp(dst[py * background.width + px], top, top.a);
             }
         }
+        Texture2D result = new Texture2D(background.width, background.height, TextureFormat.RGBA32, false);
+        result.SetPixels(dst);
         result.Apply();
         return GetSprite(result);
     }
