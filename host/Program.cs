@@ -1,0 +1,117 @@
+// Plays the Unity player's part: builds each scene's root scripts, loads TCGameSelect, runs the frames and
+// reads typed lines, each standing in for a touch on a wired button (see README.md).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public static class Program
+{
+    // Scene name -> its root objects, each with the scripts it carries (notes/unity.md §2).
+    public static readonly Dictionary<string, string[][]> Scenes = new Dictionary<string, string[][]>
+    {
+        { "TCGameSelect", new[] { new[] { "Canvas", "SceneGameSelect" } } },
+        { "TCInit", new[] { new[] { "TCFacebook", "TCGameInit" }, new[] { "main_bgm", "TCBGM", "UnityEngine.AudioSource" } } },
+        { "TCFacebook", new[] { new[] { "Canvas", "TCSceneFacebook" } } },
+        { "TCMenu", new[] { new[] { "CanvasMain", "TCSceneMenu" } } },
+        { "TCMenuLandscape", new[] { new[] { "CanvasMain", "TCSceneMenu" } } },
+        { "TCGame", new[] { new[] { "Canvas", "TCSceneGame", "TCAITalk", "TCPlayerPoints" } } },
+        { "TCGameLandscape", new[] { new[] { "Canvas", "TCSceneGame", "TCAITalk", "TCPlayerPoints" } } },
+        { "TCGameLandscape2", new[] { new[] { "Canvas", "TCSceneGame", "TCAITalk", "TCPlayerPoints" } } },
+        { "TCEditMode", new[] { new[] { "CanvasEditMode", "TCEditModeScenes" } } },
+        { "ZENMEZOInit", new[] { new[] { "Canvas", "ZENMEZOSceneInit" } } },
+        { "ZENMEZOLogin", new[] { new[] { "CanvasMain", "ZENMEZOSceneLogin" } } },
+        { "ZENMEZOLobby", new[] { new[] { "CanvasMain", "ZENMEZOSceneLobby" } } },
+        { "ZENMEZOGame", new[] { new[] { "CanvasMain", "ZENMEZOSceneGame" } } },
+    };
+
+    static readonly Assembly _Game = Assembly.Load("Assembly-CSharp");
+    static readonly List<Component> _Live = new List<Component>();
+
+    public static void Main(string[] args)
+    {
+        Start();
+        string line;
+        while (!Player.quitRequested && (line = Console.ReadLine()) != null && line.Trim() != "quit")
+        {
+            Execute(line);
+        }
+    }
+
+    public static void Start()
+    {
+        SceneManager.sceneBuilder = Build;
+        SceneManager.LoadScene("TCGameSelect");
+        Player.RunSeconds(1f);
+    }
+
+    // As a scene load would: every root is made first, then they wake together.
+    public static void Build(string scene)
+    {
+        Console.WriteLine("[scene] " + scene);
+        string[][] roots;
+        if (!Scenes.TryGetValue(scene, out roots)) return;
+        var made = new List<GameObject>();
+        foreach (string[] root in roots)
+        {
+            var go = new GameObject(root[0]);
+            go.SetActive(false);
+            foreach (string name in root.Skip(1))
+            {
+                Type type = FindType(name);
+                if (type == null) Debug.LogWarning("The script " + name + " of " + scene + " is not in the build");
+                else _Live.Add(go.AddComponent(type));
+            }
+            made.Add(go);
+        }
+        foreach (GameObject go in made) go.SetActive(true);
+    }
+
+    // "Type.Method [args]", "load Scene" or "wait S"; a touch takes a frame.
+    public static void Execute(string line)
+    {
+        string[] words = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0) return;
+        try
+        {
+            if (words[0] == "load") SceneManager.LoadScene(words[1]);
+            else if (words[0] == "wait") { Player.RunSeconds(float.Parse(words[1])); return; }
+            else Call(words[0], words.Skip(1).ToArray());
+        }
+        catch (Exception e)
+        {
+            Debug.LogException(e is TargetInvocationException ? e.InnerException : e);
+        }
+        Player.RunFrames(1);
+    }
+
+    static void Call(string target, string[] args)
+    {
+        int dot = target.LastIndexOf('.');
+        Type type = FindType(target.Substring(0, dot));
+        if (type == null) throw new ArgumentException("No script named " + target.Substring(0, dot));
+        MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
+            .First(m => m.Name == target.Substring(dot + 1) && m.GetParameters().Length == args.Length);
+        object instance = method.IsStatic ? null : Live(type);
+        if (!method.IsStatic && instance == null) throw new ArgumentException("No live " + type.Name);
+        object[] values = method.GetParameters().Select((p, i) => p.ParameterType.IsEnum
+            ? Enum.Parse(p.ParameterType, args[i]) : Convert.ChangeType(args[i], p.ParameterType)).ToArray();
+        method.Invoke(instance, values);
+    }
+
+    // The live script of that type, or its singleton.
+    static object Live(Type type)
+    {
+        _Live.RemoveAll(c => c == null);
+        object live = _Live.FirstOrDefault(c => type.IsInstanceOfType(c));
+        MethodInfo getInstance = type.GetMethod("GetInstance", BindingFlags.Public | BindingFlags.Static, Type.EmptyTypes);
+        return live ?? getInstance?.Invoke(null, null);
+    }
+
+    static Type FindType(string name)
+    {
+        return _Game.GetType(name) ?? typeof(GameObject).Assembly.GetType(name);
+    }
+}
