@@ -37,7 +37,7 @@ public partial class ZenmezoServer
         SC_USER_FREE_ENERGY_TIME = 21, SC_USER_SPECTATOR_ALLOW = 22, SC_USER_UPDATE_CHIP = 32,
         SC_USER_UPDATE_GOLD = 33, SC_USER_UPDATE_INFO = 34, SC_USER_UPDATE_ENERGY = 36, SC_USER_UPDATE_EXP = 37,
         SC_USER_UPDATE_EXP_MAX = 38, SC_USER_UPDATE_LEVEL = 39, SC_USER_UPDATE_DISPLAY_NAME = 40,
-        SC_USER_UPDATE_LADDER_POINT = 41;
+        SC_USER_UPDATE_LADDER_POINT = 41, SC_USER_UPDATE_STARTER_QUEST = 42;
     const int SC_LOBBY_ROOM_LIST = 48, SC_SIAN_LOBBY_ENTER = 49, SC_SIAN_LOBBY_USER_ADD = 50,
         SC_SIAN_LOBBY_USER_REMOVE = 51, SC_SIAN_LOBBY_ASK_CHALLENGE = 52, SC_SIAN_LOBBY_REJECT_CHALLENGE = 53,
         SC_SIAN_LOBBY_ROOM_ADD = 54, SC_SIAN_LOBBY_ROOM_REMOVE = 55, SC_LOBBY_RANKING_INFO = 56,
@@ -106,7 +106,8 @@ public partial class ZenmezoServer
     public void Start()
     {
         checker.ZENMEZOBoard.NewMappingSlot();
-        _Listener = new TcpListener(IPAddress.Loopback, _RequestedPort);
+        // started again after Stop, it keeps its port and its users
+        _Listener = new TcpListener(IPAddress.Loopback, Port != 0 ? Port : _RequestedPort);
         _Listener.Start();
         Port = ((IPEndPoint)_Listener.LocalEndpoint).Port;
         _Running = true;

@@ -24,7 +24,7 @@ public partial class ZenmezoServer
 
     class Room
     {
-        public int Id, Mode, Slot = -1, Type, Rounds, Time, TimeAdd, Point, Bet, StackChip;
+        public int Id, Mode, Slot = -1, Type, Rounds, Time, TimeAdd, Point, Bet, StackChip, FirstGameId;
         public bool Ladder, SpectatorAllow = true;
         public string Password;
         public Player[] Seats = new Player[2];
@@ -602,6 +602,7 @@ public partial class ZenmezoServer
             User2 = u2.UserID, Name1 = u1.DisplayName, Name2 = u2.DisplayName,
             Start = DateTime.Now.ToString("dd/MM/yyyy HH:mm"), Users = new[] { u1, u2 },
         };
+        if (r.FirstGameId == 0) r.FirstGameId = r.Record.GameId;
         foreach (Player p in r.Seats)
         {
             if (p.Bot) continue;
@@ -635,11 +636,12 @@ public partial class ZenmezoServer
         for (int seat = 0; seat < 2; seat++)
         {
             Player p = r.Seats[seat];
-            p.Color = (round % 2 == 1) == (seat == 0) ? ZENMEZOBoard.BLACK : ZENMEZOBoard.WHITE;
+            int color = (round % 2 == 1) == (seat == 0) ? ZENMEZOBoard.BLACK : ZENMEZOBoard.WHITE;
+            if (color != p.Color) SendToRoom(r, W(SC_PLAYER_UPDATE_COLOR, seat + 1, color), null);
+            p.Color = color;
             p.Clock = r.Time * 100L;
-            if (round > 1)
+            if (round > 1 || r.Record.GameId != r.FirstGameId)
             {
-                SendToRoom(r, W(SC_PLAYER_UPDATE_COLOR, seat + 1, p.Color), null);
                 PacketWriter t = new PacketWriter(SC_PLAYER_UPDATE_TIME);
                 t.WriteUInt8(seat + 1);
                 t.WriteUInt32((int)p.Clock);
@@ -791,6 +793,15 @@ public partial class ZenmezoServer
             SendUserInfo(u);
             AddExp(u, vs_bot ? 5 : winner == seat + 1 ? 30 : winner == 0 ? 15 : 10);
             if (r.Ladder) SendLadder(u);
+            if (u.StarterQuest)
+            {
+                // the newcomer's first finished match ends the starter test with a ladder rank
+                u.StarterQuest = false;
+                PacketWriter sq = new PacketWriter(SC_USER_UPDATE_STARTER_QUEST);
+                sq.WriteString(LadderName(u.LadderPoint));
+                sq.WriteUInt16(u.LadderPoint);
+                Send(u, sq);
+            }
             Progress(u, 1, 201, 301);
             if (winner == seat + 1) Progress(u, 11, 202, 302);
             if (r.Mode == 1) Progress(u, 31, 205, 305);
