@@ -3,6 +3,8 @@
 using System;
 using System.Collections.Generic;
 
+#pragma warning disable CS0067 // the events are never raised
+
 namespace AdColony
 {
     public enum AdOrientationType { AdColonyOrientationPortrait, AdColonyOrientationLandscape, AdColonyOrientationAll }
