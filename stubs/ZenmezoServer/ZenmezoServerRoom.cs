@@ -821,6 +821,8 @@ public partial class ZenmezoServer
         LobbyRoomStatus(r);
         r.Results.Clear();
         LobbyBoardRound(r);
+        // a player who dropped out during the match leaves the room now
+        foreach (Player p in r.Seats.ToList()) if (p != null && !p.Bot && p.User.Session == null) LeaveRoom(p.User, false);
     }
 
     // ---- offers and requests during the match ----
