@@ -361,7 +361,7 @@ public class TCTileScript : MonoBehaviour, IPointerClickHandler, ISubmitHandler,
         {
             case MoveType.Source://mak clicked - create highlights
                 TCGame.GetInstance().MakCanDrag = true;
-                TCGame.GetInstance().GetSoundManager().playAudioClip(TCSoundManager.SoundType.CLICK_DEFAULT + TCRandom.NextInt(0, 3));
+                TCGame.GetInstance().GetSoundManager().playAudioClip(TCSoundManager.SoundType.SELECT_1 + TCRandom.NextInt(0, 3));
                 _BoardScript.ShowSelectionDestination(this.GetPosition(), null);
                 _BoardScript.SetPlayerSelect(-1);
                 break;

@@ -74,6 +74,23 @@ public class AIDB
 			ImageUIOn = new Dictionary<string, string>(){{"th", "TC/_ui/_ai/th/ai5_on"}, {"en","TC/_ui/_ai/th/ai5_on"}, {"mm","TC/_ui/_ai/th/ai5_on"}}, TalkDataPath = new Dictionary<string, string>(){{"th", "TC/Prefabs/_character/th/Xian"}, {"en","TC/Prefabs/_character/th/Xian"}, {"mm","TC/Prefabs/_character/th/Xian"}},
 			DrawContent = string.Empty, LoseContent = string.Empty, WinContent = string.Empty, PointUndo = -5, PointHint = -5, Brain = GetBrain (5)
 		},	
+		//Story
+		new AIEntry{ID = 101, Name = "noon", ImageProfile = new Dictionary<string, string>(){{"th", "TC/_ui/_player/th/ai101"}, {"en","TC/_ui/_player/th/ai101"}, {"mm","TC/_ui/_player/th/ai101"}}, ImageUIOff = new Dictionary<string, string>(){{"th", "TC/_ui/_ai/th/ai101"}, {"en","TC/_ui/_ai/th/ai101"}, {"mm","TC/_ui/_ai/th/ai101"}},
+			ImageUIOn = new Dictionary<string, string>(){{"th", "TC/_ui/_ai/th/ai101_on"}, {"en","TC/_ui/_ai/th/ai101_on"}, {"mm","TC/_ui/_ai/th/ai101_on"}}, TalkDataPath = new Dictionary<string, string>(){{"th", "TC/Prefabs/_character/th/Jod"}, {"en","TC/Prefabs/_character/th/Jod"}, {"mm","TC/Prefabs/_character/th/Jod"}},
+			DrawContent = string.Empty, LoseContent = string.Empty, WinContent = string.Empty, PointUndo = -4, PointHint = -4, Brain = GetBrain (101)
+		},
+		new AIEntry{ID = 102, Name = "jeab", ImageProfile = new Dictionary<string, string>(){{"th", "TC/_ui/_player/th/ai102"}, {"en","TC/_ui/_player/th/ai102"}, {"mm","TC/_ui/_player/th/ai102"}}, ImageUIOff = new Dictionary<string, string>(){{"th", "TC/_ui/_ai/th/ai102"}, {"en","TC/_ui/_ai/th/ai102"}, {"mm","TC/_ui/_ai/th/ai102"}},
+			ImageUIOn = new Dictionary<string, string>(){{"th", "TC/_ui/_ai/th/ai102_on"}, {"en","TC/_ui/_ai/th/ai102_on"}, {"mm","TC/_ui/_ai/th/ai102_on"}}, TalkDataPath = new Dictionary<string, string>(){{"th", "TC/Prefabs/_character/th/Jeab"}, {"en","TC/Prefabs/_character/th/Jeab"}, {"mm","TC/Prefabs/_character/th/Jeab"}},
+			DrawContent = string.Empty, LoseContent = string.Empty, WinContent = string.Empty, PointUndo = -2, PointHint = -2, Brain = GetBrain (102)
+		},
+		new AIEntry{ID = 103, Name = "toey", ImageProfile = new Dictionary<string, string>(){{"th", "TC/_ui/_player/th/ai103"}, {"en","TC/_ui/_player/th/ai103"}, {"mm","TC/_ui/_player/th/ai103"}}, ImageUIOff = new Dictionary<string, string>(){{"th", "TC/_ui/_ai/th/ai103"}, {"en","TC/_ui/_ai/th/ai103"}, {"mm","TC/_ui/_ai/th/ai103"}},
+			ImageUIOn = new Dictionary<string, string>(){{"th", "TC/_ui/_ai/th/ai103_on"}, {"en","TC/_ui/_ai/th/ai103_on"}, {"mm","TC/_ui/_ai/th/ai103_on"}}, TalkDataPath = new Dictionary<string, string>(){{"th", "TC/Prefabs/_character/th/Toey"}, {"en","TC/Prefabs/_character/th/Toey"}, {"mm","TC/Prefabs/_character/th/Toey"}},
+			DrawContent = string.Empty, LoseContent = string.Empty, WinContent = string.Empty, PointUndo = -2, PointHint = -2, Brain = GetBrain (103)
+		},
+		new AIEntry{ID = 104, Name = "ja_pichit", ImageProfile = new Dictionary<string, string>(){{"th", "TC/_ui/_player/th/ai104"}, {"en","TC/_ui/_player/th/ai104"}, {"mm","TC/_ui/_player/th/ai104"}}, ImageUIOff = new Dictionary<string, string>(){{"th", "TC/_ui/_ai/th/ai104"}, {"en","TC/_ui/_ai/th/ai104"}, {"mm","TC/_ui/_ai/th/ai104"}},
+			ImageUIOn = new Dictionary<string, string>(){{"th", "TC/_ui/_ai/th/ai104_on"}, {"en","TC/_ui/_ai/th/ai104_on"}, {"mm","TC/_ui/_ai/th/ai104_on"}}, TalkDataPath = new Dictionary<string, string>(){{"th", "TC/Prefabs/_character/th/JaaDrama"}, {"en","TC/Prefabs/_character/th/JaaDrama"}, {"mm","TC/Prefabs/_character/th/JaaDrama"}},
+			DrawContent = string.Empty, LoseContent = string.Empty, WinContent = string.Empty, PointUndo = -5, PointHint = -5, Brain = GetBrain (104)
+		},
 		//Event
 		new AIEntry{ID = 200, Name = "baby", ImageProfile = new Dictionary<string, string>(){{"th", "TC/_ui/_player/th/ai0"}, {"en","TC/_ui/_player/th/ai0"}, {"mm","TC/_ui/_player/th/ai0"}}, ImageUIOff = new Dictionary<string, string>(){{"th", "TC/_ui/_ai/th/ai0"}, {"en","TC/_ui/_ai/th/ai0"}, {"mm","TC/_ui/_ai/th/ai0"}},
 			ImageUIOn = new Dictionary<string, string>(){{"th", "TC/_ui/_ai/th/ai0_on"}, {"en","TC/_ui/_ai/th/ai0_on"}, {"mm","TC/_ui/_ai/th/ai0_on"}}, TalkDataPath = new Dictionary<string, string>(){{"th", "TC/Prefabs/_character/th/Baby"}, {"en","TC/Prefabs/_character/th/Baby"}, {"mm","TC/Prefabs/_character/th/Baby"}},

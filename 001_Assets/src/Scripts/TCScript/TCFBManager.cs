@@ -296,16 +296,16 @@ public class TCFBManager
             switch (TCGame.GetInstance().SelectedAIData.ID)
 			{
 			case 101:
-				PlayerPrefs.SetInt("MakJod",1);
+				PlayerPrefs.SetInt("MakOwn_jod1",1);
 				break;
 			case 102:
-				PlayerPrefs.SetInt("MakJeab",1);
+				PlayerPrefs.SetInt("MakOwn_jeab1",1);
 				break;
 			case 103:
-				PlayerPrefs.SetInt("MakToey",1);
+				PlayerPrefs.SetInt("MakOwn_toey1",1);
 				break;
 			case 104:
-				PlayerPrefs.SetInt("MakJaaDrama",1);
+				PlayerPrefs.SetInt("MakOwn_jaa_drama1",1);
 				break;
 			default:
 				break;

@@ -539,6 +539,12 @@ public static class TCLangDB
 			,new LangEntry () {key = "joyPlay3",
 					value = new Dictionary<string, string>{
 					{"th", "เล่นจอยเดียว"},{"en", "Play with 1 controller"}, {"mm", "Joy \uF040\uF020\uF06F\uF063\uF068\uF067\uF043\uF06B\uF048\uF02C\uF070\uF04E"}} }
+			,new LangEntry () {key = "joyReady1",
+					value = new Dictionary<string, string>{
+					{"th", "จอย 1 พร้อมแล้ว"},{"en", "Controller 1 ready"}, {"mm", ""}} }
+			,new LangEntry () {key = "joyReady2",
+					value = new Dictionary<string, string>{
+					{"th", "จอย 2 พร้อมแล้ว"},{"en", "Controller 2 ready"}, {"mm", ""}} }
 			,new LangEntry () {key = "getStamp",
 					value = new Dictionary<string, string>{
 					{"th", "คุณได้รับแสตมป์"},{"en", "You got Stamps"}, {"mm", ""}} }

@@ -109,7 +109,7 @@ public class TCSceneGame : MonoBehaviour
         }
         if (_TxtAskInviteFriend != null)
         {
-            _TxtAskInviteFriend.text = TCLangDB.Text("inviteFriend3");
+            _TxtAskInviteFriend.text = TCLangDB.Text("ask_invite_friends");
         }
         if (_TxtFBFriendChooseAll != null)
         {
@@ -964,31 +964,31 @@ public class TCSceneGame : MonoBehaviour
             {
                 TCRecieveMak._RecieveMak = 1;
                 currentMak = 8;
-                PlayerPrefs.SetInt("MakBaby", 1);
+                PlayerPrefs.SetInt("MakOwn_baby", 1);
             }
             else if (levelSetLast == 40)
             {
                 TCRecieveMak._RecieveMak = 2;
                 currentMak = 9;
-                PlayerPrefs.SetInt("MakBoy", 1);
+                PlayerPrefs.SetInt("MakOwn_boy", 1);
             }
             else if (levelSetLast == 50)
             {
                 TCRecieveMak._RecieveMak = 3;
                 currentMak = 10;
-                PlayerPrefs.SetInt("MakGirl", 1);
+                PlayerPrefs.SetInt("MakOwn_girl", 1);
             }
             else if (levelSetLast == 1010)
             {
                 TCRecieveMak._RecieveMak = 4;
                 currentMak = 11;
-                PlayerPrefs.SetInt("MakWin", 1);
+                PlayerPrefs.SetInt("MakOwn_win", 1);
             }
             else if (levelSetLast == 1020)
             {
                 TCRecieveMak._RecieveMak = 5;
                 currentMak = 12;
-                PlayerPrefs.SetInt("MakOlder", 1);
+                PlayerPrefs.SetInt("MakOwn_older", 1);
             }
             else
             {

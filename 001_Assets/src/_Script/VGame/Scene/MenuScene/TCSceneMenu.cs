@@ -175,7 +175,7 @@ public class TCSceneMenu : MonoBehaviour
        }
 
        if(_TxtAskInviteFriend != null) {
-           _TxtAskInviteFriend.text = TCLangDB.Text("inviteFriend3");
+           _TxtAskInviteFriend.text = TCLangDB.Text("ask_invite_friends");
        }
 
        if(_TxtBuyStampFinished != null) {

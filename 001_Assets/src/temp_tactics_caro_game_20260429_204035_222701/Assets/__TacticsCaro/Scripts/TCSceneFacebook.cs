@@ -104,7 +104,7 @@ public class TCSceneFacebook : MonoBehaviour {
 
 	public void GuestLogin()
 	{
-		PlayerPrefs.SetInt ("FacebookLogin", (int)TCGame.SOCIAL.NONE);
+		PlayerPrefs.SetInt ("FacebookLogin", 2);
 		Loading ();
 		SceneManager.LoadScene ("TCMenu");
 		GameSocialController.DeviceLoginServer();
@@ -112,7 +112,7 @@ public class TCSceneFacebook : MonoBehaviour {
 
     public void Skip()
     {
-		PlayerPrefs.SetInt ("FacebookLogin", (int)TCGame.SOCIAL.NONE);
+		PlayerPrefs.SetInt ("FacebookLogin", 2);
 		Loading ();
 		SceneManager.LoadScene ("TCMenu");
 		GameSocialController.DeviceLoginServer();

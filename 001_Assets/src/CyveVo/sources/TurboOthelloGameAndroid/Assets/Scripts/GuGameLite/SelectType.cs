@@ -1,0 +1,8 @@
+// direction of a navigation link
+public enum SelectType
+{
+    UP,
+    DOWN,
+    LEFT,
+    RIGHT,
+}

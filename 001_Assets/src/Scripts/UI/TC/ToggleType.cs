@@ -1,0 +1,9 @@
+namespace PAPtic
+{
+    // what a settings toggle switches
+    public enum ToggleType
+    {
+        SOUND,
+        NUMBER,
+    }
+}
