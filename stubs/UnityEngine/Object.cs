@@ -6,6 +6,12 @@ using System.Reflection;
 
 namespace UnityEngine
 {
+    public enum SendMessageOptions
+    {
+        RequireReceiver,
+        DontRequireReceiver,
+    }
+
     public class Object
     {
         internal bool _destroyed;
@@ -51,6 +57,18 @@ namespace UnityEngine
         }
 
         public static void DestroyObject(Object obj) => Destroy(obj, 0f);
+
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            var found = new List<T>();
+            foreach (GameObject go in Player.AllGameObjects())
+            {
+                if (!go.activeInHierarchy) continue;
+                if (go is T g) found.Add(g);
+                foreach (Component c in go._components) if (c is T t && !c._destroyed) found.Add(t);
+            }
+            return found.ToArray();
+        }
 
         public static void DestroyImmediate(Object obj) => Player.DestroyNow(obj);
 
@@ -228,6 +246,13 @@ namespace UnityEngine
             bool any = false;
             Player.Broadcast(this, methodName, parameter, ref any);
             if (!any) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
+        }
+
+        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
+        {
+            bool any = false;
+            Player.Broadcast(this, methodName, parameter, ref any);
+            if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
         }
 
         public static GameObject Find(string name)

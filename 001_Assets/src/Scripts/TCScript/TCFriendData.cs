@@ -22,7 +22,7 @@ public class TCFriendData : MonoBehaviour, IPointerClickHandler
         if (show)
         {
             // Get Image
-            Sprite sp = TCImageManager.RequestImage(data._ID, "www", data._ImageUrl, (WWW www, object[] v) => {
+            Sprite sp = ImageManager.RequestImage(data._ID, "www", data._ImageUrl, (WWW www, object[] v) => {
                 if (www.texture != null)
                 {
                     _Data._Image = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0.5f, 0.5f));

@@ -1,8 +1,8 @@
 using System;
 using System.Collections;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using UnityEngine.EventSystems;
-using UnityEngine.SceneManagement;
 using checker;
 
 /* Helpers shared by the TC scenes */
@@ -69,8 +69,10 @@ public static class TCHelper
     }
 
     public static void BroadcastAll(string method) {
-        foreach (GameObject obj in SceneManager.GetActiveScene().GetRootGameObjects()) {
-            obj.BroadcastMessage(method, SendMessageOptions.DontRequireReceiver);
+        foreach (GameObject obj in Object.FindObjectsOfType<GameObject>()) {
+            if (obj.transform.parent == null) {
+                obj.BroadcastMessage(method, null, SendMessageOptions.DontRequireReceiver);
+            }
         }
     }
 
@@ -89,14 +91,13 @@ public static class TCHelper
 
     // a at a 9:16 screen, b at a 3:4 screen, in between by the screen ratio
     public static float MaxRatio(float a, float b, float width, float height) {
-        float t = Mathf.Clamp01((width / height - 0.5625f) / (0.75f - 0.5625f));
-        return a + (b - a) * t;
+        return Mathf.Lerp(a, b, (width / height - 0.5625f) / (0.75f - 0.5625f));
     }
 
     // size of an AI picture of the menu carousel by its distance from the middle of the screen
     public static float AIScroll(float x) {
         float distance = Mathf.Abs(x - Screen.width / 2.0f) / Screen.width;
-        return Mathf.Lerp(300.0f, 200.0f, Mathf.Clamp01(distance * 2.0f));
+        return Mathf.Lerp(300.0f, 200.0f, distance * 2.0f);
     }
 
     public static void ShowHilightOnTile(GameObject hilight, Vector3 position) {
@@ -144,7 +145,7 @@ public static class TCHelper
     }
 
     public static bool IsInternetConnect() {
-        return Application.internetReachability != NetworkReachability.NotReachable;
+        return System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable();
     }
 
     public static void RateUs() {
