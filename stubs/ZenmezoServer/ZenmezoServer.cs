@@ -34,7 +34,7 @@ public partial class ZenmezoServer
     const int SC_DIALOG = 0, SC_DIALOG_CODE = 1, SC_PING_CONFIG = 9, SC_PING_TIME = 10, SC_AUTOSHARE_CONFIG = 11,
         SC_PERM = 13;
     const int SC_USER_DATA = 16, SC_USER_ENTER_LOBBY = 17, SC_USER_ENTER_ROOM = 18, SC_USER_HISTORY_INFO = 20,
-        SC_USER_FREE_ENERGY_TIME = 21, SC_USER_SPECTATOR_ALLOW = 22, SC_USER_UPDATE_CHIP = 32,
+        SC_USER_FREE_ENERGY_TIME = 21, SC_USER_SPECTATOR_ALLOW = 22, SC_USER_SPECTATOR_ASK = 23, SC_USER_UPDATE_CHIP = 32,
         SC_USER_UPDATE_GOLD = 33, SC_USER_UPDATE_INFO = 34, SC_USER_UPDATE_ENERGY = 36, SC_USER_UPDATE_EXP = 37,
         SC_USER_UPDATE_EXP_MAX = 38, SC_USER_UPDATE_LEVEL = 39, SC_USER_UPDATE_DISPLAY_NAME = 40,
         SC_USER_UPDATE_LADDER_POINT = 41, SC_USER_UPDATE_STARTER_QUEST = 42;
@@ -215,7 +215,7 @@ public partial class ZenmezoServer
             case CS_USER_CLAIM_QUEST_REWARD: { int q = pr.ReadUInt16(); pr.VerifyReadEnd(); ClaimQuest(u, q); break; }
             case CS_USER_CHANGE_NAME: { string name = pr.ReadString(); pr.VerifyReadEnd(); ChangeName(u, name); break; }
             case CS_USER_STARTER_ANSWER: { u.StarterAnswer = pr.ReadInt8() - 1; pr.VerifyReadEnd(); u.StarterQuest = true; break; }
-            case CS_USER_RESET_STATS: pr.VerifyReadEnd(); u.Win = u.Draw = u.Lose = u.Leave = 0; SendUserInfo(u); break;
+            case CS_USER_RESET_STATS: pr.VerifyReadEnd(); ResetStats(u); break;
             case CS_USER_UPDATE_QUEST: { int code = pr.ReadInt8(); pr.VerifyReadEnd(); if (code == 0) Progress(u, 61); else if (code == 2) Progress(u, 51); break; }
             case CS_REQUEST_ROOM_LIST: pr.VerifyReadEnd(); SendRoomList(u, 0); break;
             case CS_REQUEST_ROOM_SIAN_LIST: pr.VerifyReadEnd(); SendRoomList(u, 1); break;
@@ -227,8 +227,8 @@ public partial class ZenmezoServer
             case CS_REQUEST_RANKING_INFO: { int type = pr.ReadUInt8(); pr.VerifyReadEnd(); SendRanking(u, type); break; }
             case CS_REQUEST_USER_INFO: { int uid = pr.ReadUInt32(); pr.VerifyReadEnd(); SendPlayerInfo(u, FindUser(uid)); break; }
             case CS_REQUEST_RANKING_STATUS: RankingStatus(u, pr); break;
-            case CS_USER_SPECTATOR_CONFIG: pr.VerifyReadEnd(); u.SpectatorAllow = !u.SpectatorAllow; Send(u, W(SC_USER_SPECTATOR_ALLOW)); break;
-            case CS_USER_SPECTATOR_CONFIRM: pr.ReadUInt8(); pr.VerifyReadEnd(); u.SpectatorAllow = !u.SpectatorAllow; Send(u, W(SC_USER_SPECTATOR_ALLOW)); break;
+            case CS_USER_SPECTATOR_CONFIG: pr.VerifyReadEnd(); SpectatorConfig(u); break;
+            case CS_USER_SPECTATOR_CONFIRM: { int mode = pr.ReadUInt8(); pr.VerifyReadEnd(); SpectatorConfirm(u, mode); break; }
             case CS_PLAYER_MOVE: { int src = pr.ReadUInt8() - 1, dst = pr.ReadUInt8() - 1, seat = pr.ReadUInt8() - 1; pr.VerifyReadEnd(); PlayerMove(u, src, dst, seat); break; }
             case CS_REQUEST_GIVE_UP: pr.VerifyReadEnd(); GiveUp(u, false); break;
             case CS_REQUEST_GIVE_UP_MATCH: pr.VerifyReadEnd(); GiveUp(u, true); break;

@@ -846,6 +846,7 @@ public partial class ZenmezoServer
         Player o = Opponent(u);
         if (o == null || !r.RoundOn) return;
         if (o.Bot || o.User.Session == null) { Send(u, W(SC_GAME_REJECT_DRAW, 1)); return; }
+        if (!PayChip(u, PAID_ACTION_CHIP)) return;
         r.DrawAsker = u;
         Send(o.User, W(SC_GAME_ASK_DRAW));
     }

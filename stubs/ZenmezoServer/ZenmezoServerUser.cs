@@ -49,6 +49,8 @@ public partial class ZenmezoServer
         public int MatchingBet; // 0 = ladder, else the sian bet
         public bool BotOffered, InSianLobby;
         public int ChallengeTo, ChallengeBet, BotIdx;
+        public long SpectatorClosedUntil; // tick ms up to which closing to spectators is paid
+        public bool SpectatorChipMode;
         public long LastInvite = long.MinValue, LastShare = long.MinValue;
 
         public int ExpMax { get { return Level * 100; } }
@@ -60,7 +62,7 @@ public partial class ZenmezoServer
     static readonly int[] RoomRounds = { 1, 2, 3, 5 };
     static readonly int[] RoomPoints = { 0, 100, 200, 500 };     // chips to the winner of a normal room
     const int ENERGY_REGEN_SECONDS = 1800;
-    const int PAID_ACTION_CHIP = 250;
+    const int PAID_ACTION_CHIP = 250, RECORD_CHIP = 1500, RESET_STATS_GOLD = 40, CLOSE_SPECTATOR_GOLD = 10;
 
     User NewUser(int user_id, string login_type, string id, string first, string middle, string last, string line_url)
     {
@@ -222,6 +224,45 @@ public partial class ZenmezoServer
         u.Chip -= chip;
         SendChip(u);
         return true;
+    }
+
+    void ResetStats(User u)
+    {
+        if (u.Gold < RESET_STATS_GOLD) { Send(u, W(SC_DIALOG_CODE, CODE_NO_STAMP)); return; }
+        u.Gold -= RESET_STATS_GOLD;
+        SendGold(u);
+        u.Win = u.Draw = u.Lose = u.Leave = 0;
+        SendUserInfo(u);
+    }
+
+    // opening to spectators is free; closing asks how to pay (10 stamps for 30 days, or chips)
+    void SpectatorConfig(User u)
+    {
+        if (u.SpectatorAllow && u.SpectatorClosedUntil <= Now && !u.SpectatorChipMode)
+        {
+            Send(u, W(SC_USER_SPECTATOR_ASK));
+            return;
+        }
+        u.SpectatorAllow = !u.SpectatorAllow;
+        Send(u, W(SC_USER_SPECTATOR_ALLOW));
+    }
+
+    void SpectatorConfirm(User u, int mode)
+    {
+        if (!u.SpectatorAllow) return;
+        if (mode == 1)
+        {
+            if (u.Gold < CLOSE_SPECTATOR_GOLD) { Send(u, W(SC_DIALOG_CODE, CODE_NO_STAMP)); return; }
+            u.Gold -= CLOSE_SPECTATOR_GOLD;
+            SendGold(u);
+            u.SpectatorClosedUntil = Now + 30 * 86400000L;
+        }
+        else
+        {
+            u.SpectatorChipMode = true;
+        }
+        u.SpectatorAllow = false;
+        Send(u, W(SC_USER_SPECTATOR_ALLOW));
     }
 
     void ChangeName(User u, string name)
@@ -531,7 +572,7 @@ public partial class ZenmezoServer
     // newest first; the first page is free, the rest costs as the profile says
     void SendHistory(User u, int loadmore)
     {
-        if (loadmore == 1 && !PayChip(u, PAID_ACTION_CHIP)) return;
+        if (loadmore == 1 && !PayChip(u, RECORD_CHIP)) return;
         List<MatchRecord> list = Enumerable.Reverse(u.History).Take(loadmore == 1 ? u.History.Count : HISTORY_PAGE).ToList();
         PacketWriter pw = new PacketWriter(SC_USER_HISTORY_INFO);
         WriteHistory(pw, list);
@@ -636,7 +677,7 @@ public partial class ZenmezoServer
     void SendMatchData(User u, int game_id, int round)
     {
         MatchRecord m = u.History.FirstOrDefault(x => x.GameId == game_id);
-        if (m == null || round < 1 || round > m.Moves.Count) return;
+        if (m == null || round < 1 || round > m.Moves.Count || !PayChip(u, RECORD_CHIP)) return;
         Progress(u, 53);
         PacketWriter pw = new PacketWriter(SC_MATCH_DATA);
         WriteMatchInfo(pw, m);
