@@ -112,7 +112,7 @@ public partial class ZenmezoServer
         Port = ((IPEndPoint)_Listener.LocalEndpoint).Port;
         _Running = true;
         new Thread(AcceptLoop) { IsBackground = true, Name = "ZenmezoServer accept" }.Start();
-        _Timer = new Timer(_ => { lock (_Lock) { Tick(); } }, null, 100, 100);
+        _Timer = new Timer(_ => { lock (_Lock) { Guard("timer", Tick); } }, null, 100, 100);
     }
 
     public void Stop()
@@ -161,14 +161,20 @@ public partial class ZenmezoServer
                 {
                     lock (_Lock)
                     {
-                        try { Dispatch(s, pr); }
-                        catch (Exception e) { Console.WriteLine("packet " + pr.PacketId + ": " + e.Message); }
+                        Guard("packet " + pr.PacketId, () => Dispatch(s, pr));
                     }
                 }
             }
         }
         catch (Exception) { }
-        lock (_Lock) { Disconnected(s); }
+        lock (_Lock) { Guard("disconnect", () => Disconnected(s)); }
+    }
+
+    // a failing request is logged and the server goes on
+    static void Guard(string what, Action a)
+    {
+        try { a(); }
+        catch (Exception e) { Console.WriteLine(what + ": " + e); }
     }
 
     void Send(Session s, PacketWriter pw)
