@@ -1640,7 +1640,7 @@ class Packet : IPacket
         int draw = (int)pr.ReadUInt32();
         int lose = (int)pr.ReadUInt32();
         int chip = (int)pr.ReadUInt32();
-        _Remote.DoOpponentStats(elo, win, draw, lose, chip);
+        _Remote.DoOpponentStats(win, draw, lose, elo, chip);
     }
 
     private void RecvPlayerUpdateTime(int packet_id, PacketReader pr)

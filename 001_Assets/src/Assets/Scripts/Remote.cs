@@ -786,7 +786,7 @@ internal class Remote : IRemote
 	{
 		if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name.Equals("ZENMEZOLobby") && !Pending.HasKey("ZENMEZOLobby"))
 		{
-			ZENMEZOGame.GetInstance().Rooms[mode][room_slot].round = count;
+			ZENMEZOGame.GetInstance().Rooms[mode][room_slot].spect = count;
 			GameObject b = GameObject.Find("CanvasMain");
 			if (b != null)
 			{
