@@ -41,7 +41,7 @@ public class GameNetwork
             {
                 return 1f;
             }
-            return 1f - Mathf.Clamp01((float)_Missed / _CountWait);
+            return 1f - System.Math.Clamp((float)_Missed / _CountWait, 0f, 1f);
         }
 
         internal void Received()
