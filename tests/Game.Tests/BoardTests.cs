@@ -77,4 +77,30 @@ public class BoardTests
         Assert.Equal(40, step.Dst);
         Assert.Equal(Board.BLACK, step.BoardObj.GetColor());
     }
+
+    [Fact]
+    public void EveryTacticLevelLoadsIntoAPlayableBoard()
+    {
+        PlayerPrefs.DeleteAll();
+        var sets = new Dictionary<string, List<TCTacticEntry>> {
+            { "beginner", TCTacticDB._DBBeginner },
+            { "advanced", TCTacticDB._DBAdvanced },
+            { "expert", TCTacticDB._DBExpert },
+        };
+        int count = 0;
+        foreach (var set in sets)
+        {
+            PlayerPrefs.SetString("TacticDifficulty", set.Key);
+            foreach (var entry in set.Value)
+            {
+                var board = Board.Load(TCTacticDB.GetBoardPattern(entry.ID));
+                Assert.NotNull(board);
+                Assert.NotEmpty(board.GetAllMove());
+                Assert.True(board.Equals(Board.Load(board.Save())));
+                count++;
+            }
+        }
+        Assert.Equal(96, count);
+        PlayerPrefs.DeleteAll();
+    }
 }
