@@ -8,6 +8,8 @@ public class ZENMEZOUser
 	public ZENMEZOUser(UserEntry ud)
 	{
 		_Userdata = ud;
+		_Friend = new ZENMEZOFriend();
+		_Friend.Init(new Dictionary<int, ZENMEZOFriend.Data>());
 	}
 	public class InventoryData
 	{

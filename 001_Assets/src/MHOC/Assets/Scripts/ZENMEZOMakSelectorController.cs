@@ -35,7 +35,7 @@ public class ZENMEZOMakSelectorController : MonoBehaviour
             ZENMEZOShowNumber[] board_pos = GameObject.Find("CanvasMain/Shake/Screen1/Board").GetComponentsInChildren<ZENMEZOShowNumber>();
             for (int i = 0; i < board_pos.Length; i++)
             {
-                if (board_pos[i].gameObject.GetComponent < ZENMEZOTileScript>()._HilightType != HilightType.NONE
+                if (board_pos[i].gameObject.GetComponent < ZENMEZOTileScript>()._HilightType != ZENMEZOTileScript.HilightType.None
                     && transform.position.x >= board_pos[i].transform.position.x + board_pos[i].GetComponent<RectTransform>().rect.xMin
                     && transform.position.x <= board_pos[i].transform.position.x + board_pos[i].GetComponent<RectTransform>().rect.xMax
                     && transform.position.y >= board_pos[i].transform.position.y + board_pos[i].GetComponent<RectTransform>().rect.yMin

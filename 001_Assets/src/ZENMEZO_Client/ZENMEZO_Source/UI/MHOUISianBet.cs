@@ -52,7 +52,7 @@ public class MHOUISianBet : MonoBehaviour
                 if (remote != null)
                 {
                     lobby.ButtonEnable = false;
-                    remote.GetPacket().SendUserStartMatchingSianMode(PlayerPrefs.GetInt("SianBet",0));
+                    remote.GetPacket().SendUserStartMatchingSianMode(PlayerPrefs.GetInt(ZENMEZOSianBetScrollRectSnap.KEY_BET_INDEX,0));
 
                     string name = "UIMatching";
                     GameObject obj = GameObject.Find(name);

@@ -134,7 +134,7 @@ public class MHOUIDialog : MonoBehaviour
 
     public void GoShopButton()
     {
-        MHOUIShop.Open((int)MHOUIShop.CategoryType.SUPPORT);
+        MHOUIShop.Open((int)MHOUIShop.ShopMode.MODE_ENERGY);
         Close();
     }
 

@@ -1,0 +1,14 @@
+using System;
+using UnityEngine;
+
+// screenshot of the game, saved in the app's data folder
+public class ZENMEZOCaptureScreen : MonoBehaviour
+{
+    public void Capture()
+    {
+        ZENMEZOGame.GetInstance().GetSoundManager().playAudioClip(ZENMEZOSoundManager.SoundType.CLICK);
+        string file = "zenmezo_" + DateTime.Now.ToString("yyyyMMdd_HHmmss") + ".png";
+        ScreenCapture.CaptureScreenshot(file);
+        ZENMEZOGame.GetInstance().ShowNotify("บันทึกภาพหน้าจอแล้ว");
+    }
+}
