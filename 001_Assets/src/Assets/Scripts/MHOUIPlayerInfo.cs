@@ -79,7 +79,7 @@ public class MHOUIPlayerInfo : MonoBehaviour
             UpdateImage();
         }
 		else	{
-			_PlayerInfoEntry.Image =ZENMEZOBotDB.GetIcon(_PlayerInfoEntry.BotIdx);
+			_PlayerInfoEntry.Image =ZENMEZOBotDB.GetIcon(_PlayerInfoEntry.BotIdx, 1);
 			UpdateImage();
 		}
 			

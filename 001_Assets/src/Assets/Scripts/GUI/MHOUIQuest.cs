@@ -46,11 +46,12 @@ public class MHOUIQuest : MonoBehaviour
             ZENMEZOQuestData quest = ZENMEZOGame.GetInstance().GetUser().Data.Quest[ids[i]];
             int id = quest.QuestID;
             int cond = ZENMEZOQuestsDB.GetCondition(id);
-            GameObject row = (i == 0) ? template : Instantiate(template, _QuestParent.transform);
+            GameObject row = (i == 0) ? template : Instantiate(template);
+            row.transform.SetParent(_QuestParent.transform, false);
             row.name = "quest" + id;
             row.transform.Find("Name").GetComponent<Text>().text = ZENMEZOQuestsDB.GetName(id);
             row.transform.Find("Desc").GetComponent<Text>().text = ZENMEZOQuestsDB.GetDesc(id);
-            row.transform.Find("Progress").GetComponent<Text>().text = Mathf.Min(quest.QuestState, cond).ToString("n0") + "/" + cond.ToString("n0");
+            row.transform.Find("Progress").GetComponent<Text>().text = System.Math.Min(quest.QuestState, cond).ToString("n0") + "/" + cond.ToString("n0");
             row.transform.Find("Reward").GetComponent<Image>().sprite = ZENMEZOQuestsDB.GetRewardIcon(id);
             row.transform.Find("RewardDesc").GetComponent<Text>().text = ZENMEZOQuestsDB.GetRewardDesc(id);
             Button claim = row.transform.Find("BtnClaim").GetComponent<Button>();

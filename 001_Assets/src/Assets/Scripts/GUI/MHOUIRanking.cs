@@ -61,7 +61,8 @@ public class MHOUIRanking : MonoBehaviour
         for (int i = 0; i < objs.Count; i++)
         {
             ZENMEZOGame.ObjectData obj = objs[i];
-            GameObject row = (i == 0) ? template : Instantiate(template, _RankParent.transform);
+            GameObject row = (i == 0) ? template : Instantiate(template);
+            row.transform.SetParent(_RankParent.transform, false);
             row.name = "rank" + (i + 1);
             row.transform.Find("Rank").GetComponent<Text>().text = (i + 1).ToString();
             row.transform.Find("Name").GetComponent<Text>().text = ZENMEZOHelper.GetDisplayName(obj);

@@ -90,14 +90,14 @@ public static class ZENMEZOHelper
     // mm:ss clock of a player's time
     public static string TimeText(float seconds)
     {
-        int time = Mathf.Max(0, Mathf.CeilToInt(seconds));
+        int time = Math.Max(0, Mathf.CeilToInt(seconds));
         return string.Format("{0:00}:{1:00}", time / 60, time % 60);
     }
 
     // format 0 : m:ss, format 1 : h:mm:ss
     public static string TimeText(float seconds, int format)
     {
-        int time = Mathf.Max(0, Mathf.CeilToInt(seconds));
+        int time = Math.Max(0, Mathf.CeilToInt(seconds));
         if (format == 1)
         {
             return string.Format("{0}:{1:00}:{2:00}", time / 3600, time / 60 % 60, time % 60);
@@ -108,7 +108,7 @@ public static class ZENMEZOHelper
     // time left of a rented item
     public static string TimeLeft(float seconds)
     {
-        int time = Mathf.Max(0, Mathf.CeilToInt(seconds));
+        int time = Math.Max(0, Mathf.CeilToInt(seconds));
         if (time >= 86400)
         {
             return (time / 86400) + " วัน";
@@ -117,7 +117,7 @@ public static class ZENMEZOHelper
         {
             return (time / 3600) + " ชั่วโมง";
         }
-        return Mathf.Max(1, time / 60) + " นาที";
+        return Math.Max(1, time / 60) + " นาที";
     }
 
     public static string GetRentTime(int days)
@@ -185,7 +185,7 @@ public static class ZENMEZOHelper
 
     public static bool CheckInternetConnect(bool show_dialog)
     {
-        if (Application.internetReachability != NetworkReachability.NotReachable)
+        if (System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable())
         {
             return true;
         }

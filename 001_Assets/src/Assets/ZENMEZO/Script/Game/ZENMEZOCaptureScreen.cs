@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.IO;
 using UnityEngine;
 
 // screenshot of the game, saved in the app's data folder
@@ -7,7 +9,13 @@ public class ZENMEZOCaptureScreen : MonoBehaviour
     public void Capture()
     {
         ZENMEZOGame.GetInstance().GetSoundManager().playAudioClip(ZENMEZOSoundManager.SoundType.CLICK);
-        string file = "zenmezo_" + DateTime.Now.ToString("yyyyMMdd_HHmmss") + ".png";
+        StartCoroutine(SaveScreen());
+    }
+
+    IEnumerator SaveScreen()
+    {
+        yield return new WaitForEndOfFrame();
+        string file = Path.Combine(Application.persistentDataPath, "zenmezo_" + DateTime.Now.ToString("yyyyMMdd_HHmmss") + ".png");
         ScreenCapture.CaptureScreenshot(file);
         ZENMEZOGame.GetInstance().ShowNotify("บันทึกภาพหน้าจอแล้ว");
     }

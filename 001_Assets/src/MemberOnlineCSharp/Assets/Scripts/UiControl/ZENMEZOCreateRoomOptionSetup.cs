@@ -10,6 +10,10 @@ public class ZENMEZOCreateRoomOptionSetup : MonoBehaviour
     [SerializeField]
     int _DefaultValue;
 
+    private readonly List<Toggle> _Toggles = new List<Toggle>();
+    private string _PrefsKey;
+    private int _Selected = -1;
+
     public void InstantiateChild(List<int> values, string prefs_key, string suffix)
     {
         GameObject template = _Option != null ? _Option : transform.GetChild(0).gameObject;
@@ -21,18 +25,21 @@ public class ZENMEZOCreateRoomOptionSetup : MonoBehaviour
                 Destroy(child);
             }
         }
+        _Toggles.Clear();
+        _PrefsKey = prefs_key;
 
-        int selected = PlayerPrefs.GetInt(prefs_key, _DefaultValue);
-        if (selected < 0 || selected >= values.Count)
+        _Selected = PlayerPrefs.GetInt(prefs_key, _DefaultValue);
+        if (_Selected < 0 || _Selected >= values.Count)
         {
-            selected = 0;
+            _Selected = 0;
         }
-        PlayerPrefs.SetInt(prefs_key, selected);
+        PlayerPrefs.SetInt(prefs_key, _Selected);
 
         ToggleGroup group = GetComponent<ToggleGroup>();
         for (int i = 0; i < values.Count; i++)
         {
-            GameObject obj = (i == 0) ? template : Instantiate(template, transform);
+            GameObject obj = (i == 0) ? template : Instantiate(template);
+            obj.transform.SetParent(transform, false);
             obj.name = "option" + i;
             obj.SetActive(true);
             Text text = obj.GetComponentInChildren<Text>();
@@ -41,21 +48,25 @@ public class ZENMEZOCreateRoomOptionSetup : MonoBehaviour
                 text.text = suffix != null ? values[i] + suffix : ZENMEZOHelper.ChipText(values[i]);
             }
             Toggle toggle = obj.GetComponent<Toggle>();
-            toggle.onValueChanged.RemoveAllListeners();
             toggle.group = group;
-            toggle.isOn = (i == selected);
-            int index = i;
-            toggle.onValueChanged.AddListener(delegate (bool on)
-            {
-                if (on)
-                {
-                    PlayerPrefs.SetInt(prefs_key, index);
-                }
-            });
+            toggle.isOn = (i == _Selected);
+            _Toggles.Add(toggle);
         }
         if (values.Count == 0)
         {
             template.SetActive(false);
+        }
+    }
+
+    protected void Update()
+    {
+        for (int i = 0; i < _Toggles.Count; i++)
+        {
+            if (_Toggles[i].isOn && i != _Selected)
+            {
+                _Selected = i;
+                PlayerPrefs.SetInt(_PrefsKey, i);
+            }
         }
     }
 }
