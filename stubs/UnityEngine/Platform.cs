@@ -89,6 +89,12 @@ namespace UnityEngine
         public static void Vibrate() { }
     }
 
+    // No rendering, so there is no picture to save.
+    public static class ScreenCapture
+    {
+        public static void CaptureScreenshot(string filename) { }
+    }
+
     public static class QualitySettings
     {
         static int _Level = 3;
