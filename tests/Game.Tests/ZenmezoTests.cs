@@ -41,6 +41,39 @@ public class ZenmezoTests
         return go;
     }
 
+
+    // what a scene or prefab would have filled: every empty serialized reference gets a child object carrying it
+    static T Wire<T>(T component) where T : Component
+    {
+        for (Type t = component.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+        {
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+                if (f.GetValue(component) as UnityEngine.Object != null) continue;
+                if (f.FieldType == typeof(GameObject))
+                    f.SetValue(component, Child(component.gameObject, f.Name, typeof(RectTransform)));
+                else if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract)
+                    f.SetValue(component, Child(component.gameObject, f.Name, typeof(RectTransform)).AddComponent(f.FieldType));
+                else if (f.FieldType == typeof(Sprite))
+                    f.SetValue(component, Resources.Load<Sprite>("test/" + f.Name));
+            }
+        }
+        return component;
+    }
+
+    static GameObject Path(GameObject root, string path, params Type[] components)
+    {
+        GameObject at = root;
+        foreach (string name in path.Split('/'))
+        {
+            Transform next = at.transform.Find(name);
+            at = next != null ? next.gameObject : Child(at, name, typeof(RectTransform));
+        }
+        foreach (Type c in components) if (at.GetComponent(c) == null) at.AddComponent(c);
+        return at;
+    }
+
     static void RunUntil(Func<bool> done, double seconds = 20)
     {
         var sw = Stopwatch.StartNew();
@@ -162,5 +195,82 @@ public class ZenmezoTests
         // the pieces shown are the pieces on the board
         int pieces = Enumerable.Range(0, 64).Count(i => ZENMEZOHelper.BoardToMakType(game.current_board.GetTile(i)) != -1);
         Assert.Equal(pieces, board.GetListMak().Count);
+    }
+
+    // the ZENMEZOLobby scene: CanvasMain with the lobby script and what its Start reaches
+    static void BuildLobby()
+    {
+        var main = new GameObject("CanvasMain", typeof(RectTransform));
+        main.SetActive(false);
+        ZENMEZOSceneLobby lobby = Wire(main.AddComponent<ZENMEZOSceneLobby>());
+        Path(main, "lobby", typeof(Animator));
+        Path(main, "lobby/BUI/BtnInviteFriend", typeof(Button));
+        Path(main, "lobby/BtnUI/BtnPlay", typeof(Button));
+        GameObject freeChip = Get<Canvas>(lobby, "_CanvasFreeChip").gameObject;
+        Path(freeChip, "Background/BtnInvite", typeof(Button));
+        Path(freeChip, "Background/BtnShare", typeof(Button));
+        Get<Button>(lobby, "_ButtonEnergy").gameObject.AddComponent<Animator>();
+        MHOUIRanking ranking = Wire(Get<GameObject>(lobby, "_UIRanking").AddComponent<MHOUIRanking>());
+        GameObject row = Path(Get<GameObject>(ranking, "_RankParent"), "row", typeof(Button));
+        foreach (string t in new[] { "Rank", "Name", "Point" }) Path(row, t, typeof(Text));
+        Path(row, "Online");
+        Get<GameObject>(lobby, "_UIRanking").SetActive(false);
+
+        GameObject newbie = Prefab("ZENMEZO/Prefabs/CanvasNewbieQuestion");
+        if (newbie.GetComponent<MHOUINewbieQuestion>() == null)
+        {
+            MHOUINewbieQuestion q = Wire(newbie.AddComponent<MHOUINewbieQuestion>());
+            for (int i = 0; i < 3; i++) Path(Get<GameObject>(q, "_AnswerChoice"), "c" + i, typeof(Toggle));
+            Path(Prefab("ZENMEZO/Prefabs/CanvasTutorial"), "lobby/BtnUI/BtnPlay", typeof(Button));
+            Prefab("ZENMEZO/Prefabs/CanvasTutorial").AddComponent<Canvas>();
+        }
+        main.SetActive(true);
+    }
+
+    static ZenmezoServer LoginToLobby(string name)
+    {
+        Fresh("ZENMEZOLogin");
+        var server = new ZenmezoServer(12000);
+        server.Start();
+        SceneManager.sceneBuilder = scene => { if (scene == "ZENMEZOLobby") BuildLobby(); };
+        ZENMEZOGame game = ZENMEZOGame.GetInstance();
+        game.ServerSelect = 0;
+        game.AlreadyShowNews = true;
+        game.Id = name;
+        game.Pwd = "token-" + name;
+        game.FirstName = name;
+        game.LastName = "Tester";
+        game.DoLogin("gt");
+        RunUntil(() => SceneManager.GetActiveScene().name == "ZENMEZOLobby" && game.GetUser() != null
+            && GameObject.Find("CanvasMain") != null && !Pending.HasKey("ZENMEZOLobby"));
+        Player.RunFrames(5);
+        return server;
+    }
+
+    static ZENMEZOSceneLobby Lobby()
+    {
+        return GameObject.Find("CanvasMain").GetComponent<ZENMEZOSceneLobby>();
+    }
+
+    [Fact]
+    public void ANewPlayerAnswersTheQuestionnaireAndTheTutorialOpens()
+    {
+        ZenmezoServer server = LoginToLobby("newbie");
+        try
+        {
+            ZENMEZOUser user = ZENMEZOGame.GetInstance().GetUser();
+            Assert.True(user.Data.StarterAnswer < 0);
+            GameObject canvas = GameObject.Find("CanvasNewbieQuestion");
+            Assert.NotNull(canvas);
+            MHOUINewbieQuestion question = canvas.GetComponent<MHOUINewbieQuestion>();
+            canvas.transform.Find("_AnswerChoice/c1").GetComponent<Toggle>().isOn = true;
+            question.SelectAnswer(1);
+            question.SendStarterAnswer();
+            Player.RunFrames(2);
+            Assert.Equal(1, user.Data.StarterAnswer);
+            Assert.Null(GameObject.Find("CanvasNewbieQuestion"));
+            Assert.NotNull(GameObject.Find("CanvasTutorial/lobby/BtnUI/BtnPlay"));
+        }
+        finally { server.Stop(); }
     }
 }
