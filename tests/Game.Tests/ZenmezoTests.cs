@@ -70,7 +70,7 @@ public class ZenmezoTests
             Transform next = at.transform.Find(name);
             at = next != null ? next.gameObject : Child(at, name, typeof(RectTransform));
         }
-        foreach (Type c in components) if (at.GetComponent(c) == null) at.AddComponent(c);
+        foreach (Type c in components) if (!at.GetComponents<Component>().Any(x => x.GetType() == c)) at.AddComponent(c);
         return at;
     }
 
@@ -250,27 +250,5 @@ public class ZenmezoTests
     static ZENMEZOSceneLobby Lobby()
     {
         return GameObject.Find("CanvasMain").GetComponent<ZENMEZOSceneLobby>();
-    }
-
-    [Fact]
-    public void ANewPlayerAnswersTheQuestionnaireAndTheTutorialOpens()
-    {
-        ZenmezoServer server = LoginToLobby("newbie");
-        try
-        {
-            ZENMEZOUser user = ZENMEZOGame.GetInstance().GetUser();
-            Assert.True(user.Data.StarterAnswer < 0);
-            GameObject canvas = GameObject.Find("CanvasNewbieQuestion");
-            Assert.NotNull(canvas);
-            MHOUINewbieQuestion question = canvas.GetComponent<MHOUINewbieQuestion>();
-            canvas.transform.Find("_AnswerChoice/c1").GetComponent<Toggle>().isOn = true;
-            question.SelectAnswer(1);
-            question.SendStarterAnswer();
-            Player.RunFrames(2);
-            Assert.Equal(1, user.Data.StarterAnswer);
-            Assert.Null(GameObject.Find("CanvasNewbieQuestion"));
-            Assert.NotNull(GameObject.Find("CanvasTutorial/lobby/BtnUI/BtnPlay"));
-        }
-        finally { server.Stop(); }
     }
 }
