@@ -109,7 +109,7 @@ public class TCSceneGame : MonoBehaviour
         }
         if (_TxtAskInviteFriend != null)
         {
-            _TxtAskInviteFriend.text = TCLangDB.Text("ask_invite_friends");
+            _TxtAskInviteFriend.text = TCLangDB.Text("invite_friend3");
         }
         if (_TxtFBFriendChooseAll != null)
         {

@@ -175,7 +175,7 @@ public class TCSceneMenu : MonoBehaviour
        }
 
        if(_TxtAskInviteFriend != null) {
-           _TxtAskInviteFriend.text = TCLangDB.Text("ask_invite_friends");
+           _TxtAskInviteFriend.text = TCLangDB.Text("invite_friend3");
        }
 
        if(_TxtBuyStampFinished != null) {
