@@ -22,7 +22,7 @@ static class TCScenes
         Player.Reset();
         PlayerPrefs.DeleteAll();
         Log = new StringWriter();
-        Console.SetOut(Log);
+        Console.SetOut(TextWriter.Synchronized(Log));
         TCBGM._BGMAwake = false;
         var bgm = new GameObject("main_bgm");
         bgm.AddComponent<AudioSource>();
