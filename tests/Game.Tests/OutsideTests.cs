@@ -115,4 +115,56 @@ public class OutsideTests
         Player.RunFrames(2);
         Assert.Null(GameObject.Find("UINotice"));
     }
+
+    [Fact]
+    public void TacticsSeenAreSubtractedFromTheNewTacticBadgeAcrossSaves()
+    {
+        Player.Reset();
+        PlayerPrefs.DeleteAll();
+        TCNewStageNotification.reduceBeginner = TCNewStageNotification.reduceAdvanced = TCNewStageNotification.reduceExpert = 0;
+        TCNewStageNotification badge = new GameObject("Options_mode").AddComponent<TCNewStageNotification>();
+
+        // two beginner tactics and one expert tactic seen, each saved at once
+        badge.ReducePoint(1);
+        badge.ReducePoint(1);
+        badge.ReducePoint(3);
+        // a later run starts with nothing in memory and reads the saved counts back
+        TCNewStageNotification.reduceBeginner = TCNewStageNotification.reduceAdvanced = TCNewStageNotification.reduceExpert = 0;
+        badge.CheckTactic();
+        TCNewStageNotification.beginnerNew = TCNewStageNotification.advancedNew = TCNewStageNotification.expertNew = -1;
+        badge.LoadTacticNew();
+
+        Assert.Equal(TCTacticDB.BeginnerCount - 50 - 2, TCNewStageNotification.beginnerNew);
+        Assert.Equal(TCTacticDB.AdvancedCount - 20, TCNewStageNotification.advancedNew);
+        Assert.Equal(TCTacticDB.ExpertCount - 10 - 1, TCNewStageNotification.expertNew);
+    }
+
+    [Fact]
+    public void SavedPlayerDataComesBackWithItsTypes()
+    {
+        PlayerPrefs.DeleteAll();
+        var data = new TCCollectData { stamps = 37, levelstatus = "1,1,0", currentbeginnerlevel = 12, currentadvancedlevel = 1003, currentexpertlevel = 2001 };
+        data.levelstar[1] = 3;
+        data.levelstar[2] = 1;
+
+        CollectedData.GetInstance().Save(data);
+        TCCollectData back = CollectedData.GetInstance().Load();
+
+        Assert.Equal(37, back.stamps);
+        Assert.Equal("1,1,0", back.levelstatus);
+        Assert.Equal(data.levelstar, back.levelstar);
+        Assert.Equal((12, 1003, 2001), (back.currentbeginnerlevel, back.currentadvancedlevel, back.currentexpertlevel));
+    }
+
+    [Fact]
+    public void AdsStayOnWhileNoAdsIsNotOwned()
+    {
+        Player.Reset();
+        PlayerPrefs.DeleteAll();
+        AdMobBannerController.Enable = AdMobInterstitialController.Enable = VideoAndInterstitialController.Enable = false;
+
+        TCGame.GetInstance().UpdateGameAds();
+
+        Assert.True(AdMobBannerController.Enable && AdMobInterstitialController.Enable && VideoAndInterstitialController.Enable);
+    }
 }
