@@ -45,7 +45,7 @@ public class ZenmezoTests
     // what a scene or prefab would have filled: every empty serialized reference gets a child object carrying it
     static T Wire<T>(T component) where T : Component
     {
-        for (Type t = component.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+        for (Type t = component.GetType(); t.Assembly != typeof(GameObject).Assembly; t = t.BaseType)
         {
             foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
@@ -57,6 +57,18 @@ public class ZenmezoTests
                     f.SetValue(component, Child(component.gameObject, f.Name, typeof(RectTransform)).AddComponent(f.FieldType));
                 else if (f.FieldType == typeof(Sprite))
                     f.SetValue(component, Resources.Load<Sprite>("test/" + f.Name));
+                else if (f.FieldType.IsArray && f.GetValue(component) == null)
+                {
+                    Type e = f.FieldType.GetElementType();
+                    Array a = Array.CreateInstance(e, 4);
+                    for (int i = 0; i < 4; i++)
+                    {
+                        if (e == typeof(Sprite)) a.SetValue(Resources.Load<Sprite>("test/" + f.Name + i), i);
+                        else if (e == typeof(GameObject)) a.SetValue(Child(component.gameObject, f.Name + i, typeof(RectTransform)), i);
+                        else if (typeof(Component).IsAssignableFrom(e) && !e.IsAbstract) a.SetValue(Child(component.gameObject, f.Name + i, typeof(RectTransform)).AddComponent(e), i);
+                    }
+                    f.SetValue(component, a);
+                }
             }
         }
         return component;
@@ -92,6 +104,17 @@ public class ZenmezoTests
         SceneManager.LoadScene(scene);
         Player.RunFrames(1);
         ZENMEZOBoard.NewMappingSlot();
+        Popup<MHOUINotifyMsg>("ZENMEZO/Prefabs/CanvasNotifyMsg");
+        Popup<MHOUIDialog>("ZENMEZO/Prefabs/CanvasDialog");
+        Popup<MHOUIGameDialog>("ZENMEZO/Prefabs/CanvasGameDialog");
+        Popup<MHOUISianDialog>("ZENMEZO/Prefabs/CanvasSianDialog");
+    }
+
+    static T Popup<T>(string path) where T : Component
+    {
+        GameObject prefab = Prefab(path);
+        T c = prefab.GetComponent<T>();
+        return c != null ? c : Wire(prefab.AddComponent<T>());
     }
 
     // CanvasMain(ZENMEZOSceneGame)/Shake/Screen1/{Board, Mak}, with the tile and piece prefabs the board lays out
@@ -209,7 +232,14 @@ public class ZenmezoTests
         GameObject freeChip = Get<Canvas>(lobby, "_CanvasFreeChip").gameObject;
         Path(freeChip, "Background/BtnInvite", typeof(Button));
         Path(freeChip, "Background/BtnShare", typeof(Button));
+        foreach (string n in new[] { "energy", "free_energy", "light" }) Path(freeChip, "Background/BtnVideo/free/" + n);
+        foreach (string n in new[] { "aura", "wing", "wing2", "wing3", "wing4", "wing5", "wing6", "wing7" }) Path(main, "lobby/HUD/BtnWatchVideo/" + n);
+        Path(main, "lobby/HUD/BtnWatchVideo/icon", typeof(Image));
+        Path(main, "lobby/HUD/BtnWatchVideo/TxtVideoCount", typeof(Text));
         Get<Button>(lobby, "_ButtonEnergy").gameObject.AddComponent<Animator>();
+        Get<Canvas>(lobby, "_CanvasRoom").gameObject.AddComponent<MHOUIRoomParent>();
+        Get<Canvas>(lobby, "_CanvasRoom").gameObject.SetActive(false);
+        Get<Canvas>(lobby, "_CanvasFreeChip").gameObject.SetActive(false);
         MHOUIRanking ranking = Wire(Get<GameObject>(lobby, "_UIRanking").AddComponent<MHOUIRanking>());
         GameObject row = Path(Get<GameObject>(ranking, "_RankParent"), "row", typeof(Button));
         foreach (string t in new[] { "Rank", "Name", "Point" }) Path(row, t, typeof(Text));
@@ -230,12 +260,14 @@ public class ZenmezoTests
     static ZenmezoServer LoginToLobby(string name)
     {
         Fresh("ZENMEZOLogin");
-        var server = new ZenmezoServer(12000);
+        var server = new ZenmezoServer(0);
         server.Start();
+        ZENMEZOGame.GetInstance().GetServerConfig(0).Port = server.Port;   // the local entry, on a free port
         SceneManager.sceneBuilder = scene => { if (scene == "ZENMEZOLobby") BuildLobby(); };
         ZENMEZOGame game = ZENMEZOGame.GetInstance();
         game.ServerSelect = 0;
         game.AlreadyShowNews = true;
+        game.RoomListed = -1;   // as the login scene starts
         game.Id = name;
         game.Pwd = "token-" + name;
         game.FirstName = name;
@@ -250,5 +282,169 @@ public class ZenmezoTests
     static ZENMEZOSceneLobby Lobby()
     {
         return GameObject.Find("CanvasMain").GetComponent<ZENMEZOSceneLobby>();
+    }
+
+    [Fact]
+    public void ANewPlayerAnswersTheQuestionnaireAndTheTutorialOpens()
+    {
+        ZenmezoServer server = LoginToLobby("newbie");
+        try
+        {
+            ZENMEZOUser user = ZENMEZOGame.GetInstance().GetUser();
+            Assert.True(user.Data.StarterAnswer < 0);
+            GameObject canvas = GameObject.Find("CanvasNewbieQuestion");
+            Assert.NotNull(canvas);
+            MHOUINewbieQuestion question = canvas.GetComponent<MHOUINewbieQuestion>();
+            canvas.transform.Find("_AnswerChoice/c1").GetComponent<Toggle>().isOn = true;
+            question.SelectAnswer(1);
+            question.SendStarterAnswer();
+            Player.RunFrames(2);
+            Assert.Equal(1, user.Data.StarterAnswer);
+            Assert.Null(GameObject.Find("CanvasNewbieQuestion"));
+            Assert.NotNull(GameObject.Find("CanvasTutorial/lobby/BtnUI/BtnPlay"));
+        }
+        finally { server.Stop(); }
+    }
+
+    [Fact]
+    public void NineTapsOnTheLogoOpenTheAdminConsoleWhichSwitchesTheServer()
+    {
+        Fresh("ZENMEZOLogin");
+        ZENMEZOGame.GetInstance().ServerSelect = 3;
+        GameObject logo = Path(new GameObject("CanvasMain", typeof(RectTransform)), "Login/LogoMakhos", typeof(Image));
+        Wire(Prefab("ZENMEZO/Prefabs/AdminConsole").AddComponent<AdminConsoleController>());
+        ZENMEZOGame.GetInstance().GetAdminCMD().Do();
+        var tap = logo.GetComponent<ZENMEZOAdminCommand.LoginLogo>();
+        for (int i = 0; i < 8; i++) tap.OnPointerClick(null);
+        Assert.Null(GameObject.Find("AdminConsole"));
+        tap.OnPointerClick(null);
+        Player.RunFrames(1);
+        AdminConsoleController console = GameObject.Find("AdminConsole").GetComponent<AdminConsoleController>();
+        Assert.True(ZENMEZOStorage.GetInstance().AdminConsole);
+        Assert.Equal("Server: release", Get<Text>(console, "_Text").text);
+
+        console.Next();
+        Assert.Equal(0, ZENMEZOGame.GetInstance().ServerSelect);
+        Assert.Equal(0, PlayerPrefs.GetInt("SeverSelect", 3));
+        Assert.Equal("Server: local", Get<Text>(console, "_Text").text);
+        console.ShowOrHideVideoAds();
+        Assert.True(VideoAdsController.GetInstance().DevMode);
+        console.ShowOrHideVideoAds();
+
+        console.Exit();
+        Player.RunFrames(1);
+        Assert.Equal(3, ZENMEZOGame.GetInstance().ServerSelect);
+        Assert.Null(GameObject.Find("AdminConsole"));
+        Assert.False(ZENMEZOStorage.GetInstance().AdminConsole);
+    }
+
+    [Fact]
+    public void SettingsAreKeptAndReachTheBoardAndTheMusic()
+    {
+        Fresh("ZENMEZOGame");
+        var bgm = new GameObject("SoundManager", typeof(AudioSource), typeof(MHOUISoundManager));
+        ZENMEZOGame.GetInstance().GetSoundManager().Init();
+        var board = new GameObject("Board", typeof(RectTransform));
+        GameObject tile = Child(board, "tile0", typeof(ZENMEZOShowNumber));
+        GameObject number = Child(tile, "Number", typeof(Text));
+        Player.RunFrames(1);
+        Assert.True(number.activeSelf);
+
+        var settings = new GameObject("CanvasSettings", typeof(RectTransform));
+        settings.SetActive(false);
+        MHOUISettings ui = Wire(settings.AddComponent<MHOUISettings>());
+        foreach (string b in new[] { "_BtnShadowMak", "_BtnNumber", "_BtnVibration", "_BtnBackground", "_BtnAnimation", "_BtnSpectator" })
+            Get<GameObject>(ui, b).AddComponent<Animator>();
+        Path(Get<GameObject>(ui, "_BtnMusic"), "Background", typeof(Animator));
+        Path(Get<GameObject>(ui, "_BtnSFX"), "Background", typeof(Animator));
+        Get<GameObject>(ui, "_BtnNumber").AddComponent<ZENMEZOShowNumberSettings>().Board = board;
+        settings.SetActive(true);
+        Player.RunFrames(1);
+
+        ui.NumberOnOff();
+        Assert.False(number.activeSelf);
+        Assert.False(ZENMEZOStorage.GetInstance().Number);
+        Assert.Equal(1, Get<GameObject>(ui, "_BtnNumber").GetComponent<Animator>().GetInteger("On"));
+
+        ui.AnimationOnOff();
+        Assert.Equal(0, PlayerPrefs.GetInt("Animation", 1));
+
+        ui.MusicOnOff();
+        Assert.False(ZENMEZOStorage.GetInstance().SoundMusic);
+        Assert.Equal(0f, bgm.GetComponent<AudioSource>().volume);
+        ui.VolumeUp(1);
+        Assert.True(ZENMEZOStorage.GetInstance().SoundMusic);
+        Assert.Equal(0.7f, bgm.GetComponent<AudioSource>().volume, 3);
+        for (int i = 0; i < 7; i++) ui.VolumeDown(1);
+        Assert.False(ZENMEZOStorage.GetInstance().SoundMusic);
+        Assert.Equal(0f, PlayerPrefs.GetFloat("sound_bgm", 1f));
+    }
+
+    [Fact]
+    public void AQuestIsProgressedByTheServerAndItsRewardClaimed()
+    {
+        ZenmezoServer server = LoginToLobby("quester");
+        try
+        {
+            ZENMEZOSceneLobby lobby = Lobby();
+            lobby.ButtonEnable = true;   // as the lobby animation's last event does
+            Popup<Canvas>("ZENMEZO/Prefabs/CanvasOthers");
+            Popup<MHOUIOthers>("ZENMEZO/Prefabs/CanvasOthers");
+            MHOUIQuest questUI = Popup<MHOUIQuest>("ZENMEZO/Prefabs/CanvasQuest");
+            GameObject row = Path(Get<GameObject>(questUI, "_QuestParent"), "row");
+            foreach (string t in new[] { "Name", "Desc", "Progress", "RewardDesc" }) Path(row, t, typeof(Text));
+            Path(row, "Reward", typeof(Image));
+            Path(row, "BtnClaim", typeof(Button));
+
+            ZENMEZOUser user = ZENMEZOGame.GetInstance().GetUser();
+            Assert.Equal(0, user.Data.Quest[61].QuestState);
+            lobby.OthersButton();
+            GameObject.Find("CanvasOthers").GetComponent<MHOUIOthers>().MoreGameButton();
+            RunUntil(() => user.Data.Quest[61].QuestState == 1);
+            Assert.True(PlayerPrefs.HasKey("new_quest"));
+            Assert.True(Get<GameObject>(lobby, "_QuestNewIcon").activeSelf);
+
+            lobby.OpenQuestButton();
+            Player.RunFrames(1);
+            Assert.False(PlayerPrefs.HasKey("new_quest"));
+            Transform quest = GameObject.Find("UIQuest").transform.Find("_QuestParent/quest61");
+            Assert.Equal("1/1", quest.Find("Progress").GetComponent<Text>().text);
+            Button claim = quest.Find("BtnClaim").GetComponent<Button>();
+            Assert.True(claim.interactable);
+            int items = user.Data.Inv.Count;
+            claim.onClick.Invoke();
+            RunUntil(() => !user.Data.Quest.ContainsKey(61) && user.Data.Inv.Count > items);
+            Player.RunFrames(2);
+            Assert.Null(GameObject.Find("UIQuest").transform.Find("_QuestParent/quest61"));
+        }
+        finally { server.Stop(); }
+    }
+
+    [Fact]
+    public void TheRankingListsThePlayersFromTheServer()
+    {
+        ZenmezoServer server = LoginToLobby("ranker");
+        try
+        {
+            ZENMEZOSceneLobby lobby = Lobby();
+            lobby.ButtonEnable = true;
+            GameObject ui = Get<GameObject>(lobby, "_UIRanking");
+            ui.SetActive(false);
+            lobby.RequestRankingButton();
+            RunUntil(() => ui.activeSelf);
+            Transform list = ui.transform.Find("_RankParent");
+            Assert.Equal("1", list.Find("rank1/Rank").GetComponent<Text>().text);
+            Assert.Contains(Enumerable.Range(0, list.childCount), i => list.GetChild(i).Find("Name").GetComponent<Text>().text.StartsWith("ranker"));
+            Assert.True(list.Find("rank1/Online").gameObject.activeSelf || list.childCount > 1);
+
+            // within the hour only the online flags are asked again
+            lobby.CloseRankingInfo();
+            Player.RunFrames(1);
+            Assert.False(ui.activeSelf);
+            lobby.RequestRankingButton();
+            RunUntil(() => ui.activeSelf);
+            Assert.NotNull(ui.transform.Find("_RankParent/rank1"));
+        }
+        finally { server.Stop(); }
     }
 }

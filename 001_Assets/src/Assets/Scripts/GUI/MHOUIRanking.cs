@@ -41,7 +41,7 @@ public class MHOUIRanking : MonoBehaviour
         }
         else
         {
-            remote.GetPacket().SendRankingInfo(mode);
+            remote.GetPacket().SendRankingInfo(mode * 2);
         }
     }
 
