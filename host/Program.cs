@@ -27,6 +27,13 @@ public static class Program
         { "ZENMEZOGame", new[] { new[] { "CanvasMain", "ZENMEZOSceneGame" } } },
     };
 
+    // Prefabs the code loads from Resources on a job's path -> the script at their root, whose serialized
+    // children the prefab carries.
+    public static readonly Dictionary<string, string> Prefabs = new Dictionary<string, string>
+    {
+        { "ZENMEZO/Prefabs/CanvasNotifyMsg", "MHOUINotifyMsg" },
+    };
+
     static readonly Assembly _Game = Assembly.Load("Assembly-CSharp");
     static readonly List<Component> _Live = new List<Component>();
 
@@ -43,6 +50,11 @@ public static class Program
     public static void Start()
     {
         SceneManager.sceneBuilder = Build;
+        foreach (KeyValuePair<string, string> prefab in Prefabs)
+        {
+            Type type = FindType(prefab.Value);
+            if (type != null) Wire(Resources.Load<GameObject>(prefab.Key).AddComponent(type));
+        }
         SceneManager.LoadScene("TCGameSelect");
         Player.RunSeconds(1f);
     }
@@ -108,6 +120,21 @@ public static class Program
         object live = _Live.FirstOrDefault(c => type.IsInstanceOfType(c));
         MethodInfo getInstance = type.GetMethod("GetInstance", BindingFlags.Public | BindingFlags.Static, Type.EmptyTypes);
         return live ?? getInstance?.Invoke(null, null);
+    }
+
+    static void Wire(Component component)
+    {
+        for (Type t = component.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+        {
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+                if (f.FieldType != typeof(GameObject) && !typeof(Component).IsAssignableFrom(f.FieldType)) continue;
+                var child = new GameObject(f.Name, typeof(RectTransform));
+                child.transform.SetParent(component.transform, false);
+                f.SetValue(component, f.FieldType == typeof(GameObject) ? child : (object)child.AddComponent(f.FieldType));
+            }
+        }
     }
 
     static Type FindType(string name)
