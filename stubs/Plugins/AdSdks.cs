@@ -1,5 +1,5 @@
-// Stands in for the ad network SDKs: AdColony Unity SDK 3.x, Chartboost Unity SDK 7.0.1 and Unity Ads
-// (UnityEngine.Advertisements). No ad network is reachable: nothing is ever cached or ready, no event is raised.
+// Stands in for the ad network SDKs: AdColony Unity SDK 3.x and Chartboost Unity SDK 7.0.1.
+// No ad network is reachable: nothing is ever cached or ready, no event is raised.
 using System;
 using System.Collections.Generic;
 
@@ -70,14 +70,5 @@ namespace ChartboostSDK
         public static void showRewardedVideo(CBLocation location) { }
         public static void setCustomId(string customId) { _CustomId = customId; }
         public static string getCustomId() { return _CustomId; }
-    }
-}
-
-namespace UnityEngine.Advertisements
-{
-    public static class Advertisement
-    {
-        public static bool isInitialized { get { return false; } }
-        public static bool IsReady() { return false; }
     }
 }
