@@ -32,6 +32,8 @@ static class TCScenes
         SceneManager.sceneBuilder = Build;
         new GameObject("EventSystem").AddComponent<EventSystem>();
         Prefab("TC/Prefabs/StepAnimation", typeof(Animator));
+        foreach (TCMakEntry mak in MakDB._DB)
+            if (mak.Theme.GetComponent<TCMakTheme>() == null) mak.Theme.AddComponent<TCMakTheme>();
         UI("Image", Prefab("TC/Prefabs/FadeAnimation", typeof(Animator)).transform);
         foreach (AIEntry ai in AIDB._DB)
             foreach (string path in ai.TalkDataPath.Values)
@@ -163,6 +165,16 @@ static class TCScenes
     {
         { "_P1", new[] { typeof(TCPlayerLayout) } },
         { "_P2", new[] { typeof(TCPlayerLayout) } },
+        { "_BTNAI", new[] { typeof(TCSwapBoards) } },
+        { "_BTNTWO", new[] { typeof(TCSwapBoards) } },
+        { "_MainMenu", new[] { typeof(TCSwapBoards) } },
+        { "_BuyChecker", new[] { typeof(TCSwapBoardsESC) } },
+        { "_MoreSettings", new[] { typeof(TCSwapBoardsESC) } },
+        { "_BtnTactic", new[] { typeof(TCCursorHandler) } },
+        { "_CanvasConfirmBuyMak", new[] { typeof(TCConfirmBuyMak) } },
+        { "_SelectedEnable", new[] { typeof(TCSelectedAnimHandler), typeof(TCSelectedSpriteHandler), typeof(TCCursorHandler) } },
+        { "_CanvasContinue", new[] { typeof(TCPopupSelected) } },
+        { "_CanvasStampNotEnough", new[] { typeof(TCPopupSelected) } },
     };
 
     // Every null reference a scene would fill, each with its own object in its own holder; popups start hidden.
@@ -178,20 +190,20 @@ static class TCScenes
                 if (ft.IsArray && value == null) f.SetValue(script, Array.CreateInstance(ft.GetElementType(), 0));
                 else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && value == null) f.SetValue(script, Activator.CreateInstance(ft));
                 if (value != null && !(value is UnityEngine.Object o && o == null)) continue;
-                if (!typeof(UnityEngine.Object).IsAssignableFrom(ft) || ft == typeof(Sprite) || ft.IsAbstract) continue;
+                if (!typeof(UnityEngine.Object).IsAssignableFrom(ft) || ft == typeof(Sprite) || ft.IsAbstract || depth > 2) continue;
+                Component above = null;
+                for (Transform up = parent; up != null && above == null; up = up.parent)
+                    above = up.GetComponents<Component>().FirstOrDefault(ft.IsInstanceOfType);
+                if (above is MonoBehaviour) { f.SetValue(script, above); continue; }
                 var holder = new GameObject(f.Name + "_holder", typeof(RectTransform));
                 holder.transform.SetParent(parent, false);
                 GameObject go = UI(f.Name.TrimStart('_'), holder.transform);
-                if (ft == typeof(GameObject))
-                {
-                    if (Scripts.TryGetValue(f.Name, out Type[] scripts))
-                        foreach (Type st in scripts) Fill((MonoBehaviour)go.AddComponent(st), go.transform, depth + 1);
-                    f.SetValue(script, go);
-                    continue;
-                }
+                if (Scripts.TryGetValue(f.Name, out Type[] scripts))
+                    foreach (Type st in scripts) Fill((MonoBehaviour)go.AddComponent(st), go.transform, depth + 1);
+                if (ft == typeof(GameObject)) { f.SetValue(script, go); continue; }
                 Component c = go.GetComponents<Component>().FirstOrDefault(ft.IsInstanceOfType) ?? go.AddComponent(ft);
                 if (c is Canvas canvas) canvas.enabled = false;
-                if (c is MonoBehaviour mb && depth < 2 && mb.GetType().Assembly == script.GetType().Assembly) Fill(mb, go.transform, depth + 1);
+                if (c is MonoBehaviour mb && mb.GetType().Assembly == script.GetType().Assembly) Fill(mb, go.transform, depth + 1);
                 f.SetValue(script, c);
             }
         }
@@ -220,27 +232,126 @@ static class TCScenes
 [Collection("Engine")]
 public class TCTests
 {
-    [Fact]
-    public void MatchAgainstTheAIPlaysAMoveAndTheAIAnswers()
+    static TCGame Game => TCGame.GetInstance();
+
+    // The menu's "play" with the chosen AI level and side, down to the first turn of the match.
+    static TCBoardScript StartMatch(int aiLevel, int checker = 0)
     {
         TCScenes.Boot();
-        PlayerPrefs.SetInt("AILevel", 0);
-        PlayerPrefs.SetInt("Checker", 0);
+        PlayerPrefs.SetInt("AILevel", aiLevel);
+        PlayerPrefs.SetInt("Checker", checker);
         TCScenes.Load("TCMenu");
         TCScenes.Find<TCSceneMenu>().StartGame();
+        return WaitStart();
+    }
+
+    static TCBoardScript WaitStart()
+    {
         Player.RunFrames(2);
-        Assert.Equal("TCGame", SceneManager.GetActiveScene().name);
         TCBoardScript board = TCScenes.Find<TCBoardScript>();
         TCScenes.RunUntil(() => board.GetGameStart());
         Assert.True(board.GetGameStart(), TCScenes.Exceptions());
+        return board;
+    }
 
-        TCGame game = TCGame.GetInstance();
-        Move move = game.current_board.GetAllMove()[0];
+    // The player drags nothing: taps a mak, then its destination, and the turn passes.
+    static void PlayFirstMove(int plies)
+    {
+        int before = Game.GetHistory().Count;
+        Move move = Game.current_board.GetAllMove()[0];
         TCScenes.Tap(move.Src);
         TCScenes.Tap(move.Dst);
-        TCScenes.RunUntil(() => game.GetHistory().Count == 2);
-        Assert.Equal(2, game.GetHistory().Count);
-        Assert.Equal(Board.BLACK, game.current_board.GetColor());
+        TCScenes.RunUntil(() => Game.GetHistory().Count == before + plies);
+        Assert.Equal(before + plies, Game.GetHistory().Count);
+        Player.RunSeconds(1f);
+    }
+
+    [Fact]
+    public void MatchAgainstTheAIPlaysAMoveAndTheAIAnswers()
+    {
+        StartMatch(0);
+        Assert.Equal("TCGame", SceneManager.GetActiveScene().name);
+        Assert.Equal(Board.BLACK, Game.current_board.GetColor());
+        PlayFirstMove(2);
+        Assert.Equal(Board.BLACK, Game.current_board.GetColor());
+        TCScenes.AssertNoException();
+    }
+
+    [Fact]
+    public void PlayingWhiteTheAIOpens()
+    {
+        StartMatch(2, 1);
+        TCScenes.RunUntil(() => Game.GetHistory().Count == 1);
+        Assert.Equal(Board.WHITE, Game.current_board.GetColor());
+        TCScenes.AssertNoException();
+    }
+
+    [Fact]
+    public void UndoAndHintArePaidInStampsAndAShortPlayerIsNotServed()
+    {
+        TCBoardScript board = StartMatch(2);
+        PlayerPrefs.SetInt("Point", 5);
+        PlayFirstMove(2);
+        TCScenes.RunUntil(() => board.GetCanHint());
+        TCSceneGame scene = TCScenes.Find<TCSceneGame>();
+
+        scene.UndoButton();
+        Assert.Equal(3, PlayerPrefs.GetInt("Point"));
+        Assert.Empty(Game.GetHistory());
+
+        PlayFirstMove(2);
+        TCScenes.RunUntil(() => board.GetCanHint());
+        scene.HintButton();
+        Assert.Equal(1, PlayerPrefs.GetInt("Point"));
+        TCScenes.RunUntil(() => !board.GetWaitHint());
+        Assert.True(scene._HintSrc.activeSelf);
+        Assert.True(board.GetShowDst());
+
+        string saved = Game.current_board.Save();
+        scene.UndoButton();
+        Assert.Equal(1, PlayerPrefs.GetInt("Point"));
+        Assert.Equal(saved, Game.current_board.Save());
+        Assert.True(scene._CanvasInternetNotStable.enabled);
+        TCScenes.AssertNoException();
+    }
+
+    [Fact]
+    public void TwoPlayersTakeTurnsOnOneDevice()
+    {
+        TCScenes.Boot();
+        TCScenes.Load("TCMenu");
+        TCScenes.Find<TCSceneMenu>().ContinuePlayer();
+        WaitStart();
+        Assert.True(Game.IsPlayWithPlayer());
+        Assert.True(TCScenes.Find<TCSceneGame>()._EditButton.activeSelf);
+        PlayFirstMove(1);
+        Assert.Equal(Board.WHITE, Game.current_board.GetColor());
+        PlayFirstMove(1);
+        Assert.Equal(Board.BLACK, Game.current_board.GetColor());
+        TCScenes.AssertNoException();
+    }
+
+    [Fact]
+    public void ASavedGameContinuesFromTheSameBoard()
+    {
+        StartMatch(0);
+        PlayFirstMove(2);
+        string board = Game.current_board.Save();
+        GameObject.Find("Canvas").SendMessage("OnApplicationFocus", false);
+        Assert.True(PlayerPrefs.HasKey("SaveGameAI"));
+        SceneManager.LoadScene("TCMenu");
+        Game.NewGameBoard(Game.P1, Game.P2);
+        Player.RunFrames(2);
+
+        TCSceneMenu menu = TCScenes.Find<TCSceneMenu>();
+        menu.ContinueAI();
+        Assert.True(menu._CanvasContinue.enabled);
+        menu.LoadGame();
+        WaitStart();
+        Assert.Equal(board, Game.current_board.Save());
+        Assert.Equal(2, Game.GetHistory().Count);
+        Assert.False(PlayerPrefs.HasKey("SaveGameAI"));
+        PlayFirstMove(2);
         TCScenes.AssertNoException();
     }
 }
