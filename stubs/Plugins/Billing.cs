@@ -5,7 +5,6 @@ namespace Pritaza
     public class ProductDetails
     {
         public string productId;
-        public string title;
         public string description;
         public string price;
     }

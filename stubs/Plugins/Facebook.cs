@@ -18,9 +18,9 @@ namespace Facebook.Unity
         string RawResult { get; }
         bool Cancelled { get; }
     }
-    public interface ILoginResult : IResult { AccessToken AccessToken { get; } }
+    public interface ILoginResult : IResult { }
     public interface IGraphResult : IResult { }
-    public interface IShareResult : IResult { string PostId { get; } }
+    public interface IShareResult : IResult { }
     public interface IAppRequestResult : IResult { }
     public interface IAppInviteResult : IResult { }
     public interface IAppLinkResult : IResult { string TargetUrl { get; } }
@@ -31,8 +31,6 @@ namespace Facebook.Unity
         public IDictionary<string, object> ResultDictionary { get; set; }
         public string RawResult { get; set; }
         public bool Cancelled { get; set; }
-        public AccessToken AccessToken { get { return null; } }
-        public string PostId { get { return null; } }
         public string TargetUrl { get { return null; } }
 
         internal static Result Cancel() { return new Result { Cancelled = true, ResultDictionary = new Dictionary<string, object> { { "cancelled", true } } }; }

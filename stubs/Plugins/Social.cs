@@ -8,8 +8,6 @@ namespace Pritaza
     {
         public class User
         {
-            public string id;
-            public string name;
             public string image_url;
         }
 
