@@ -22,6 +22,8 @@ namespace UnityEngine
             {
                 try
                 {
+                    // The device has no network but this machine: no run reaches a host the code names.
+                    if (!new Uri(url).IsLoopback) throw new HttpRequestException("Cannot resolve destination host");
                     HttpResponseMessage r = form == null
                         ? _Http.GetAsync(url).GetAwaiter().GetResult()
                         : _Http.PostAsync(url, new FormUrlEncodedContent(form._fields)).GetAwaiter().GetResult();
