@@ -1,8 +1,9 @@
 // Stands in for the studio's ad plug-in: the Unity Ads, Vungle and Dorvilio wrappers of the studio's IVideoAds,
-// the game's video ads controller (VideoAdsController), the interstitial controller and the AdMob controllers.
-// No ad is ever ready and no ad server is asked (the studio's IVideoAdsController would fetch its ad order and
-// daily cap from the studio's ad server); a continuation handed in still runs, a scene change still loads the scene.
+// the game's video ads controller (a thin IVideoAdsController with no ad network ids), the interstitial controller
+// and the AdMob controllers. No ad is ever ready (the ad order cannot be fetched offline); a continuation handed in
+// still runs, a scene change still loads the scene.
 using System;
+using Pritaza;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -51,27 +52,34 @@ namespace Pritaza
     }
 }
 
-public class VideoAdsController
+public class VideoAdsController : IVideoAdsController
 {
-    private static VideoAdsController _Instance;
-
     public static VideoAdsController GetInstance()
     {
-        if (_Instance == null)
-            _Instance = new VideoAdsController();
-        return _Instance;
+        VideoAdsController instance = Instance as VideoAdsController;
+        if (instance == null)
+        {
+            instance = new GameObject("VideoAdsController").AddComponent<VideoAdsController>();
+        }
+        return instance;
     }
 
-    public bool DevMode { get; set; }
-
-    public bool IsReady() { return false; }
-    public int GetVideoDisplayMax() { return 0; }
-    public int GetVideoDisplayCurrent() { return 0; }
-    public int GetVideoDisplayCount() { return 0; }
-    public void SetGameUserAndServerId(string user, int server_id = 1) { }
     public void SetStampDisplay(GameObject stamp_display) { }
-    public void ShowVideoAds() { }
-    public void ShowVideoAdsWithReward() { }
+    public void ShowVideoAdsWithReward() { ShowVideoAds(); }
+
+    public override void OnVideoStarted(string message) { }
+    public override string GetUnityGameId() { return string.Empty; }
+    public override DorvilioGameId GetDorvilioGameId() { return new DorvilioGameId(string.Empty, string.Empty); }
+    public override VungleGameId GetVungleGameId() { return new VungleGameId(string.Empty, string.Empty); }
+    public override ChartboostGameId GetChartboostGameId() { return new ChartboostGameId(string.Empty, string.Empty); }
+    public override AdColonyGameId GetAdColonyGameId() { return new AdColonyGameId(string.Empty, string.Empty); }
+    public override string GetSelderioGameId() { return string.Empty; }
+    public override void OnRetrieveVideoDisplayConditionFinished(int current, int max) { }
+    public override void OnVideoFinished(string message) { }
+    public override void OnVideoFailed(string message) { }
+    public override void OnVideoSkipped(string message) { }
+    public override void OnVideoReady(string message) { }
+    public override void OnVideoClosed(string message) { }
 }
 
 public class VideoAndInterstitialController
