@@ -35,9 +35,19 @@ static class TCScenes
         foreach (TCMakEntry mak in MakDB._DB)
             if (mak.Theme.GetComponent<TCMakTheme>() == null) mak.Theme.AddComponent<TCMakTheme>();
         UI("Image", Prefab("TC/Prefabs/FadeAnimation", typeof(Animator)).transform);
+        GameObject star = Prefab("TC/Prefabs/Star");
+        Fill(star.AddComponent<TCTacticStar>(), star.transform, 2);
         foreach (AIEntry ai in AIDB._DB)
             foreach (string path in ai.TalkDataPath.Values)
-                if (Prefab(path).GetComponent<TCAITalkData>() == null) Fill(Prefab(path).AddComponent<TCAITalkData>(), null, 2);
+                if (Prefab(path).GetComponent<TCAITalkData>() == null) TalkData(Prefab(path).AddComponent<TCAITalkData>());
+    }
+
+    // A character's lines and faces: one of each.
+    static void TalkData(TCAITalkData data)
+    {
+        foreach (FieldInfo f in typeof(TCAITalkData).GetFields())
+            if (f.FieldType == typeof(List<string>)) f.SetValue(data, new List<string> { f.Name == "_BoredTalk" ? "baby_bored" : "baby_happy" });
+            else f.SetValue(data, new List<Sprite> { Resources.Load<Sprite>("TCTests/face") });
     }
 
     // The art of a prefab the code loads from Resources: the placeholder with the components the prefab carries.
@@ -64,13 +74,14 @@ static class TCScenes
     public static string Exceptions()
     {
         string[] lines = Log.ToString().Split('\n');
-        return string.Join("\n", lines.Where((l, i) => l.StartsWith("Exception:") || l.StartsWith("Error:") || (i > 0 && lines[i - 1].StartsWith("Exception:"))));
+        return string.Join("\n", lines.Where((l, i) => l.StartsWith("Exception:") || l.StartsWith("Error:")
+            || (l.StartsWith("   at ") && lines.Skip(Math.Max(0, i - 4)).Take(Math.Min(i, 4)).Any(p => p.StartsWith("Exception:")))));
     }
 
     static void Build(string scene)
     {
         if (scene.StartsWith("TCGame") && scene != "TCGameSelect") BuildGame();
-        else if (scene.StartsWith("TCMenu")) Root("CanvasMain", typeof(TCSceneMenu));
+        else if (scene.StartsWith("TCMenu")) BuildMenu();
         else if (scene == "TCEditMode") BuildEditMode();
         if (GameObject.Find("EventSystem") == null) new GameObject("EventSystem").AddComponent<EventSystem>();
     }
@@ -115,6 +126,61 @@ static class TCScenes
         root.SetActive(true);
     }
 
+    // CanvasMain / TacticSelectLevel / LevelOption / MapScrollRect / {Beginner, Advanced, Expert}, each map a
+    // group of five level buttons; "Options_mode" counts the new stages.
+    static void BuildMenu()
+    {
+        GameObject root = Root("CanvasMain", typeof(TCSceneMenu));
+        root.SetActive(false);
+        var select = UI("TacticSelectLevel", root.transform);
+        var option = UI("LevelOption", select.transform);
+        UI("Left", option.transform);
+        UI("Right", option.transform);
+        var scroll = UI("MapScrollRect", option.transform);
+        scroll.AddComponent<ScrollRect>();
+        var snap = scroll.AddComponent<TCScrollRectSnapMap>();
+        var maps = new Dictionary<string, GameObject>();
+        foreach (string name in new[] { "Beginner", "Advanced", "Expert" })
+        {
+            var map = UI(name, scroll.transform);
+            map.SetActive(false);
+            var ms = map.AddComponent<TCMapSetup>();
+            ms._ScrollRectSnap = snap;
+            ms.mapRectOdd = ms.mapRectEven = MapPrefab();
+            Fill(ms, map.transform, 1);
+            Fill(map.AddComponent<TCSwapBoards>(), map.transform, 1);
+            maps[name] = map;
+        }
+        foreach (var map in maps) Set(snap, map.Key, map.Value.transform);
+        Fill(snap, scroll.transform, 1);
+        var difficulty = select.AddComponent<TCSelectDifficulty>();
+        difficulty.Beginner = maps["Beginner"];
+        difficulty.Advanced = maps["Advanced"];
+        difficulty.Expert = maps["Expert"];
+        Fill(difficulty, select.transform, 1);
+        Fill(select.AddComponent<TCSwapBoardsESC>(), select.transform, 1);
+        Fill(UI("Options_mode", root.transform).AddComponent<TCNewStageNotification>(), root.transform, 1);
+        root.SetActive(true);
+    }
+
+    // A serialized private field, as the scene file sets it.
+    public static void Set(object script, string field, object value) =>
+        script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(script, value);
+
+    static RectTransform MapPrefab()
+    {
+        GameObject map = Resources.Load<GameObject>("TCTests/map");
+        if (map.transform.childCount > 0) return (RectTransform)map.transform;
+        map.AddComponent<RectTransform>();
+        map.AddComponent<Image>();
+        for (int i = 1; i <= 5; i++)
+        {
+            GameObject level = UI("Level" + i, map.transform);
+            Fill(level.AddComponent<TCSelectLevel>(), level.transform, 2);
+        }
+        return (RectTransform)map.transform;
+    }
+
     static void BuildEditMode()
     {
         var root = Root("CanvasEditMode");
@@ -131,6 +197,7 @@ static class TCScenes
     static GameObject TilePrefab(string path)
     {
         GameObject tile = Resources.Load<GameObject>(path);
+        if (tile.GetComponent<TCTileScript>() != null) return tile;
         tile.AddComponent<RectTransform>();
         tile.AddComponent<Image>();
         tile.AddComponent<Button>();
@@ -143,6 +210,7 @@ static class TCScenes
     static GameObject MakPrefab()
     {
         GameObject mak = Resources.Load<GameObject>("TCTests/mak");
+        if (mak.GetComponent<TCMakScript>() != null) return mak;
         mak.AddComponent<RectTransform>();
         var ms = mak.AddComponent<TCMakScript>();
         ms._Pic = UI("Pic", mak.transform).GetComponent<Image>();
@@ -173,6 +241,7 @@ static class TCScenes
         { "_BtnTactic", new[] { typeof(TCCursorHandler) } },
         { "_CanvasConfirmBuyMak", new[] { typeof(TCConfirmBuyMak) } },
         { "_SelectedEnable", new[] { typeof(TCSelectedAnimHandler), typeof(TCSelectedSpriteHandler), typeof(TCCursorHandler) } },
+        { "_CanvasTacticDialog", new[] { typeof(TCStartGameButton) } },
         { "_CanvasContinue", new[] { typeof(TCPopupSelected) } },
         { "_CanvasStampNotEnough", new[] { typeof(TCPopupSelected) } },
     };
@@ -187,14 +256,14 @@ static class TCScenes
                 if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
                 object value = f.GetValue(script);
                 Type ft = f.FieldType;
-                if (ft.IsArray && value == null) f.SetValue(script, Array.CreateInstance(ft.GetElementType(), 0));
+                if (ft.IsArray && value == null) f.SetValue(script, value = Elements(ft.GetElementType(), parent, f.Name));
                 else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && value == null) f.SetValue(script, Activator.CreateInstance(ft));
                 if (value != null && !(value is UnityEngine.Object o && o == null)) continue;
-                if (!typeof(UnityEngine.Object).IsAssignableFrom(ft) || ft == typeof(Sprite) || ft.IsAbstract || depth > 2) continue;
+                if ((ft != typeof(GameObject) && !typeof(Component).IsAssignableFrom(ft)) || ft.IsAbstract || depth > 2) continue;
                 Component above = null;
-                for (Transform up = parent; up != null && above == null; up = up.parent)
+                for (Transform up = parent; up != null && above == null && ft.Assembly == script.GetType().Assembly; up = up.parent)
                     above = up.GetComponents<Component>().FirstOrDefault(ft.IsInstanceOfType);
-                if (above is MonoBehaviour) { f.SetValue(script, above); continue; }
+                if (above != null) { f.SetValue(script, above); continue; }
                 var holder = new GameObject(f.Name + "_holder", typeof(RectTransform));
                 holder.transform.SetParent(parent, false);
                 GameObject go = UI(f.Name.TrimStart('_'), holder.transform);
@@ -216,7 +285,25 @@ static class TCScenes
         Player.RunFrames(1);
     }
 
-    public static T Find<T>() where T : Component => UnityEngine.Object.FindObjectsOfType<T>().First();
+    // A serialized array of scene objects: three of them.
+    static Array Elements(Type type, Transform parent, string name)
+    {
+        bool objects = type == typeof(GameObject) || (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract);
+        Array a = Array.CreateInstance(type, objects && parent != null ? 3 : 0);
+        for (int i = 0; i < a.Length; i++)
+        {
+            GameObject go = UI(name.TrimStart('_') + i, parent);
+            a.SetValue(type == typeof(GameObject) ? go : (go.GetComponents<Component>().FirstOrDefault(type.IsInstanceOfType) ?? go.AddComponent(type)), i);
+        }
+        return a;
+    }
+
+    public static T Find<T>() where T : Component
+    {
+        T found = UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault();
+        Assert.True(found != null, typeof(T) + " not found\n" + Log);
+        return found;
+    }
 
     // Frames until the condition holds; the AI thinks on its own thread.
     public static void RunUntil(Func<bool> done, int frames = 600)
@@ -352,6 +439,62 @@ public class TCTests
         Assert.Equal(2, Game.GetHistory().Count);
         Assert.False(PlayerPrefs.HasKey("SaveGameAI"));
         PlayFirstMove(2);
+        TCScenes.AssertNoException();
+    }
+
+    // The map's beginner level 1 (one capture wins), from the menu down to the end of the level; a level already
+    // played is first selected on the map, then played.
+    static TCSceneGame PlayTacticLevelOne(int taps = 1)
+    {
+        TCScenes.Load("TCMenu");
+        TCScenes.Find<TCSelectDifficulty>().SelectBeginner();
+        Player.RunFrames(2);
+        TCMapSetup map = TCScenes.Find<TCSelectDifficulty>().Beginner.GetComponent<TCMapSetup>();
+        map.AddMapSnapPoint();
+        Player.RunFrames(1);
+        TCSelectLevel level = map._Button[0].GetComponent<TCSelectLevel>();
+        Assert.Equal(1, level._LevelID);
+        for (int i = 0; i < taps; i++) level.OnSelected();
+        Player.RunFrames(2);
+        TCSceneGame scene = TCScenes.Find<TCSceneGame>();
+        Assert.True(scene._CanvasTacticDialog.enabled);
+        scene.HidePopup(scene._CanvasTacticDialog);
+        scene._CanvasTacticDialog.GetComponent<TCStartGameButton>().DoStartGame();
+        WaitStart();
+        TCScenes.Tap(58);
+        TCScenes.Tap(44);
+        Player.RunSeconds(3f);
+        return scene;
+    }
+
+    [Fact]
+    public void ATacticLevelRecordsItsStarsAndPaysItsStampsOnce()
+    {
+        TCScenes.Boot();
+        PlayerPrefs.SetInt("Point", 0);
+        TCSceneGame scene = PlayTacticLevelOne();
+        Assert.True(scene._CanvasTacticEndComplete.enabled, TCScenes.Exceptions());
+        Assert.Equal(3, TCHelper.GetLevelStar(1));
+        Assert.Equal(1, PlayerPrefs.GetInt("Point"));
+        Assert.Equal(2, Game.GetLevelStatus(1));
+        Assert.Equal(1, Game.GetLevelStatus(2));
+        Assert.Equal(2, PlayerPrefs.GetInt("TacticCurrentLevel"));
+        Assert.Equal(0, PlayerPrefs.GetInt("MakOwn_baby"));
+
+        PlayTacticLevelOne(2);
+        Assert.Equal(1, PlayerPrefs.GetInt("Point"));
+        Assert.Equal(1, Game.GetLevelStatus(2));
+        TCScenes.AssertNoException();
+    }
+
+    [Fact]
+    public void FinishingTheFirstSetOfTacticsGivesItsSkin()
+    {
+        TCScenes.Boot();
+        PlayerPrefs.SetString("TacticNewLevelStatus", "1" + new string('2', 19));
+        TCSceneGame scene = PlayTacticLevelOne();
+        Assert.True(scene._CanvasRecieveMak.enabled, TCScenes.Exceptions());
+        Assert.Equal(1, PlayerPrefs.GetInt("MakOwn_baby"));
         TCScenes.AssertNoException();
     }
 }
