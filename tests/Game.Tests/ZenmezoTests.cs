@@ -257,12 +257,13 @@ public class ZenmezoTests
         main.SetActive(true);
     }
 
-    static ZenmezoServer LoginToLobby(string name)
+    static ZenmezoServer LoginToLobby(string name, Action<ZenmezoServer> before = null)
     {
         Fresh("ZENMEZOLogin");
         var server = new ZenmezoServer(0);
         server.Start();
         ZENMEZOGame.GetInstance().GetServerConfig(0).Port = server.Port;   // the local entry, on a free port
+        if (before != null) before(server);
         SceneManager.sceneBuilder = scene => { if (scene == "ZENMEZOLobby") BuildLobby(); };
         ZENMEZOGame game = ZENMEZOGame.GetInstance();
         game.ServerSelect = 0;
@@ -446,5 +447,137 @@ public class ZenmezoTests
             Assert.NotNull(ui.transform.Find("_RankParent/rank1"));
         }
         finally { server.Stop(); }
+    }
+
+    // a second player, on a bare socket speaking the packets Packet.cs sends
+    static System.Net.Sockets.TcpClient SocketLogin(ZenmezoServer server, string id)
+    {
+        var tcp = new System.Net.Sockets.TcpClient("127.0.0.1", server.Port);
+        PacketWriter pw = new PacketWriter(0);
+        pw.WriteUInt8(1);
+        foreach (string v in new[] { "gt", null, id, "token", id, "", "" }) pw.WriteString(v);
+        pw.WriteUInt8(0);
+        foreach (string v in new[] { "1.0", "", null, "device-" + id }) pw.WriteString(v);
+        tcp.GetStream().Write(pw.ToFrame());
+        var buffer = new List<byte>();
+        byte[] chunk = new byte[4096];
+        for (PacketReader pr = null; pr == null || pr.PacketId != 16; )   // SC_USER_DATA
+        {
+            while ((pr = PacketReader.ReadFrame(buffer)) == null)
+                buffer.AddRange(chunk.Take(tcp.GetStream().Read(chunk, 0, chunk.Length)));
+        }
+        return tcp;
+    }
+
+    [Fact]
+    public void AThemeBoughtWithChipsInTheShopIsEquippedFromTheInventory()
+    {
+        ZenmezoServer server = LoginToLobby("shopper");
+        try
+        {
+            ZENMEZOSceneLobby lobby = Lobby();
+            lobby.ButtonEnable = true;
+            GameObject shopPrefab = Prefab("ZENMEZO/Prefabs/CanvasShop");
+            GameObject content = Path(shopPrefab, "Background/Rect/Content");
+            MHOUIShop shop = shopPrefab.AddComponent<MHOUIShop>();
+            Set(shop, "_ProductPrefab", Child(content, "product", typeof(RectTransform)));
+            Set(shop, "_FreeChipPrefab", Child(content, "free", typeof(RectTransform)));
+            Set(shop, "_FBInvitePrefab", Child(content, "invite", typeof(RectTransform)));
+            Wire(shop);
+            MHOUIProduct productPrefab = Wire(Get<GameObject>(shop, "_ProductPrefab").AddComponent<MHOUIProduct>());
+            Get<GameObject>(productPrefab, "_Price").AddComponent<Text>();
+
+            ZENMEZOUser user = ZENMEZOGame.GetInstance().GetUser();
+            int chip = user.Data.Chip, items = user.Data.Inv.Count;
+            lobby.ShopChip();
+            Player.RunSeconds(1f);
+            GameObject.Find("UIShop").GetComponent<MHOUIShop>().SetShopMode((int)MHOUIShop.ShopMode.MODE_MAK);
+            Player.RunFrames(1);
+            Transform list = GameObject.Find("UIShop/Background/Rect/Content").transform;
+            ZENMEZOShop.ShopData theme = ZENMEZOGame.GetInstance().GetShopData()[2][0];
+            Assert.True(theme.Chip > 0 && theme.Chip <= chip);
+            list.GetChild(3).GetComponent<MHOUIProduct>().Purchase();
+            Player.RunFrames(1);
+            GameObject.Find("CanvasDialog").GetComponent<MHOUIDialog>().OkButton();
+            RunUntil(() => user.Data.Chip == chip - theme.Chip && user.Data.Inv.Count > items);
+            Player.RunFrames(2);
+            Assert.Equal((chip - theme.Chip).ToString("n0"), Get<Text>(lobby, "_UserChip").text);
+            GameObject.Find("UIShop").GetComponent<MHOUIShop>().Close();
+
+            GameObject invPrefab = Prefab("ZENMEZO/Prefabs/CanvasInventory");
+            MHOUIInventory inv = invPrefab.AddComponent<MHOUIInventory>();
+            Set(inv, "_RoomPerPage", 6);
+            GameObject slots = Child(invPrefab, "List", typeof(RectTransform));
+            for (int i = 0; i < 6; i++)
+            {
+                MHOUIInventoryChild item = Wire(Child(slots, "item" + i, typeof(Image)).AddComponent<MHOUIInventoryChild>());
+                Path(Get<Text>(item, "_Desc").gameObject, "Icon", typeof(Image));
+                Button buy = Get<Button>(item, "_Button");
+                buy.gameObject.AddComponent<Image>();
+                Path(buy.gameObject, "Text", typeof(Text));
+            }
+            Set(inv, "_InvParent", slots);
+            Set(inv, "_PageChild", Child(Child(invPrefab, "Pages", typeof(RectTransform)), "page", typeof(Image)));
+            Wire(inv);
+            foreach (Button tab in Get<Button[]>(inv, "_TabList")) Path(tab.gameObject, "selected");
+
+            lobby.OpenInventoryButton();
+            Player.RunFrames(2);
+            MHOUIInventoryChild owned = GameObject.Find("UIInventory/List/item0").GetComponent<MHOUIInventoryChild>();
+            Assert.Equal(1, Get<int>(owned, "_Type"));
+            owned.PressButton();
+            RunUntil(() => user.Data.Equ.Any(e => e.ItemID == theme.ItemID));
+            Player.RunFrames(2);
+            Assert.Equal(2, Get<int>(owned, "_Type"));
+        }
+        finally { server.Stop(); }
+    }
+
+    [Fact]
+    public void AnotherPlayersInfoOpensFromTheRankingAndOffersFriendship()
+    {
+        System.Net.Sockets.TcpClient rival = null;
+        ZenmezoServer server = LoginToLobby("viewer", srv => rival = SocketLogin(srv, "rival"));
+        try
+        {
+            ZENMEZOSceneLobby lobby = Lobby();
+            lobby.ButtonEnable = true;
+            GameObject infoPrefab = Prefab("ZENMEZO/Prefabs/CanvasPlayerInfo");
+            infoPrefab.AddComponent<Canvas>();
+            MHOUIPlayerInfo info = infoPrefab.AddComponent<MHOUIPlayerInfo>();
+            GameObject historyRow = Child(Child(infoPrefab, "History", typeof(GridLayoutGroup)), "row", typeof(Image));
+            Wire(historyRow.AddComponent<MHOUIHistoryChild>());
+            Set(info, "_HistoryChild", historyRow);
+            foreach (string f in new[] { "_ResetStatsButton", "_ResetOppoStatsButton" })
+                Set(info, f, Child(Child(infoPrefab, f + "Row", typeof(RectTransform)), f, typeof(Button)).GetComponent<Button>());
+            Set(info, "_EnergyTime", Child(Child(infoPrefab, "Energy", typeof(RectTransform)), "_EnergyTime", typeof(Text)).GetComponent<Text>());
+            Wire(info);
+            GameObject ui = Get<GameObject>(lobby, "_UIRanking");
+            RunUntil(() =>
+            {
+                if (!ui.activeSelf) lobby.RequestRankingButton();
+                Player.RunFrames(5);
+                return GameObject.Find("CanvasMain/_UIRanking/_RankParent") != null
+                    && Enumerable.Range(0, ui.transform.Find("_RankParent").childCount).Any(i =>
+                        ui.transform.Find("_RankParent").GetChild(i).Find("Name").GetComponent<Text>().text.StartsWith("rival"));
+            });
+            Transform list = ui.transform.Find("_RankParent");
+            Transform row = Enumerable.Range(0, list.childCount).Select(i => list.GetChild(i))
+                .First(r => r.Find("Name").GetComponent<Text>().text.StartsWith("rival"));
+            row.GetComponent<Button>().onClick.Invoke();
+            GameObject canvas = null;
+            RunUntil(() => (canvas = GameObject.Find("CanvasPlayerInfo")) != null
+                && canvas.GetComponent<MHOUIPlayerInfo>().transform.Find("_Name").GetComponent<Text>().text.StartsWith("rival"));
+
+            ZENMEZOUser user = ZENMEZOGame.GetInstance().GetUser();
+            user.Data.FriendMax = 10;
+            canvas.GetComponent<MHOUIPlayerInfo>().AddFriend();
+            MHOUIFriend friends = Popup<MHOUIFriend>("ZENMEZO/Prefabs/CanvasFriend");
+            lobby.FriendButton();
+            Player.RunFrames(2);
+            Assert.NotNull(GameObject.Find("UIFriend"));
+            Assert.Empty(user.Friend.GetFriends());
+        }
+        finally { rival.Close(); server.Stop(); }
     }
 }
