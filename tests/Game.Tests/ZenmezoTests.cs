@@ -269,6 +269,7 @@ public class ZenmezoTests
         game.ServerSelect = 0;
         game.AlreadyShowNews = true;
         game.RoomListed = -1;   // as the login scene starts
+        game.MonthlyRankingLoadTime = game.MonthlyTopChipLoadTime = -1;   // a new process has no ranking yet
         game.Id = name;
         game.Pwd = "token-" + name;
         game.FirstName = name;
