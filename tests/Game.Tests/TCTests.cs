@@ -31,6 +31,9 @@ static class TCScenes
         Global.GetInstance().GameSelected = Global.ActiveGame.TC;
         SceneManager.sceneBuilder = Build;
         new GameObject("EventSystem").AddComponent<EventSystem>();
+        var init = new GameObject("TCFacebook");
+        init.AddComponent<TCFacebookListener>();
+        UnityEngine.Object.DontDestroyOnLoad(init);
         Prefab("TC/Prefabs/StepAnimation", typeof(Animator));
         foreach (TCMakEntry mak in MakDB._DB)
             if (mak.Theme.GetComponent<TCMakTheme>() == null) mak.Theme.AddComponent<TCMakTheme>();
@@ -160,12 +163,30 @@ static class TCScenes
         Fill(difficulty, select.transform, 1);
         Fill(select.AddComponent<TCSwapBoardsESC>(), select.transform, 1);
         Fill(UI("Options_mode", root.transform).AddComponent<TCNewStageNotification>(), root.transform, 1);
+        var shop = UI("Display", UI("ScrollRect", UI("BuyChecker", root.transform).transform).transform);
+        UnityEngine.Object.DestroyImmediate(shop.transform.GetChild(0).gameObject);
+        shop.AddComponent<HorizontalLayoutGroup>();
+        shop.AddComponent<ToggleGroup>();
+        var display = shop.AddComponent<TCPurchaseCheckerDisplay>();
+        display._Prefab = CheckerPrefab();
+        Fill(display, shop.transform.parent, 1);
         root.SetActive(true);
     }
 
     // A serialized private field, as the scene file sets it.
     public static void Set(object script, string field, object value) =>
         script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(script, value);
+
+    // A skin of the shop: its toggle, pictures, name, price and status.
+    static GameObject CheckerPrefab()
+    {
+        GameObject item = Resources.Load<GameObject>("TCTests/checker");
+        if (item.GetComponent<TCCheckerPurchaseInit>() != null) return item;
+        item.AddComponent<RectTransform>();
+        item.AddComponent<Toggle>();
+        Fill(item.AddComponent<TCCheckerPurchaseInit>(), item.transform, 2);
+        return item;
+    }
 
     static RectTransform MapPrefab()
     {
@@ -181,16 +202,23 @@ static class TCScenes
         return (RectTransform)map.transform;
     }
 
+    // CanvasEditMode with the 64 "tileEdit" tiles, each with its number.
     static void BuildEditMode()
     {
-        var root = Root("CanvasEditMode");
+        var root = new GameObject("CanvasEditMode");
         root.SetActive(false);
+        root.AddComponent<Canvas>();
+        var edit = root.AddComponent<TCEditModeScenes>();
+        Fill(edit, root.transform, 0);
+        UI("Mak", edit._SwichMakBlack.transform);
+        UI("Mak", edit._SwichMakWhite.transform);
+        GameObject board = edit._BoardEdit;
         for (int i = 0; i < 64; i++)
         {
-            var tile = UI("tileEdit" + i, root.transform);
-            Fill(tile.AddComponent<TCTileEditScript>(), tile.transform, 1);
+            var tile = UI("tileEdit" + i, board.transform);
+            UI("Number", tile.transform);
+            tile.AddComponent<TCTileEditScript>();
         }
-        Fill(root.AddComponent<TCEditModeScenes>(), root.transform, 0);
         root.SetActive(true);
     }
 
@@ -241,6 +269,8 @@ static class TCScenes
         { "_BtnTactic", new[] { typeof(TCCursorHandler) } },
         { "_CanvasConfirmBuyMak", new[] { typeof(TCConfirmBuyMak) } },
         { "_SelectedEnable", new[] { typeof(TCSelectedAnimHandler), typeof(TCSelectedSpriteHandler), typeof(TCCursorHandler) } },
+        { "_ScrollRectSnap", new[] { typeof(ScrollRect) } },
+        { "_BoardEdit", new[] { typeof(GridLayoutGroup) } },
         { "_CanvasTacticDialog", new[] { typeof(TCStartGameButton) } },
         { "_CanvasContinue", new[] { typeof(TCPopupSelected) } },
         { "_CanvasStampNotEnough", new[] { typeof(TCPopupSelected) } },
@@ -268,7 +298,8 @@ static class TCScenes
                 holder.transform.SetParent(parent, false);
                 GameObject go = UI(f.Name.TrimStart('_'), holder.transform);
                 if (Scripts.TryGetValue(f.Name, out Type[] scripts))
-                    foreach (Type st in scripts) Fill((MonoBehaviour)go.AddComponent(st), go.transform, depth + 1);
+                    foreach (Type st in scripts)
+                        if (go.AddComponent(st) is MonoBehaviour added && st.Assembly == script.GetType().Assembly) Fill(added, go.transform, depth + 1);
                 if (ft == typeof(GameObject)) { f.SetValue(script, go); continue; }
                 Component c = go.GetComponents<Component>().FirstOrDefault(ft.IsInstanceOfType) ?? go.AddComponent(ft);
                 if (c is Canvas canvas) canvas.enabled = false;
@@ -495,6 +526,105 @@ public class TCTests
         TCSceneGame scene = PlayTacticLevelOne();
         Assert.True(scene._CanvasRecieveMak.enabled, TCScenes.Exceptions());
         Assert.Equal(1, PlayerPrefs.GetInt("MakOwn_baby"));
+        TCScenes.AssertNoException();
+    }
+
+    static void TapEdit(int pos)
+    {
+        GameObject.Find("tileEdit" + pos).GetComponent<TCTileEditScript>().OnPointerClick(new PointerEventData(EventSystem.current));
+        Player.RunFrames(1);
+    }
+
+    [Fact]
+    public void AnEditedPatternStartsAsAGame()
+    {
+        TCScenes.Boot();
+        TCScenes.Load("TCMenu");
+        TCScenes.Find<TCSceneMenu>().ContinuePlayer();
+        WaitStart();
+        TCScenes.Find<TCSceneGame>().LoadSceneEditMode(1);
+        Player.RunFrames(2);
+        TCEditModeScenes edit = TCScenes.Find<TCEditModeScenes>();
+        edit.SetEndTutorialMode();
+
+        edit.ClickSwitchMakP1();
+        TapEdit(58);
+        TapEdit(60);
+        TapEdit(60);
+        edit.ClickSwitchMakP2();
+        TapEdit(51);
+        edit.ClickNewEditGame();
+        Assert.True(edit._CanvasSelectside.enabled);
+        edit.SelectTurnStartBlack();
+        edit.NewEditGame();
+        WaitStart();
+
+        string pattern = new string(' ', 51) + "w      b B   |B|";
+        Assert.Equal(pattern, TCDataEditBoard.GetInstance().BoardEditPattern);
+        Assert.Equal(pattern, Game.current_board.Save());
+        Assert.Equal(Board.BLACK, Game.current_board.GetColor());
+        PlayFirstMove(1);
+        Assert.True(TCScenes.Find<TCBoardScript>().GetEndGame());
+        TCScenes.AssertNoException();
+    }
+
+    [Fact]
+    public void SkinsAreBoughtWithStampsAndOnlyForSale()
+    {
+        TCScenes.Boot();
+        PlayerPrefs.SetInt("Point", 1000);
+        TCScenes.Load("TCMenu");
+        TCSceneMenu menu = TCScenes.Find<TCSceneMenu>();
+        TCPurchaseCheckerDisplay shop = TCScenes.Find<TCPurchaseCheckerDisplay>();
+        Assert.Equal(MakDB.Count, shop._Checker.Count);
+        TCConfirmBuyMak confirm = menu._CanvasConfirmBuyMak.GetComponent<TCConfirmBuyMak>();
+
+        TCCheckerPurchaseInit wood = shop.GetMak(1);
+        wood.GetComponent<Toggle>().isOn = true;
+        wood.OnValueChange();
+        Assert.True(menu._CanvasConfirmBuyMak.enabled);
+        Assert.Equal("300", confirm._Price.text);
+        confirm.BuyMak();
+        Assert.Equal(700, PlayerPrefs.GetInt("Point"));
+        Assert.Equal(1, PlayerPrefs.GetInt("MakOwn_wood"));
+        Assert.Equal(1, PlayerPrefs.GetInt("MakTheme"));
+        Assert.Equal(TCLangDB.Text("makActive"), wood._StatusObj.GetComponent<Text>().text);
+
+        TCCheckerPurchaseInit jade = shop.GetMak(3);
+        jade.GetComponent<Toggle>().isOn = true;
+        jade.OnValueChange();
+        confirm.BuyMak();
+        Assert.True(menu._CanvasStampNotEnough.enabled);
+        Assert.Equal(700, PlayerPrefs.GetInt("Point"));
+        Assert.Equal(0, PlayerPrefs.GetInt("MakOwn_jade"));
+
+        TCCheckerPurchaseInit baby = shop.GetMak(8);
+        Assert.Equal(TCLangDB.Text("cordition"), baby._StatusObj.GetComponent<Text>().text);
+        baby.GetComponent<Toggle>().isOn = true;
+        baby.OnValueChange();
+        confirm.BuyMak();
+        Assert.Equal(0, PlayerPrefs.GetInt("MakOwn_baby"));
+        Assert.Equal(1, PlayerPrefs.GetInt("MakTheme"));
+
+        PlayerPrefs.SetInt("MakOwn_baby", 1);
+        shop.CheckAllMakStatus();
+        Assert.Equal(TCLangDB.Text("owned"), baby._StatusObj.GetComponent<Text>().text);
+        TCScenes.AssertNoException();
+    }
+
+    [Fact]
+    public void StampsAreNotSoldWhileBillingIsNotReady()
+    {
+        TCScenes.Boot();
+        PlayerPrefs.SetInt("Point", 10);
+        TCScenes.Load("TCMenu");
+        var pack = new GameObject("Pack").AddComponent<TCBuyStampInit>();
+        TCScenes.Fill(pack, pack.transform, 1);
+        pack.Init(0, "stamp_1", "10 stamps", "$1");
+        pack.BuyStamp();
+        Player.RunFrames(2);
+        Assert.Equal(10, PlayerPrefs.GetInt("Point"));
+        Assert.False(TCGame.GetInstance().BuyStamp);
         TCScenes.AssertNoException();
     }
 }
