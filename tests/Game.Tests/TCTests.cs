@@ -230,6 +230,8 @@ static class TCScenes
         tile.AddComponent<Image>();
         tile.AddComponent<Button>();
         var ts = tile.AddComponent<TCTileScript>();
+        UI("Number", tile.transform);
+        tile.AddComponent<TCShowNumber>();
         ts._SelectFilter = UI("SelectFilter", tile.transform);
         ts._SelectFilter.SetActive(false);
         return tile;
@@ -625,6 +627,91 @@ public class TCTests
         Player.RunFrames(2);
         Assert.Equal(10, PlayerPrefs.GetInt("Point"));
         Assert.False(TCGame.GetInstance().BuyStamp);
+        TCScenes.AssertNoException();
+    }
+
+    // A toggle of the settings popup (on by default) with the scripts it carries; a touch switches it and reaches every script.
+    static GameObject SettingToggle(string pref, params Type[] scripts)
+    {
+        GameObject go = TCScenes.UI(pref, TCScenes.Find<TCSceneGame>()._CanvasSettings.transform);
+        go.AddComponent<Toggle>();
+        var setting = go.AddComponent<TCToggleSetting>();
+        setting._PlayerPrefsName = pref;
+        setting._On = true;
+        foreach (Type t in scripts) go.AddComponent(t);
+        Player.RunFrames(1);
+        return go;
+    }
+
+    static void Switch(GameObject toggle)
+    {
+        Toggle t = toggle.GetComponent<Toggle>();
+        t.isOn = !t.isOn;
+        foreach (IPointerClickHandler h in toggle.GetComponents<IPointerClickHandler>()) h.OnPointerClick(new PointerEventData(EventSystem.current));
+    }
+
+    [Fact]
+    public void SettingsApplyAndPersist()
+    {
+        TCBoardScript board = StartMatch(0);
+        GameObject number = SettingToggle("ShowNumber", typeof(TCShowNumberSettings));
+        number.GetComponent<TCShowNumberSettings>()._Board = board.gameObject;
+        GameObject music = SettingToggle("Music", typeof(TCSoundSetting));
+        GameObject animation = SettingToggle("Animation", typeof(TCShowAnimationSetting));
+        animation.GetComponent<TCShowAnimationSetting>()._EffectController = Global.GetInstance().GetEffectController();
+        Assert.True(number.GetComponent<Toggle>().isOn);
+
+        Switch(number);
+        Switch(music);
+        Switch(animation);
+        Assert.Equal(0, PlayerPrefs.GetInt("ShowNumber"));
+        Assert.False(GameObject.Find("tile0").transform.Find("Number").gameObject.activeSelf);
+        Assert.Equal(0, PlayerPrefs.GetInt("Music"));
+        Assert.False(TCGame.GetInstance().GetSoundManager().IsMusicVolumnOn());
+        Assert.Equal(0, PlayerPrefs.GetInt("Animation"));
+
+        PlayerPrefs.Save();
+        SceneManager.LoadScene("TCGame");
+        Player.RunFrames(2);
+        Assert.False(GameObject.Find("tile0").transform.Find("Number").gameObject.activeSelf);
+        TCScenes.AssertNoException();
+    }
+
+    [Fact]
+    public void TheLanguageChangesTheShownTexts()
+    {
+        TCScenes.Boot();
+        PlayerPrefs.SetString("CurrentLang", "th");
+        TCLangDB.ChangeLang("th");
+        TCScenes.Load("TCMenu");
+        TCSceneMenu menu = TCScenes.Find<TCSceneMenu>();
+        Text status = TCScenes.Find<TCPurchaseCheckerDisplay>().GetMak(0)._StatusObj.GetComponent<Text>();
+        Assert.Equal(TCLangDB.Text("makActive"), status.text);
+        string thai = status.text;
+
+        menu.OnShowUILanguage(menu._CanvasLanguage);
+        Assert.True(menu._CanvasLanguage.enabled);
+        menu.ChangeLang("en");
+        menu.OnHideUILanguage(menu._CanvasLanguage);
+        Assert.Equal("en", PlayerPrefs.GetString("CurrentLang"));
+        Assert.Equal("en", TCLangDB.GetCurrentLang());
+        Assert.NotEqual(thai, status.text);
+        Assert.Equal(TCLangDB.Text("makActive"), status.text);
+        Assert.False(menu._CanvasLanguage.enabled);
+        TCScenes.AssertNoException();
+    }
+
+    [Fact]
+    public void TheAITalksWhenThePlayerIsSlowAndStopsTalking()
+    {
+        StartMatch(0);
+        TCAITalk talk = TCScenes.Find<TCAITalk>();
+        Player.RunSeconds(21f);
+        Assert.True(talk._AIImg.gameObject.activeSelf);
+        Assert.Equal(TCLangDB.Text("baby_bored"), talk._AITalk.text);
+        Player.RunSeconds(3f);
+        Assert.False(talk._AIImg.gameObject.activeSelf);
+        Assert.False(talk._AITalk.transform.parent.gameObject.activeSelf);
         TCScenes.AssertNoException();
     }
 }

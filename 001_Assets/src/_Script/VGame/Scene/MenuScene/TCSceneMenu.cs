@@ -1087,6 +1087,11 @@ public class TCSceneMenu : MonoBehaviour
         TCHelper.BroadcastAll("BCOnRestore");
     }
 
+    public void ChangeLang(string lang)
+    {
+        TCLangDB.ChangeLang(lang);
+    }
+
     private void SetHideUILanguage(Canvas canvas)
     {
         if(this._CanExitMod)
