@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Reflection;
 using Xunit;
 
 public class NetFramingTests
@@ -38,5 +39,119 @@ public class NetFramingTests
         pr2.VerifyReadEnd();
         Assert.Empty(buffer);
         Assert.Null(PacketReader.ReadFrame(buffer));
+    }
+}
+
+// The game's own client (ZENMEZOGame, Remote, Packet, GameNetwork) against the server stand-in on loopback,
+// at the code's "local" entry 127.0.0.1.
+[Collection("Engine")]
+public class NetJobTests
+{
+    // frames until the condition holds; the server answers on its own threads, so each frame gives it a moment
+    static void Until(System.Func<bool> condition, int frames = 600)
+    {
+        for (int i = 0; i < frames && !condition(); i++)
+        {
+            System.Threading.Thread.Sleep(2);
+            UnityEngine.Player.RunFrames(1);
+        }
+        Assert.True(condition());
+    }
+
+    // what the prefab would have filled: each empty serialized reference gets a child object carrying it
+    static void Wire(UnityEngine.Component component)
+    {
+        for (System.Type t = component.GetType(); t != typeof(UnityEngine.MonoBehaviour); t = t.BaseType)
+        {
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                if (f.GetCustomAttribute<UnityEngine.SerializeField>() == null && !f.IsPublic) continue;
+                var child = new UnityEngine.GameObject(f.Name, typeof(UnityEngine.RectTransform));
+                child.transform.SetParent(component.transform, false);
+                if (f.FieldType == typeof(UnityEngine.GameObject)) f.SetValue(component, child);
+                else if (typeof(UnityEngine.Component).IsAssignableFrom(f.FieldType)) f.SetValue(component, child.AddComponent(f.FieldType));
+            }
+        }
+    }
+
+    static ZenmezoServer Begin()
+    {
+        UnityEngine.Player.Reset();
+        UnityEngine.PlayerPrefs.DeleteAll();
+        UnityEngine.SceneManagement.SceneManager.sceneBuilder = null;
+        Wire(UnityEngine.Resources.Load<UnityEngine.GameObject>("ZENMEZO/Prefabs/CanvasNotifyMsg").AddComponent<MHOUINotifyMsg>());
+        GameNetwork.GetInstance().ClearRemote();
+        foreach (string key in new[] { "ZENMEZOLobby", "ZENMEZOGame", "GameMove", "Anim", "ZENMEZOLobbyReverse" })
+        {
+            Pending.Call(key, new object());
+        }
+        UnityEngine.PlayerPrefs.SetInt("SeverSelect", 0);
+        ZENMEZOGame.GetInstance().ServerSelect = 0;
+        ZenmezoServer server = new ZenmezoServer(0);
+        server.Start();
+        ZENMEZOGame.GetInstance().GetServerConfig(0).Port = server.Port;   // the local entry, on a free port
+        return server;
+    }
+
+    static ZENMEZOGame Login(string id)
+    {
+        ZENMEZOGame game = ZENMEZOGame.GetInstance();
+        game.Id = id;
+        game.DoLogin("gt");
+        Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "ZENMEZOLobby" && game.GetUser() != null);
+        return game;
+    }
+
+    [Fact]
+    public void GuestLoginReachesTheLobbyWithTheUsersData()
+    {
+        ZenmezoServer server = Begin();
+        try
+        {
+            ZENMEZOGame game = Login("guest-net");
+            Assert.True(GameNetwork.GetInstance().GetRemote<IRemote>().Connected());
+            ZENMEZOUser.UserEntry data = game.GetUser().Data;
+            Assert.Equal("gt", data.LoginType);
+            Assert.True(data.UserID > 0);
+            // both room lists wait for the lobby, which replays them as its Start does
+            Until(() => Pending.HasKey("ZENMEZOLobby"));
+            Pending.Call("ZENMEZOLobby", GameNetwork.GetInstance().GetRemote<IRemote>());
+            Assert.NotNull(game.Rooms[0]);
+            Assert.NotNull(game.Rooms[1]);
+        }
+        finally
+        {
+            GameNetwork.GetInstance().ClearRemote();
+            server.Stop();
+        }
+    }
+
+    [Fact]
+    public void ADroppedConnectionIsNoticedAndTheClientReconnects()
+    {
+        ZenmezoServer server = Begin();
+        try
+        {
+            ZENMEZOGame game = Login("drop-net");
+            ZENMEZOUser user = game.GetUser();
+            IRemote first = GameNetwork.GetInstance().GetRemote<IRemote>();
+            Pending.Call("ZENMEZOLobby", first);
+            ZENMEZORoom.RoomData_[] rooms = game.Rooms[0];
+
+            // the server goes down and comes back on the same port, the client's socket is cut
+            server.Stop();
+            server.Start();
+            Until(() => !first.Connected());
+            Until(() => GameNetwork.GetInstance().GetRemote<IRemote>() != null && GameNetwork.GetInstance().GetRemote<IRemote>() != first);
+            // logged in again: the user's data and the room lists come anew
+            Until(() => game.GetUser() != user && game.Rooms[0] != rooms);
+            Assert.True(GameNetwork.GetInstance().GetRemote<IRemote>().Connected());
+            Assert.Equal(user.Data.UserID, game.GetUser().Data.UserID);
+        }
+        finally
+        {
+            GameNetwork.GetInstance().ClearRemote();
+            server.Stop();
+        }
     }
 }
