@@ -714,4 +714,28 @@ public class TCTests
         Assert.False(talk._AITalk.transform.parent.gameObject.activeSelf);
         TCScenes.AssertNoException();
     }
+
+    [Fact]
+    public void AStoryOpponentCanBePicked()
+    {
+        StartMatch(101);
+        Assert.Equal(101, Game.SelectedAIData.ID);
+        Assert.Equal(TCLangDB.Text("noon"), Game.P2.Name);
+        TCScenes.AssertNoException();
+    }
+
+    [Fact]
+    public void ProgressOnTheOldMapIsPaidInStampsOnce()
+    {
+        TCScenes.Boot();
+        PlayerPrefs.SetString("TacticLevelStatus", "2221");
+        PlayerPrefs.SetInt("Point", 5);
+        TCScenes.Load("TCMenu");
+        Assert.Equal(8, PlayerPrefs.GetInt("Point"));
+        Assert.False(PlayerPrefs.HasKey("TacticLevelStatus"));
+        Assert.Equal(1, PlayerPrefs.GetInt("FirstInitializedNewVersion"));
+        TCScenes.Load("TCMenu");
+        Assert.Equal(8, PlayerPrefs.GetInt("Point"));
+        TCScenes.AssertNoException();
+    }
 }
