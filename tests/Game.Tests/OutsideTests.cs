@@ -54,6 +54,16 @@ public class OutsideTests
 
     static byte[] Text(string s) => System.Text.Encoding.UTF8.GetBytes(s);
 
+    // The notice is loaded once per run: later scenes would show this test's popup again.
+    static void ForgetNotice()
+    {
+        foreach (string field in new[] { "_IsReady", "_Show", "_Data", "_RequestCount", "_RequestComplete" })
+        {
+            var f = typeof(NoticeManager).GetField(field, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
+            f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+        }
+    }
+
     [Fact]
     public void NewsPopupReadsTheJsonPointerThenTheYamlAndShowsItsPages()
     {
@@ -79,6 +89,7 @@ public class OutsideTests
             { "/notice/2026/promo.png", Png },
         };
         using var site = new LoopbackSite(files);
+        ForgetNotice();
 
         NoticeManager.Setup(site.Url);
         NoticeManager.Show();
@@ -115,6 +126,7 @@ public class OutsideTests
         second.Find("button0").GetComponent<Button>().onClick.Invoke();
         Player.RunFrames(2);
         Assert.Null(GameObject.Find("UINotice"));
+        ForgetNotice();
     }
 
     [Fact]
