@@ -89,24 +89,20 @@ static class TCScenes
         if (GameObject.Find("EventSystem") == null) new GameObject("EventSystem").AddComponent<EventSystem>();
     }
 
-    public static GameObject Root(string name, params Type[] scripts)
+    // A scene's root canvas, inactive until the whole scene is built.
+    static GameObject Root(string name)
     {
         var root = new GameObject(name);
         root.SetActive(false);
         root.AddComponent<Canvas>();
         root.GetComponent<RectTransform>().sizeDelta = new Vector2(720, 1280);
-        foreach (Type t in scripts) Fill((MonoBehaviour)root.AddComponent(t), root.transform, 0);
-        root.SetActive(true);
         return root;
     }
 
     // Canvas / Game / Table / {Board, Mak}: the board and the maks find the scene three and four levels up.
     static void BuildGame()
     {
-        var root = new GameObject("Canvas");
-        root.SetActive(false);
-        root.AddComponent<Canvas>();
-        root.GetComponent<RectTransform>().sizeDelta = new Vector2(720, 1280);
+        var root = Root("Canvas");
         var table = UI("Table", UI("Game", root.transform).transform);
         var board = UI("Board", table.transform);
         board.AddComponent<GridLayoutGroup>();
@@ -133,8 +129,8 @@ static class TCScenes
     // group of five level buttons; "Options_mode" counts the new stages.
     static void BuildMenu()
     {
-        GameObject root = Root("CanvasMain", typeof(TCSceneMenu));
-        root.SetActive(false);
+        GameObject root = Root("CanvasMain");
+        Fill(root.AddComponent<TCSceneMenu>(), root.transform, 0);
         var select = UI("TacticSelectLevel", root.transform);
         var option = UI("LevelOption", select.transform);
         UI("Left", option.transform);
@@ -205,9 +201,7 @@ static class TCScenes
     // CanvasEditMode with the 64 "tileEdit" tiles, each with its number.
     static void BuildEditMode()
     {
-        var root = new GameObject("CanvasEditMode");
-        root.SetActive(false);
-        root.AddComponent<Canvas>();
+        var root = Root("CanvasEditMode");
         var edit = root.AddComponent<TCEditModeScenes>();
         Fill(edit, root.transform, 0);
         UI("Mak", edit._SwichMakBlack.transform);
