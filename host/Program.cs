@@ -13,7 +13,7 @@ public static class Program
     public static readonly Dictionary<string, string[][]> Scenes = new Dictionary<string, string[][]>
     {
         { "TCGameSelect", new[] { new[] { "Canvas", "SceneGameSelect" } } },
-        { "TCInit", new[] { new[] { "TCFacebook", "TCGameInit" }, new[] { "main_bgm", "TCBGM", "UnityEngine.AudioSource" } } },
+        { "TCInit", new[] { new[] { "TCFacebook", "TCGameInit", "TCFacebookListener" }, new[] { "main_bgm", "TCBGM", "UnityEngine.AudioSource" } } },
         { "TCFacebook", new[] { new[] { "Canvas", "TCSceneFacebook" } } },
         { "TCMenu", new[] { new[] { "CanvasMain", "TCSceneMenu" } } },
         { "TCMenuLandscape", new[] { new[] { "CanvasMain", "TCSceneMenu" } } },
@@ -78,6 +78,9 @@ public static class Program
             }
             made.Add(go);
         }
+        // The TC music object holds a clip for each sound; no art ships, so each is a blank placeholder.
+        TCBGM bgm = made[made.Count - 1].GetComponent<TCBGM>();
+        if (bgm != null) bgm._Sound = Enumerable.Range(0, (int)TCSoundManager.SoundType.MAX).Select(i => Resources.Load<AudioClip>("Sound/" + (TCSoundManager.SoundType)i)).ToArray();
         foreach (GameObject go in made) go.SetActive(true);
     }
 
