@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using Xunit;
 
@@ -50,12 +51,14 @@ public class NetJobTests
     // frames until the condition holds; the server answers on its own threads, so each frame gives it a moment
     static void Until(System.Func<bool> condition, int frames = 600)
     {
-        for (int i = 0; i < frames && !condition(); i++)
+        bool done = condition();
+        for (int i = 0; i < frames && !done; i++)
         {
             System.Threading.Thread.Sleep(2);
             UnityEngine.Player.RunFrames(1);
+            done = condition();
         }
-        Assert.True(condition());
+        Assert.True(done);
     }
 
     // what the prefab would have filled: each empty serialized reference gets a child object carrying it
@@ -150,6 +153,104 @@ public class NetJobTests
         }
         finally
         {
+            GameNetwork.GetInstance().ClearRemote();
+            server.Stop();
+        }
+    }
+
+    // a second player on a bare socket, sending the packets Packet.cs sends; it reads only what has arrived,
+    // so the frames of the game's own client keep running while it waits
+    class WireClient
+    {
+        readonly System.Net.Sockets.TcpClient _Tcp;
+        readonly List<byte> _Buffer = new List<byte>();
+        readonly List<PacketReader> _Received = new List<PacketReader>();
+
+        public WireClient(int port, string id)
+        {
+            _Tcp = new System.Net.Sockets.TcpClient("127.0.0.1", port);
+            PacketWriter pw = new PacketWriter(0);   // CS_LOGIN
+            pw.WriteUInt8(1);
+            foreach (string v in new[] { "gt", null, id, "token", id, "", "" }) pw.WriteString(v);
+            pw.WriteUInt8(0);
+            foreach (string v in new[] { "1.0", "", null, "device-" + id }) pw.WriteString(v);
+            _Tcp.GetStream().Write(pw.ToFrame());
+        }
+
+        public void Send(int id, params int[] u8)
+        {
+            PacketWriter pw = new PacketWriter(id);
+            foreach (int v in u8) pw.WriteUInt8(v);
+            Send(pw);
+        }
+
+        public void Send(PacketWriter pw)
+        {
+            _Tcp.GetStream().Write(pw.ToFrame());
+        }
+
+        // CS_USER_JOIN_ROOM: a listed room, no password, any colour, accepting the spectator's fee or not
+        public void Join(int slot, int accept)
+        {
+            PacketWriter pw = new PacketWriter(19);
+            pw.WriteUInt32(slot + 1);
+            pw.WriteString("");
+            foreach (int v in new[] { 0, accept, 0 }) pw.WriteUInt8(v);
+            Send(pw);
+        }
+
+        // the first packet with this id received so far (and drops those before it), or null
+        public PacketReader Take(int id)
+        {
+            byte[] chunk = new byte[8192];
+            while (_Tcp.Available > 0)
+            {
+                int n = _Tcp.GetStream().Read(chunk, 0, chunk.Length);
+                for (int i = 0; i < n; i++) _Buffer.Add(chunk[i]);
+            }
+            for (PacketReader pr; (pr = PacketReader.ReadFrame(_Buffer)) != null; ) _Received.Add(pr);
+            int at = _Received.FindIndex(pr => pr.PacketId == id);
+            if (at < 0) return null;
+            PacketReader found = _Received[at];
+            _Received.RemoveRange(0, at + 1);
+            return found;
+        }
+
+        public void Close()
+        {
+            _Tcp.Close();
+        }
+    }
+
+    [Fact]
+    public void ASpectatorCountReachesTheRoomListWithoutTouchingTheRounds()
+    {
+        ZenmezoServer server = Begin();
+        var players = new List<WireClient>();
+        try
+        {
+            ZENMEZOGame game = Login("lobby-net");
+            Pending.Call("ZENMEZOLobby", GameNetwork.GetInstance().GetRemote<IRemote>());
+            foreach (string id in new[] { "owner-net", "guest-net", "watcher-net" }) players.Add(new WireClient(server.Port, id));
+
+            PacketWriter create = new PacketWriter(20);   // CS_USER_CREATE_ROOM: any slot, first options, spectators open
+            create.WriteInt32(0);
+            foreach (int v in new[] { 1, 1, 1, 1, 1, 1, 1, 0 }) create.WriteUInt8(v);
+            create.WriteString("");
+            create.WriteUInt8(0);
+            players[0].Send(create);
+            int slot = -1;
+            Until(() => (slot = System.Array.FindIndex(game.Rooms[0], r => r != null)) >= 0);
+            int rounds = game.Rooms[0][slot].round;
+            players[1].Join(slot, 0);
+            players[2].Join(slot, 1);
+
+            Until(() => game.Rooms[0][slot].spect == 1);
+            Assert.Equal(rounds, game.Rooms[0][slot].round);
+        }
+        finally
+        {
+            foreach (WireClient c in players) c.Close();
             GameNetwork.GetInstance().ClearRemote();
             server.Stop();
         }
