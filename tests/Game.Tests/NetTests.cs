@@ -255,4 +255,20 @@ public class NetJobTests
             server.Stop();
         }
     }
+
+    [Fact]
+    public void AServerThatCannotBeReachedEndsTheLoginWithADialog()
+    {
+        ZenmezoServer server = Begin();
+        server.Stop();
+        Wire(UnityEngine.Resources.Load<UnityEngine.GameObject>("ZENMEZO/Prefabs/CanvasDialog").AddComponent<MHOUIDialog>());
+        UnityEngine.SceneManagement.SceneManager.LoadScene("ZENMEZOLogin");
+        UnityEngine.Player.RunFrames(1);
+
+        ZENMEZOGame.GetInstance().Id = "nobody-net";
+        ZENMEZOGame.GetInstance().DoLogin("gt");
+        UnityEngine.Player.RunFrames(2);
+        Assert.Null(GameNetwork.GetInstance().GetRemote<IRemote>());
+        Assert.Equal("ไม่สามารถเชื่อมต่อกับเซิร์ฟเวอร์ได้", UnityEngine.GameObject.Find("CanvasDialog/_Text").GetComponent<UnityEngine.UI.Text>().text);
+    }
 }
