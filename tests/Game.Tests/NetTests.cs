@@ -48,13 +48,14 @@ public class NetFramingTests
 [Collection("Engine")]
 public class NetJobTests
 {
-    // frames until the condition holds; the server answers on its own threads, so each frame gives it a moment
-    static void Until(System.Func<bool> condition, int frames = 600)
+    // frames until the condition holds (at most 10 s); the server answers on its own threads, so each frame gives it a moment
+    static void Until(System.Func<bool> condition)
     {
+        var clock = System.Diagnostics.Stopwatch.StartNew();
         bool done = condition();
-        for (int i = 0; i < frames && !done; i++)
+        while (!done && clock.Elapsed.TotalSeconds < 10)
         {
-            System.Threading.Thread.Sleep(2);
+            System.Threading.Thread.Sleep(5);
             UnityEngine.Player.RunFrames(1);
             done = condition();
         }
@@ -243,6 +244,7 @@ public class NetJobTests
             Until(() => (slot = System.Array.FindIndex(game.Rooms[0], r => r != null)) >= 0);
             int rounds = game.Rooms[0][slot].round;
             players[1].Join(slot, 0);
+            Until(() => players[1].Take(18) != null);   // SC_USER_ENTER_ROOM: the room is full
             players[2].Join(slot, 1);
 
             Until(() => game.Rooms[0][slot].spect == 1);

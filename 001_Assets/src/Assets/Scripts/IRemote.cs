@@ -37,7 +37,6 @@ public abstract class IRemote
         thread.Start();
 
         Packet().Connected();
-        yield return null;
     }
 
     public bool Connected()
