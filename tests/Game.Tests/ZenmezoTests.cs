@@ -117,8 +117,8 @@ public class ZenmezoTests
         return c != null ? c : Wire(prefab.AddComponent<T>());
     }
 
-    // CanvasMain(ZENMEZOSceneGame)/Shake/Screen1/{Board, Mak}, with the tile and piece prefabs the board lays out
-    static ZENMEZOSceneGame BuildGameScene(out ZENMEZOBoardScript board)
+    // the tile and piece prefabs the board lays out, and the animations it plays
+    static GameObject BoardPrefabs()
     {
         GameObject tile = Prefab("test/tile");
         if (tile.GetComponent<ZENMEZOTileScript>() == null)
@@ -143,23 +143,69 @@ public class ZenmezoTests
             fade.AddComponent<Animator>();
             Child(fade, "Image", typeof(Image));
         }
+        return tile;
+    }
 
+    // CanvasMain(ZENMEZOSceneGame)/Shake/Screen1/{Board, Mak}, the game scene's script left off
+    static ZENMEZOSceneGame BuildGameScene(out ZENMEZOBoardScript board)
+    {
         var main = new GameObject("CanvasMain", typeof(RectTransform));
         ZENMEZOSceneGame scene = main.AddComponent<ZENMEZOSceneGame>();
         scene.enabled = false;
+        BoardInto(main, scene);
+        board = Get<GameObject>(scene, "_Board").GetComponent<ZENMEZOBoardScript>();
+        Set(scene, "_BtnFullTableSwitch", Child(main, "BtnFullTable", typeof(Button)).GetComponent<Button>());
+        return scene;
+    }
+
+    static void BoardInto(GameObject main, ZENMEZOSceneGame scene)
+    {
         GameObject screen = Child(Child(main, "Shake", typeof(RectTransform)), "Screen1", typeof(RectTransform));
         GameObject boardObj = Child(screen, "Board", typeof(GridLayoutGroup));
         GameObject makParent = Child(screen, "Mak", typeof(RectTransform));
-        board = boardObj.AddComponent<ZENMEZOBoardScript>();
+        ZENMEZOBoardScript board = boardObj.AddComponent<ZENMEZOBoardScript>();
         boardObj.AddComponent<ZENMEZOGameAI>();
-        board._BlackTile = tile;
-        board._WhiteTile = tile;
+        board._BlackTile = BoardPrefabs();
+        board._WhiteTile = BoardPrefabs();
         board._MakTile = Prefab("test/mak");
         board._MakParent = makParent;
         board.SetPixel(80);
         Set(scene, "_Board", boardObj);
-        Set(scene, "_BtnFullTableSwitch", Child(main, "BtnFullTable", typeof(Button)).GetComponent<Button>());
-        return scene;
+        Set(scene, "_Mak", makParent);
+    }
+
+    // the ZENMEZOGame scene: CanvasMain with the game script, the board, the two player panels and the popups it opens
+    static void BuildGame()
+    {
+        var main = new GameObject("CanvasMain", typeof(RectTransform));
+        main.SetActive(false);
+        ZENMEZOSceneGame scene = main.AddComponent<ZENMEZOSceneGame>();
+        BoardInto(main, scene);
+        GameObject players = Child(main, "Players", typeof(RectTransform));
+        foreach (string side in new[] { "_Self", "_Opponent" })
+        {
+            GameObject panel = Child(players, side, typeof(RectTransform));
+            ZENMEZOPlayerLayout layout = Wire(panel.AddComponent<ZENMEZOPlayerLayout>());
+            Text clock = Get<Text>(layout, "_DisplayTime");
+            clock.gameObject.AddComponent<Animator>();
+            ZENMEZOTimer timer = clock.gameObject.AddComponent<ZENMEZOTimer>();
+            Set(timer, "_Time", clock);
+            Set(timer, "_Self", side == "_Self");
+            Wire(timer);
+            Wire(Get<GameObject>(layout, "_EffectTimeAdd").AddComponent<MHOUITimeAddEffect>());
+            Wire(Get<GameObject>(layout, "_EffectStackCombo").AddComponent<MHOUIStackComboAddEffect>());
+            Path(panel, "Board/Time");
+            Set(scene, side, panel);
+        }
+        Set(scene, "_EventSystem", new GameObject("EventSystem").AddComponent<EventSystem>());
+        Wire(scene);
+        Get<Button>(scene, "_BtnFullTableSwitch").gameObject.AddComponent<Image>();
+        Get<GameObject>(scene, "_BtnOpponentStats").AddComponent<Button>();
+        Get<Button>(scene, "_BtnCapture").gameObject.AddComponent<ZENMEZOCaptureScreen>();
+        Wire(Get<Canvas>(scene, "_CanvasEndRound").gameObject.AddComponent<MHOUIEndRound>());
+        Wire(Get<Canvas>(scene, "_CanvasEndgame").gameObject.AddComponent<MHOUIEndGame>());
+        Popup<MHOUIWaitStart>("ZENMEZO/Prefabs/CanvasWaitStart");
+        main.SetActive(true);
     }
 
     [Fact]
@@ -264,7 +310,7 @@ public class ZenmezoTests
         server.Start();
         ZENMEZOGame.GetInstance().GetServerConfig(0).Port = server.Port;   // the local entry, on a free port
         if (before != null) before(server);
-        SceneManager.sceneBuilder = scene => { if (scene == "ZENMEZOLobby") BuildLobby(); };
+        SceneManager.sceneBuilder = scene => { if (scene == "ZENMEZOLobby") BuildLobby(); else if (scene == "ZENMEZOGame") BuildGame(); };
         ZENMEZOGame game = ZENMEZOGame.GetInstance();
         game.ServerSelect = 0;
         game.AlreadyShowNews = true;
@@ -580,5 +626,61 @@ public class ZenmezoTests
             Assert.Empty(user.Friend.GetFriends());
         }
         finally { rival.Close(); server.Stop(); }
+    }
+
+    [Fact]
+    public void ATrainerMatchThroughTheServerIsPlayedWithTheDeviceAIAndResigned()
+    {
+        ZenmezoServer server = LoginToLobby("trainee", srv => srv.BotOfferSeconds = 0);
+        try
+        {
+            ZENMEZOGame game = ZENMEZOGame.GetInstance();
+            Popup<MHOUIMatching>("ZENMEZO/Prefabs/CanvasMatching");
+            ZENMEZOSceneLobby lobby = Lobby();
+            lobby.ButtonEnable = true;
+            lobby.StartMatchingButton();
+            // no one else is looking: the offer of a trainer, accepted
+            RunUntil(() => GameObject.Find("CanvasDialog") != null);
+            GameObject.Find("CanvasDialog").GetComponent<MHOUIDialog>().OkButton();
+            Player.RunFrames(2);
+            GameObject.Find("CanvasDialog").GetComponent<MHOUIDialog>().OkButton();
+            RunUntil(() => SceneManager.GetActiveScene().name == "ZENMEZOGame" && game.IsPlayWithAI());
+            ZENMEZOBoardScript board = GameObject.Find("CanvasMain").GetComponent<ZENMEZOSceneGame>().Board.GetComponent<ZENMEZOBoardScript>();
+            RunUntil(() => board.GameStart);
+            // a few moves each; the trainer's come from the on-device AI through the server
+            var rand = new System.Random(3);
+            int moves = 0;
+            while (moves < 6)
+            {
+                RunUntil(() => game.IsMyTurn() && game.current_board.GetColor() == ZENMEZOBoard.BLACK);
+
+                Player.RunSeconds(1.5f);
+                int last = game.GetLastMoveStep();
+                ZENMEZOMove move = last != 0 ? game.current_board.GetJump(last, true)[0]
+                    : game.current_board.GetAllMove()[rand.Next(game.current_board.GetAllMove().Count)];
+                board.Click(1, move.Src);
+                board.Click(2, move.Middle != null ? move.Middle[0] : move.Dst);
+                Player.RunSeconds(1.5f);
+                moves++;
+            }
+            // the player resigns the match; the end screens, then back to the lobby
+            ZENMEZOSceneGame sg = GameObject.Find("CanvasMain").GetComponent<ZENMEZOSceneGame>();
+            RunUntil(() => game.IsMyTurn() && game.current_board.GetColor() == ZENMEZOBoard.BLACK);
+            Player.RunSeconds(1.5f);
+            Assert.True(game.GetMoveHistory().Count >= 12);
+            sg.ConcedeAllButton();
+            Player.RunFrames(1);
+            GameObject.Find("CanvasDialog").GetComponent<MHOUIDialog>().OkButton();
+            RunUntil(() => game.IsGameEnding);
+            Player.RunFrames(5);
+            sg.OpenGameEndMatch();   // the end-of-round animation's event
+            Assert.True(Get<Canvas>(sg, "_CanvasEndgame").gameObject.activeSelf);
+            sg.LeaveRoom();
+            RunUntil(() => SceneManager.GetActiveScene().name == "ZENMEZOLobby" && GameObject.Find("CanvasMain") != null
+                && GameObject.Find("CanvasMain").GetComponent<ZENMEZOSceneLobby>() != null);
+            Player.RunFrames(5);
+            Assert.Equal(1, game.GetUser().Data.GameLose);
+        }
+        finally { server.Stop(); }
     }
 }
