@@ -327,6 +327,14 @@ public class ZenmezoTests
         return server;
     }
 
+    // what a test leaves in the app's singletons does not reach the next one
+    static void End(ZenmezoServer server)
+    {
+        GameNetwork.GetInstance().ClearRemote();
+        ZENMEZOGame.GetInstance().Rooms = null;
+        server.Stop();
+    }
+
     static ZENMEZOSceneLobby Lobby()
     {
         return GameObject.Find("CanvasMain").GetComponent<ZENMEZOSceneLobby>();
@@ -351,7 +359,7 @@ public class ZenmezoTests
             Assert.Null(GameObject.Find("CanvasNewbieQuestion"));
             Assert.NotNull(GameObject.Find("CanvasTutorial/lobby/BtnUI/BtnPlay"));
         }
-        finally { server.Stop(); }
+        finally { End(server); }
     }
 
     [Fact]
@@ -465,7 +473,7 @@ public class ZenmezoTests
             Player.RunFrames(2);
             Assert.Null(GameObject.Find("UIQuest").transform.Find("_QuestParent/quest61"));
         }
-        finally { server.Stop(); }
+        finally { End(server); }
     }
 
     [Fact]
@@ -493,7 +501,7 @@ public class ZenmezoTests
             RunUntil(() => ui.activeSelf);
             Assert.NotNull(ui.transform.Find("_RankParent/rank1"));
         }
-        finally { server.Stop(); }
+        finally { End(server); }
     }
 
     // a second player, on a bare socket speaking the packets Packet.cs sends
@@ -577,7 +585,7 @@ public class ZenmezoTests
             Player.RunFrames(2);
             Assert.Equal(2, Get<int>(owned, "_Type"));
         }
-        finally { server.Stop(); }
+        finally { End(server); }
     }
 
     [Fact]
@@ -625,7 +633,7 @@ public class ZenmezoTests
             Assert.NotNull(GameObject.Find("UIFriend"));
             Assert.Empty(user.Friend.GetFriends());
         }
-        finally { rival.Close(); server.Stop(); }
+        finally { rival.Close(); End(server); }
     }
 
     [Fact]
@@ -681,6 +689,6 @@ public class ZenmezoTests
             Player.RunFrames(5);
             Assert.Equal(1, game.GetUser().Data.GameLose);
         }
-        finally { server.Stop(); }
+        finally { End(server); }
     }
 }
