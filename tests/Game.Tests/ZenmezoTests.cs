@@ -194,6 +194,8 @@ public class ZenmezoTests
             Wire(timer);
             Wire(Get<GameObject>(layout, "_EffectTimeAdd").AddComponent<MHOUITimeAddEffect>());
             Wire(Get<GameObject>(layout, "_EffectStackCombo").AddComponent<MHOUIStackComboAddEffect>());
+            Wire(Get<GameObject>(layout, "_EffectExp").AddComponent<MHOUIExpEffect>());
+            Path(Get<GameObject>(layout, "_EffectBubble"), "Emotion", typeof(Image));
             Path(panel, "Board/Time");
             Set(scene, side, panel);
         }
@@ -690,5 +692,62 @@ public class ZenmezoTests
             Assert.Equal(1, game.GetUser().Data.GameLose);
         }
         finally { End(server); }
+    }
+
+    static void Send(System.Net.Sockets.TcpClient tcp, int id, params int[] u8)
+    {
+        PacketWriter pw = new PacketWriter(id);
+        foreach (int v in u8) pw.WriteUInt8(v);
+        tcp.GetStream().Write(pw.ToFrame());
+    }
+
+    // the server's record of every user, as its own test would set it
+    static void SetLevel(ZenmezoServer server, int level)
+    {
+        var users = (System.Collections.IDictionary)typeof(ZenmezoServer).GetField("_Users", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(server);
+        foreach (object u in users.Values) u.GetType().GetField("Level").SetValue(u, level);
+    }
+
+    [Fact]
+    public void ASianBetIsChosenMatchedAndPaidOutToTheWinner()
+    {
+        System.Net.Sockets.TcpClient rival = null;
+        ZenmezoServer server = LoginToLobby("bettor", srv => rival = SocketLogin(srv, "rival-sian"));
+        try
+        {
+            SetLevel(server, 4);
+            ZENMEZOGame game = ZENMEZOGame.GetInstance();
+            ZENMEZOUser user = game.GetUser();
+            Assert.Equal(new List<int> { 500, 1000, 5000, 10000, 50000 }, game.SianBetData);
+            Popup<MHOUIMatching>("ZENMEZO/Prefabs/CanvasMatching");
+            MHOUISianBet sian = Popup<MHOUISianBet>("ZENMEZO/Prefabs/CanvasSianBet");
+            GameObject list = Get<GameObject>(sian, "_SianBetScrollRectSnap");
+            list.AddComponent<ScrollRect>();
+            ZENMEZOSianBetScrollRectSnap snap = list.AddComponent<ZENMEZOSianBetScrollRectSnap>();
+            GameObject content = Child(list, "Content", typeof(RectTransform));
+            Set(snap, "_Content", content);
+            Path(Child(content, "bet", typeof(Button)), "Text", typeof(Text));
+
+            ZENMEZOSceneLobby lobby = Lobby();
+            lobby.ButtonEnable = true;
+            lobby.SianModeButton();
+            Player.RunFrames(1);
+            Transform bets = GameObject.Find("CanvasSianBet").transform.Find("_SianBetScrollRectSnap/Content");
+            Assert.Equal(5, bets.childCount);
+            Assert.Equal("1,000", bets.Find("bet1/Text").GetComponent<Text>().text);
+            Assert.False(bets.Find("bet3").GetComponent<Button>().interactable);   // 10,000 is more than the 5,000 chips held
+            bets.Find("bet1").GetComponent<Button>().onClick.Invoke();
+
+            Send(rival, 57, 2);   // the rival looks for a 1,000 chip game too
+            Player.RunFrames(1);
+            GameObject.Find("CanvasSianBet").GetComponent<MHOUISianBet>().OkButton();
+            RunUntil(() => user.Data.Chip == 4000);   // the stake is taken
+            RunUntil(() => SceneManager.GetActiveScene().name == "ZENMEZOGame" && GameObject.Find("CanvasMain") != null
+                && GameObject.Find("CanvasMain").GetComponent<ZENMEZOSceneGame>().Board.GetComponent<ZENMEZOBoardScript>().GameStart);
+            Send(rival, 88);   // the rival gives up the match
+            RunUntil(() => user.Data.Chip == 6000);   // both stakes to the winner
+            Assert.True(game.IsGameEnding);
+        }
+        finally { rival.Close(); End(server); }
     }
 }
