@@ -273,4 +273,96 @@ public class NetJobTests
         Assert.Null(GameNetwork.GetInstance().GetRemote<IRemote>());
         Assert.Equal("ไม่สามารถเชื่อมต่อกับเซิร์ฟเวอร์ได้", UnityEngine.GameObject.Find("CanvasDialog/_Text").GetComponent<UnityEngine.UI.Text>().text);
     }
+
+    // the game's scenes as ZenmezoTests builds them (the lobby, the game scene with its board and panels)
+    static object Scenes(string method, params object[] args)
+    {
+        return typeof(ZenmezoTests).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, args);
+    }
+
+    [Fact]
+    public void TwoPlayersMeetInTheLadderPlayMovesEachWayChatAndTheResignEndsTheMatch()
+    {
+        WireClient rival = null;
+        PacketReader pr = null;
+        ZenmezoServer server = (ZenmezoServer)Scenes("LoginToLobby", "host-net", (System.Action<ZenmezoServer>)(srv =>
+        {
+            rival = new WireClient(srv.Port, "rival-net");
+            rival.Send(22);   // CS_USER_START_MATCHING_LADDER: the rival waits in the ladder
+        }));
+        try
+        {
+            ZENMEZOGame game = ZENMEZOGame.GetInstance();
+            Until(() => rival.Take(240) != null);   // SC_LADDER_START_MATCHING
+            typeof(ZenmezoTests).GetMethod("Popup", BindingFlags.NonPublic | BindingFlags.Static).MakeGenericMethod(typeof(MHOUIMatching))
+                .Invoke(null, new object[] { "ZENMEZO/Prefabs/CanvasMatching" });
+            ZENMEZOSceneLobby lobby = UnityEngine.GameObject.Find("CanvasMain").GetComponent<ZENMEZOSceneLobby>();
+            lobby.ButtonEnable = true;
+            lobby.StartMatchingButton();
+            Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "ZENMEZOGame"
+                && UnityEngine.GameObject.Find("CanvasMain") != null && UnityEngine.GameObject.Find("CanvasMain").GetComponent<ZENMEZOSceneGame>() != null);
+            ZENMEZOSceneGame sg = UnityEngine.GameObject.Find("CanvasMain").GetComponent<ZENMEZOSceneGame>();
+            ZENMEZOBoardScript board = sg.Board.GetComponent<ZENMEZOBoardScript>();
+            Until(() => board.GameStart);
+            int rival_seat = 1 - game.Seat;
+
+            // two moves each way: the client's through its board, the rival's relayed to the client's board
+            var history = new List<checker.ZENMEZOMove>();
+            for (int ply = 0; ply < 4; ply++)
+            {
+                int mover = game.Turn;
+                checker.ZENMEZOMove move = checker.ZENMEZOBoard.LoadFromHistory(history, checker.ZENMEZOBoard.BLACK).GetAllMove()[0];
+                if (game.IsMyTurn())
+                {
+                    UnityEngine.Player.RunSeconds(1.5f);
+                    board.Click(1, move.Src);
+                    board.Click(2, move.Dst);
+                    Until(() => (pr = rival.Take(85)) != null);   // SC_GAME_MAK_MOVE
+                    Assert.Equal(new[] { move.Src, move.Dst }, new[] { pr.ReadUInt8() - 1, pr.ReadUInt8() - 1 });
+                }
+                else
+                {
+                    Assert.Equal(rival_seat, game.Turn);
+                    rival.Send(80, move.Src + 1, move.Dst + 1, rival_seat + 1);   // CS_PLAYER_MOVE
+                    Until(() => game.GetMoveHistory().Count == ply + 1 && rival.Take(85) != null);   // the server echoes the move to both
+                    Assert.True(game.GetMoveHistory()[ply].Equals(move));
+                }
+                history.Add(move);
+                Until(() => game.Turn != mover);
+            }
+            Assert.Equal(checker.ZENMEZOBoard.LoadFromHistory(history, checker.ZENMEZOBoard.BLACK).ToString(), game.current_board.ToString());
+
+            // the opponent's stats: the rival's ladder points (1000 for a new player), no game between them yet
+            var stats = (UnityEngine.GameObject)typeof(ZENMEZOSceneGame).GetField("_OpponentStats", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(sg);
+            foreach (string data in new[] { "P1Data", "P2Data" })
+            {
+                var row = new UnityEngine.GameObject(data, typeof(UnityEngine.RectTransform));
+                row.transform.SetParent(stats.transform, false);
+                new UnityEngine.GameObject("Image", typeof(UnityEngine.UI.Image)).transform.SetParent(row.transform, false);
+                foreach (string f in new[] { "elo", "chip", "play", "win", "draw", "lose" })
+                    new UnityEngine.GameObject(f, typeof(UnityEngine.UI.Text)).transform.SetParent(row.transform, false);
+            }
+            sg.RequestOppoStats();
+            Until(() => stats.transform.Find("P1Data/elo").GetComponent<UnityEngine.UI.Text>().text != "-");
+            Assert.Equal(new[] { "1000", "0", "0" }, new[] { "elo", "win", "play" }.Select(f => stats.transform.Find("P1Data/" + f).GetComponent<UnityEngine.UI.Text>().text));
+
+            // chat: the emotions reach the other player
+            sg.SendEmotion(1);
+            Until(() => (pr = rival.Take(208)) != null);   // SC_SHOW_EMOTION
+            Assert.Equal(new[] { game.Seat + 1, 1 }, new[] { pr.ReadUInt8(), pr.ReadUInt8() });
+            rival.Send(256, 2);   // CS_SHOW_EMOTION
+            Until(() => sg.IsShowingEmotion(false));
+
+            // the rival resigns the match: the client has won
+            int win = game.GetUser().Data.GameWin;
+            rival.Send(88);   // CS_REQUEST_GIVE_UP_MATCH
+            Until(() => game.IsGameEnding && game.GetUser().Data.GameWin == win + 1);
+        }
+        finally
+        {
+            rival.Close();
+            GameNetwork.GetInstance().ClearRemote();
+            server.Stop();
+        }
+    }
 }
