@@ -274,6 +274,52 @@ public class NetJobTests
         Assert.Equal("ไม่สามารถเชื่อมต่อกับเซิร์ฟเวอร์ได้", UnityEngine.GameObject.Find("CanvasDialog/_Text").GetComponent<UnityEngine.UI.Text>().text);
     }
 
+    [Fact]
+    public void AServerThatStopsAnsweringThePingsIsLeftForANewConnection()
+    {
+        Begin().Stop();
+        // a server that sets the keep-alive (a ping a second, unstable after one unanswered, gone after two), then falls silent
+        var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        listener.Start();
+        ZENMEZOGame.GetInstance().GetServerConfig(0).Port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+        try
+        {
+            ZENMEZOGame.GetInstance().Id = "silent-net";
+            ZENMEZOGame.GetInstance().DoLogin("gt");
+            System.Net.Sockets.TcpClient first = listener.AcceptTcpClient();
+            PacketWriter config = new PacketWriter(9);   // SC_PING_CONFIG
+            config.WriteUInt16(1);
+            config.WriteUInt16(1);
+            config.WriteInt16(2);
+            first.GetStream().Write(config.ToFrame());
+            IRemote remote = null;
+            Until(() => (remote = GameNetwork.GetInstance().GetRemote<IRemote>()) != null && GameNetwork.GetInstance().GetPing().GetSignalStrange() == 1f);
+
+            UnityEngine.Player.RunSeconds(2.5f);
+            Assert.Equal(0f, GameNetwork.GetInstance().GetPing().GetSignalStrange());
+            Assert.False(listener.Pending());
+            var sent = new List<byte>();
+            var ids = new List<int>();
+            Until(() =>
+            {
+                byte[] chunk = new byte[4096];
+                while (first.Available > 0) sent.AddRange(chunk.Take(first.GetStream().Read(chunk, 0, chunk.Length)));
+                for (PacketReader frame; (frame = PacketReader.ReadFrame(sent)) != null; ) ids.Add(frame.PacketId);
+                return ids.Count == 3;
+            });
+            Assert.Equal(new[] { 0, 1, 1 }, ids);   // CS_LOGIN, then two CS_PING_TIME
+            UnityEngine.Player.RunSeconds(1f);
+            // the third ping finds the line gone: the client connects again
+            Until(() => listener.Pending() && GameNetwork.GetInstance().GetRemote<IRemote>() != remote);
+            first.Close();
+        }
+        finally
+        {
+            GameNetwork.GetInstance().ClearRemote();
+            listener.Stop();
+        }
+    }
+
     // the game's scenes as ZenmezoTests builds them (the lobby, the game scene with its board and panels)
     static object Scenes(string method, params object[] args)
     {
