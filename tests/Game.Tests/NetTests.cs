@@ -85,11 +85,12 @@ public class NetJobTests
         UnityEngine.SceneManagement.SceneManager.sceneBuilder = null;
         Wire(UnityEngine.Resources.Load<UnityEngine.GameObject>("ZENMEZO/Prefabs/CanvasNotifyMsg").AddComponent<MHOUINotifyMsg>());
         GameNetwork.GetInstance().ClearRemote();
+        // calls an earlier test left waiting find no method on a bare object, and are dropped
         foreach (string key in new[] { "ZENMEZOLobby", "ZENMEZOGame", "GameMove", "Anim", "ZENMEZOLobbyReverse" })
         {
             Pending.Call(key, new object());
         }
-        UnityEngine.PlayerPrefs.SetInt("SeverSelect", 0);
+        ZENMEZOGame.GetInstance().ResetLoginData();   // as a logout leaves it
         ZENMEZOGame.GetInstance().ServerSelect = 0;
         ZenmezoServer server = new ZenmezoServer(0);
         server.Start();
@@ -115,8 +116,9 @@ public class NetJobTests
             ZENMEZOGame game = Login("guest-net");
             Assert.True(GameNetwork.GetInstance().GetRemote<IRemote>().Connected());
             ZENMEZOUser.UserEntry data = game.GetUser().Data;
-            Assert.Equal("gt", data.LoginType);
-            Assert.True(data.UserID > 0);
+            Assert.Equal(new[] { "gt", "guest-net" }, new[] { data.LoginType, data.UserName });
+            Assert.Equal("Guest" + data.UserID, data.DisplayName);
+            Assert.Equal("guest-net", UnityEngine.PlayerPrefs.GetString("LoggedInUserName"));
             // both room lists wait for the lobby, which replays them as its Start does
             Until(() => Pending.HasKey("ZENMEZOLobby"));
             Pending.Call("ZENMEZOLobby", GameNetwork.GetInstance().GetRemote<IRemote>());
