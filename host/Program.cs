@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -92,7 +93,7 @@ public static class Program
         try
         {
             if (words[0] == "load") SceneManager.LoadScene(words[1]);
-            else if (words[0] == "wait") { Player.RunSeconds(float.Parse(words[1])); return; }
+            else if (words[0] == "wait") { Wait(float.Parse(words[1])); return; }
             else Call(words[0], words.Skip(1).ToArray());
         }
         catch (Exception e)
@@ -100,6 +101,17 @@ public static class Program
             Debug.LogException(e is TargetInvocationException ? e.InnerException : e);
         }
         Player.RunFrames(1);
+    }
+
+    // As on a device, the frames of a wait take their time, so that the server's answers arrive within it.
+    static void Wait(float seconds)
+    {
+        float end = Time.time + seconds;
+        while (Time.time < end && !Player.quitRequested)
+        {
+            Player.RunFrames(1);
+            Thread.Sleep((int)(Time.deltaTime * 1000));
+        }
     }
 
     static void Call(string target, string[] args)
