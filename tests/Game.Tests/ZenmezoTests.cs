@@ -228,9 +228,11 @@ public class ZenmezoTests
 
         var rand = new System.Random(7);
         int plies = 0, botPlies = 0;
+        var clock = Stopwatch.StartNew();
         ZENMEZOBoard before = game.current_board;
         while (!board.GetEndGame() && plies < 150)
         {
+            Assert.True(clock.Elapsed.TotalSeconds < 60, "the game stalled after " + plies + " plies");
             int toMove = game.GetSeatFromColor(game.current_board.GetColor());
             if (toMove != game.Turn)
             {
@@ -639,7 +641,7 @@ public class ZenmezoTests
     }
 
     [Fact]
-    public void ATrainerMatchThroughTheServerIsPlayedWithTheDeviceAIAndResigned()
+    public void ATrainerMatchThroughTheServerIsPlayedWithTheDeviceAIResignedAndReplayedFromTheHistory()
     {
         ZenmezoServer server = LoginToLobby("trainee", srv => srv.BotOfferSeconds = 0);
         try
@@ -678,6 +680,8 @@ public class ZenmezoTests
             RunUntil(() => game.IsMyTurn() && game.current_board.GetColor() == ZENMEZOBoard.BLACK);
             Player.RunSeconds(1.5f);
             Assert.True(game.GetMoveHistory().Count >= 12);
+            ZENMEZOBoard resigned = game.current_board;
+            int played = game.GetMoveHistory().Count;
             sg.ConcedeAllButton();
             Player.RunFrames(1);
             GameObject.Find("CanvasDialog").GetComponent<MHOUIDialog>().OkButton();
@@ -690,6 +694,42 @@ public class ZenmezoTests
                 && GameObject.Find("CanvasMain").GetComponent<ZENMEZOSceneLobby>() != null);
             Player.RunFrames(5);
             Assert.Equal(1, game.GetUser().Data.GameLose);
+
+            // the match from the profile's history, replayed move by move to the position it was resigned in
+            GameObject profilePrefab = Prefab("ZENMEZO/Prefabs/CanvasProfile");
+            profilePrefab.AddComponent<Canvas>();
+            Child(profilePrefab, "BtnChangeName", typeof(Button));
+            MHOUIUserProfile profile = profilePrefab.AddComponent<MHOUIUserProfile>();
+            GameObject historyRow = Child(Child(profilePrefab, "List", typeof(GridLayoutGroup)), "row", typeof(Image));
+            Wire(historyRow.AddComponent<MHOUIHistoryChild>());
+            Set(profile, "_HistoryChild", historyRow);
+            Wire(profile);
+            GameObject historyPrefab = Prefab("ZENMEZO/Prefabs/CanvasHistory");
+            historyPrefab.AddComponent<Canvas>();
+            MHOUIHistory history = historyPrefab.AddComponent<MHOUIHistory>();
+            foreach (string column in new[] { "_NumChild", "_BlackChild", "_WhiteChild" })
+            {
+                GameObject parent = Child(historyPrefab, column + "s", typeof(GridLayoutGroup));
+                Child(parent, "head", typeof(Text));
+                Set(history, column, Child(parent, column, typeof(Text)));
+            }
+            Wire(history);
+
+            Lobby().ButtonEnable = true;
+            Lobby().ProfileButton();
+            GameObject.Find("CanvasProfile").GetComponent<MHOUIUserProfile>().HistoryButton();
+            Transform rows = null;
+            RunUntil(() => (rows = GameObject.Find("CanvasProfile/List").transform).childCount > 1);
+            rows.GetChild(1).GetComponent<MHOUIHistoryChild>().PlayButton();
+            Player.RunFrames(1);
+            GameObject.Find("CanvasDialog").GetComponent<MHOUIDialog>().OkButton();
+            RunUntil(() => SceneManager.GetActiveScene().name == "ZENMEZOGame" && ZENMEZOMatchReplay.IsWorking() && GameObject.Find("CanvasHistory") != null);
+            Player.RunFrames(30);
+            GameObject.Find("CanvasHistory").GetComponent<MHOUIHistory>().DoReplayPlay();
+            RunUntil(() => game.current_board.Equals(resigned), 30);
+            Assert.Equal(played, game.GetMoveHistory().Count);
+            GameObject.Find("CanvasMain").GetComponent<ZENMEZOSceneGame>().DoMatchReplayClose();
+            Assert.False(ZENMEZOMatchReplay.IsWorking());
         }
         finally { End(server); }
     }
