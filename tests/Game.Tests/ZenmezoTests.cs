@@ -206,7 +206,11 @@ public class ZenmezoTests
         Get<Button>(scene, "_BtnCapture").gameObject.AddComponent<ZENMEZOCaptureScreen>();
         Wire(Get<Canvas>(scene, "_CanvasEndRound").gameObject.AddComponent<MHOUIEndRound>());
         Wire(Get<Canvas>(scene, "_CanvasEndgame").gameObject.AddComponent<MHOUIEndGame>());
-        Popup<MHOUIWaitStart>("ZENMEZO/Prefabs/CanvasWaitStart");
+        GameObject waitPrefab = Prefab("ZENMEZO/Prefabs/CanvasWaitStart");
+        MHOUIWaitStart wait = waitPrefab.AddComponent<MHOUIWaitStart>();
+        Set(wait, "_TxtCountDown", Child(Child(waitPrefab, "CountDown", typeof(RectTransform)), "_TxtCountDown", typeof(Text)).GetComponent<Text>());
+        Wire(wait);
+        foreach (string b in new[] { "_ButtonStart", "_ButtonReady" }) Get<GameObject>(wait, b).AddComponent<Button>();
         main.SetActive(true);
     }
 
@@ -789,5 +793,88 @@ public class ZenmezoTests
             Assert.True(game.IsGameEnding);
         }
         finally { rival.Close(); End(server); }
+    }
+
+    [Fact]
+    public void ARoomIsCreatedWithTheOptionsChosenOnItsToggles()
+    {
+        ZenmezoServer server = LoginToLobby("host");
+        try
+        {
+            ZENMEZOGame game = ZENMEZOGame.GetInstance();
+            GameObject prefab = Prefab("ZENMEZO/Prefabs/CanvasCreateRoom");
+            MHOUICreateRoom create = prefab.AddComponent<MHOUICreateRoom>();
+            foreach (string f in new[] { "_TimeChoice", "_AdditionalTimeChoice", "_RoundChoice", "_PointChoice" })
+            {
+                GameObject choice = Child(prefab, f, typeof(ToggleGroup));
+                Set(choice.AddComponent<ZENMEZOCreateRoomOptionSetup>(), "_DefaultValue", f == "_TimeChoice" ? 1 : f == "_AdditionalTimeChoice" ? 3 : 0);
+                Path(Child(choice, "option", typeof(Toggle)), "Label", typeof(Text));
+                Set(create, f, choice);
+            }
+            GameObject colors = Child(prefab, "_ColorChoice", typeof(RectTransform));
+            for (int i = 0; i < 3; i++) Child(colors, "c" + i, typeof(Toggle), typeof(Animator));
+            Set(create, "_ColorChoice", colors);
+            Wire(create);
+            Get<GameObject>(create, "_SpectatorToggle").AddComponent<Toggle>();
+            foreach (string t in new[] { "_BlackToggle", "_WhiteToggle", "_PasswordToggle" }) Get<Toggle>(create, t).gameObject.AddComponent<Animator>();
+
+            MHOUICreateRoom.Open(-1, 0);   // the room list's create button
+            Player.RunFrames(1);
+            Transform times = GameObject.Find("UICreateRoom/_TimeChoice").transform, rounds = GameObject.Find("UICreateRoom/_RoundChoice").transform;
+            Assert.Equal(game.CreateRoomData.Time.Count, times.childCount);
+            Assert.Equal(game.CreateRoomData.Time[2] + " นาที", times.Find("option2/Label").GetComponent<Text>().text);
+            Assert.True(times.Find("option1").GetComponent<Toggle>().isOn);   // no choice made yet: the prefab's default
+            times.Find("option2").GetComponent<Toggle>().isOn = true;
+            rounds.Find("option2").GetComponent<Toggle>().isOn = true;
+            Player.RunFrames(1);
+            Assert.Equal(2, PlayerPrefs.GetInt("RoomTime"));
+            Assert.Equal(2, PlayerPrefs.GetInt("RoomRound"));
+
+            GameObject.Find("UICreateRoom").GetComponent<MHOUICreateRoom>().SendCreateRoom();
+            RunUntil(() => SceneManager.GetActiveScene().name == "ZENMEZOGame" && GameObject.Find("CanvasMain") != null
+                && GameObject.Find("CanvasMain").GetComponent<ZENMEZOSceneGame>() != null && game.P1 != null);
+            Player.RunFrames(5);
+            Text info = Get<Text>(GameObject.Find("CanvasMain").GetComponent<ZENMEZOSceneGame>(), "_RoomInfo");
+            Assert.Equal(ZENMEZOHelper.TimeText(game.CreateRoomData.Time[2] * 60, 0) + " นาที/" + game.CreateRoomData.Round[2] + " เกม", info.text);
+        }
+        finally { End(server); }
+    }
+
+    [Fact]
+    public void ARedeemCodeIsCheckedBeforeItIsSent()
+    {
+        Fresh("ZENMEZOLobby");
+        ZENMEZOGame.GetInstance().EventCode = string.Empty;
+        ZENMEZOGame.GetInstance().RewardCode = "0003387613-3278B9F1";
+        var canvas = new GameObject("CanvasRedeem", typeof(RectTransform));
+        canvas.SetActive(false);
+        MHOUIRedeem redeem = Wire(canvas.AddComponent<MHOUIRedeem>());
+        foreach (Text field in Get<Text[]>(redeem, "_TextField"))
+        {
+            GameObject input = Child(canvas, field.name + "Input", typeof(InputField));
+            field.transform.SetParent(input.transform, false);
+        }
+        canvas.SetActive(true);
+        Text[] fields = Get<Text[]>(redeem, "_TextField");
+        Button claim = Get<Button[]>(redeem, "_ClaimButton")[1];
+
+        fields[1].text = "0003387613";
+        fields[2].text = "3278B9F1";
+        redeem.Verify(1);
+        Player.RunFrames(1);
+        Assert.True(Get<GameObject[]>(redeem, "_MarkVerify")[1].activeSelf);
+        Assert.True(claim.interactable);
+
+        fields[2].text = "3278B9G1";   // not a hex digit
+        redeem.Verify(2);
+        Player.RunFrames(1);
+        Assert.False(claim.interactable);
+
+        fields[2].text = "3278B9F1";
+        redeem.Verify(2);
+        Player.RunFrames(1);
+        Assert.True(claim.interactable);
+        redeem.RewardCodeButton();
+        Assert.Equal(string.Empty, ZENMEZOGame.GetInstance().RewardCode);
     }
 }
