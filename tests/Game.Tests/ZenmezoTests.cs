@@ -279,11 +279,12 @@ public class ZenmezoTests
     {
         var main = new GameObject("CanvasMain", typeof(RectTransform));
         main.SetActive(false);
+        Path(main, "lobby", typeof(Animator));   // the lobby's first child, its animated body
         ZENMEZOSceneLobby lobby = Wire(main.AddComponent<ZENMEZOSceneLobby>());
-        Path(main, "lobby", typeof(Animator));
         Path(main, "lobby/BUI/BtnInviteFriend", typeof(Button));
         Path(main, "lobby/BtnUI/BtnPlay", typeof(Button));
         GameObject freeChip = Get<Canvas>(lobby, "_CanvasFreeChip").gameObject;
+        Path(freeChip, "Background", typeof(Animator));
         Path(freeChip, "Background/BtnInvite", typeof(Button));
         Path(freeChip, "Background/BtnShare", typeof(Button));
         foreach (string n in new[] { "energy", "free_energy", "light" }) Path(freeChip, "Background/BtnVideo/free/" + n);
@@ -876,5 +877,32 @@ public class ZenmezoTests
         Assert.True(claim.interactable);
         redeem.RewardCodeButton();
         Assert.Equal(string.Empty, ZENMEZOGame.GetInstance().RewardCode);
+    }
+
+    [Fact]
+    public void FreeEnergyOffersStayClosedWithoutAReadyAdOrAFacebookLogin()
+    {
+        ZenmezoServer server = LoginToLobby("saver");
+        try
+        {
+            ZENMEZOSceneLobby lobby = Lobby();
+            lobby.ButtonEnable = true;
+            Canvas freeChip = Get<Canvas>(lobby, "_CanvasFreeChip");
+            int energy = ZENMEZOGame.GetInstance().GetUser().Data.Energy;
+            lobby.FreeChipButton();
+            Assert.False(freeChip.gameObject.activeSelf);
+            Path(GameObject.Find("CanvasMain"), "lobby").AddComponent<ZENMEZOAnimEvent>().PlayLobbyAnim();   // the lobby's closing animation's event
+            Assert.True(freeChip.gameObject.activeSelf);
+            Assert.False(Get<Button>(lobby, "_IconVideo").interactable);
+            Assert.False(freeChip.transform.Find("Background/BtnShare").GetComponent<Button>().interactable);
+            Assert.False(freeChip.transform.Find("Background/BtnInvite").GetComponent<Button>().interactable);
+            lobby.ButtonEnable = true;
+            lobby.WatchVideoButton();
+            lobby.ShareGameButton();
+            Player.RunSeconds(1f);
+            Assert.False(ZENMEZOGame.GetInstance().IsPlayingVdoAds);
+            Assert.Equal(energy, ZENMEZOGame.GetInstance().GetUser().Data.Energy);
+        }
+        finally { End(server); }
     }
 }
