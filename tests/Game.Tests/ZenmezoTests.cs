@@ -905,4 +905,38 @@ public class ZenmezoTests
         }
         finally { End(server); }
     }
+
+    [Fact]
+    public void AnEmotionIsDraggedAlongTheShortcutBarAndOffIt()
+    {
+        Fresh("ZENMEZOGame");
+        ZENMEZOSceneGame scene = BuildGameScene(out ZENMEZOBoardScript board);
+        GameObject bar = Child(scene.gameObject, "StickersShortcut", typeof(RectTransform));
+        GameObject slots = Child(bar, "childparent", typeof(RectTransform));
+        var emo = new GameObject[4];
+        for (int i = 0; i < 4; i++)
+            emo[i] = Child(Child(slots, "slot" + i, typeof(RectTransform)), "emo", typeof(Image), typeof(Button),
+                typeof(ZENMEZODragInfo), typeof(ZENMEZOShortcutDrop), typeof(ZENMEZOShortcutDrag));
+        Set(scene, "_EmotionsShortcut", bar);
+        ZENMEZOGame.GetInstance().ShortcutPage = 0;
+        scene.UpdateShortcut(0, 12, true);
+        var pointer = new PointerEventData(null) { pointerId = 1 };
+
+        // slot 0 onto slot 2: both hold it
+        emo[0].GetComponent<ZENMEZOShortcutDrag>().OnBeginDrag(pointer);
+        emo[2].GetComponent<ZENMEZOShortcutDrop>().OnDrop(pointer);
+        emo[0].GetComponent<ZENMEZOShortcutDrag>().OnEndDrag(pointer);
+        Player.RunFrames(1);
+        Assert.Equal(12, emo[2].GetComponent<ZENMEZODragInfo>().ID);
+        Assert.Equal(12, PlayerPrefs.GetInt("EmotionsShortcutSlot2"));
+        Assert.Equal(12, emo[0].GetComponent<ZENMEZODragInfo>().ID);
+
+        // slot 0 dropped off the bar: emptied
+        emo[0].GetComponent<ZENMEZOShortcutDrag>().OnBeginDrag(pointer);
+        emo[0].GetComponent<ZENMEZOShortcutDrag>().OnEndDrag(pointer);
+        Player.RunFrames(1);
+        Assert.Equal(-1, emo[0].GetComponent<ZENMEZODragInfo>().ID);
+        Assert.Equal(0, PlayerPrefs.GetInt("EmotionsShortcutSlot0", -1));
+        Assert.Equal(12, emo[2].GetComponent<ZENMEZODragInfo>().ID);
+    }
 }

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
@@ -14,6 +15,7 @@ public class ZENMEZOShortcutDrop : MonoBehaviour, IDropHandler
     {
         int id = ZENMEZOGame.GetInstance().DragID;
         ZENMEZOGame.GetInstance().DropID = id;
+        StartCoroutine(ClearDrop());
         SetDefaultImage();
         if (id == -1)
         {
@@ -24,6 +26,13 @@ public class ZENMEZOShortcutDrop : MonoBehaviour, IDropHandler
         {
             main.GetComponent<ZENMEZOSceneGame>().UpdateShortcut(transform.parent.GetSiblingIndex(), id, true);
         }
+    }
+
+    // the drop is read by the dragged icon's end of drag, in this frame only
+    IEnumerator ClearDrop()
+    {
+        yield return new WaitForEndOfFrame();
+        ZENMEZOGame.GetInstance().DropID = -1;
     }
 
     public void SetDefaultImage()
