@@ -350,9 +350,9 @@ public class ZenmezoTests
     }
 
     [Fact]
-    public void ANewPlayerAnswersTheQuestionnaireAndTheTutorialOpens()
+    public void ANewPlayerAnswersTheQuestionnaireAndTheTutorialLeadsToAMatch()
     {
-        ZenmezoServer server = LoginToLobby("newbie");
+        ZenmezoServer server = LoginToLobby("newbie", srv => srv.BotOfferSeconds = 0);
         try
         {
             ZENMEZOUser user = ZENMEZOGame.GetInstance().GetUser();
@@ -367,6 +367,13 @@ public class ZenmezoTests
             Assert.Equal(1, user.Data.StarterAnswer);
             Assert.Null(GameObject.Find("CanvasNewbieQuestion"));
             Assert.NotNull(GameObject.Find("CanvasTutorial/lobby/BtnUI/BtnPlay"));
+
+            // the tutorial's play button starts the ladder matching
+            Popup<MHOUIMatching>("ZENMEZO/Prefabs/CanvasMatching");
+            Lobby().ButtonEnable = true;
+            GameObject.Find("CanvasTutorial/lobby/BtnUI/BtnPlay").GetComponent<Button>().onClick.Invoke();
+            Assert.NotNull(GameObject.Find("UIMatching"));
+            RunUntil(() => GameObject.Find("CanvasDialog") != null);   // no one else is looking: a trainer is offered
         }
         finally { End(server); }
     }
