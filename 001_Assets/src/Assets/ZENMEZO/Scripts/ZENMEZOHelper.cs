@@ -6,34 +6,30 @@ using checker;
 public static class ZENMEZOHelper
 {
     // popups open on the shared block
-    private static int _CanvasCount = 0;
+    private static readonly HashSet<Canvas> _Canvas = new HashSet<Canvas>();
 
     //////////////////// Popup ////////////////////
 
     public static void ClearCanvasCount()
     {
-        _CanvasCount = 0;
+        _Canvas.Clear();
     }
 
     public static void ShowPopup(Canvas canvas, GameObject block)
     {
-        if (!canvas.gameObject.activeSelf || !canvas.enabled)
-        {
-            _CanvasCount++;
-        }
+        _Canvas.Add(canvas);
         ShowBlock(block);
         canvas.gameObject.SetActive(true);
         canvas.enabled = true;
     }
 
+    // the block stays while another popup is still open on it
     public static void HidePopup(Canvas canvas, GameObject block)
     {
-        if (canvas.gameObject.activeSelf && canvas.enabled && _CanvasCount > 0)
-        {
-            _CanvasCount--;
-        }
+        _Canvas.Remove(canvas);
+        _Canvas.RemoveWhere(c => c == null || !c.gameObject.activeInHierarchy);
         canvas.gameObject.SetActive(false);
-        if (_CanvasCount == 0)
+        if (_Canvas.Count == 0)
         {
             HideBlock(block);
         }
