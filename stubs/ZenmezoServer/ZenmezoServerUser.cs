@@ -108,23 +108,7 @@ public partial class ZenmezoServer
         DropExpired(u);
         RegenEnergy(u);
         PacketWriter pw = new PacketWriter(SC_USER_DATA);
-        pw.WriteString(u.LoginType);
-        pw.WriteUInt32(u.UserID);
-        pw.WriteString(u.UserName);
-        pw.WriteString(u.DisplayName);
-        pw.WriteString(u.FirstName);
-        pw.WriteString(u.MiddleName);
-        pw.WriteString(u.LastName);
-        pw.WriteUInt32(u.Chip);
-        pw.WriteUInt32(u.Gold);
-        pw.WriteUInt8(u.Level);
-        pw.WriteUInt32(u.Exp);
-        pw.WriteUInt32(u.ExpMax);
-        pw.WriteUInt32(u.Win);
-        pw.WriteUInt32(u.Draw);
-        pw.WriteUInt32(u.Lose);
-        pw.WriteUInt32(u.Leave);
-        pw.WriteString(LadderName(u.LadderPoint));
+        WriteRecord(pw, u);
         pw.WriteUInt8(u.ChangeNameCount);
         pw.WriteUInt8(u.StarterAnswer + 1);
         pw.WriteUInt8(u.StarterQuest ? 1 : 0);
@@ -591,6 +575,25 @@ public partial class ZenmezoServer
         if (u == null) return;
         if (u != to) Progress(to, 52);
         PacketWriter pw = new PacketWriter(SC_PLAYER_INFO);
+        WriteRecord(pw, u);
+        pw.WriteUInt16(u.Energy);
+        pw.WriteUInt8(u.EnergyMax);
+        pw.WriteUInt16(u.EnergyNext == 0 ? 0 : (int)((u.EnergyNext - Now) / 1000));
+        pw.WriteUInt16(u.LadderPoint);
+        pw.WriteUInt8(u.BotIdx);
+        WriteHistory(pw, Enumerable.Reverse(u.History).Take(HISTORY_PAGE).ToList());
+        pw.WriteString(LadderName(u.LadderPoint));
+        int[] v = Versus(to, u.UserID);
+        pw.WriteUInt32(v[0]); pw.WriteUInt32(v[1]); pw.WriteUInt32(v[2]);
+        pw.WriteUInt32(u.LadderPoint);
+        pw.WriteUInt32(u.Chip);
+        pw.WriteString(u.LineUrl);
+        Send(to, pw);
+    }
+
+    // the head that the user data and the player info share
+    void WriteRecord(PacketWriter pw, User u)
+    {
         pw.WriteString(u.LoginType);
         pw.WriteUInt32(u.UserID);
         pw.WriteString(u.UserName);
@@ -608,19 +611,6 @@ public partial class ZenmezoServer
         pw.WriteUInt32(u.Lose);
         pw.WriteUInt32(u.Leave);
         pw.WriteString(LadderName(u.LadderPoint));
-        pw.WriteUInt16(u.Energy);
-        pw.WriteUInt8(u.EnergyMax);
-        pw.WriteUInt16(u.EnergyNext == 0 ? 0 : (int)((u.EnergyNext - Now) / 1000));
-        pw.WriteUInt16(u.LadderPoint);
-        pw.WriteUInt8(u.BotIdx);
-        WriteHistory(pw, Enumerable.Reverse(u.History).Take(HISTORY_PAGE).ToList());
-        pw.WriteString(LadderName(u.LadderPoint));
-        int[] v = Versus(to, u.UserID);
-        pw.WriteUInt32(v[0]); pw.WriteUInt32(v[1]); pw.WriteUInt32(v[2]);
-        pw.WriteUInt32(u.LadderPoint);
-        pw.WriteUInt32(u.Chip);
-        pw.WriteString(u.LineUrl);
-        Send(to, pw);
     }
 
     void WriteObject(PacketWriter pw, User u)
