@@ -322,28 +322,22 @@ public class NetJobTests
         }
     }
 
-    // the game's scenes as ZenmezoTests builds them (the lobby, the game scene with its board and panels)
-    static object Scenes(string method, params object[] args)
-    {
-        return typeof(ZenmezoTests).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, args);
-    }
-
     [Fact]
     public void TwoPlayersMeetInTheLadderPlayMovesEachWayChatAndTheResignEndsTheMatch()
     {
         WireClient rival = null;
         PacketReader pr = null;
-        ZenmezoServer server = (ZenmezoServer)Scenes("LoginToLobby", "host-net", (System.Action<ZenmezoServer>)(srv =>
+        // the lobby and the game scene as ZenmezoTests builds them
+        ZenmezoServer server = ZenmezoTests.LoginToLobby("host-net", srv =>
         {
             rival = new WireClient(srv.Port, "rival-net");
             rival.Send(22);   // CS_USER_START_MATCHING_LADDER: the rival waits in the ladder
-        }));
+        });
         try
         {
             ZENMEZOGame game = ZENMEZOGame.GetInstance();
             Until(() => rival.Take(240) != null);   // SC_LADDER_START_MATCHING
-            typeof(ZenmezoTests).GetMethod("Popup", BindingFlags.NonPublic | BindingFlags.Static).MakeGenericMethod(typeof(MHOUIMatching))
-                .Invoke(null, new object[] { "ZENMEZO/Prefabs/CanvasMatching" });
+            ZenmezoTests.Popup<MHOUIMatching>("ZENMEZO/Prefabs/CanvasMatching");
             ZENMEZOSceneLobby lobby = UnityEngine.GameObject.Find("CanvasMain").GetComponent<ZENMEZOSceneLobby>();
             lobby.ButtonEnable = true;
             lobby.StartMatchingButton();

@@ -110,7 +110,7 @@ public class ZenmezoTests
         Popup<MHOUISianDialog>("ZENMEZO/Prefabs/CanvasSianDialog");
     }
 
-    static T Popup<T>(string path) where T : Component
+    internal static T Popup<T>(string path) where T : Component
     {
         GameObject prefab = Prefab(path);
         T c = prefab.GetComponent<T>();
@@ -312,7 +312,7 @@ public class ZenmezoTests
         main.SetActive(true);
     }
 
-    static ZenmezoServer LoginToLobby(string name, Action<ZenmezoServer> before = null)
+    internal static ZenmezoServer LoginToLobby(string name, Action<ZenmezoServer> before = null)
     {
         Fresh("ZENMEZOLogin");
         var server = new ZenmezoServer(0);
