@@ -62,28 +62,12 @@ public class NetJobTests
         Assert.True(done);
     }
 
-    // what the prefab would have filled: each empty serialized reference gets a child object carrying it
-    static void Wire(UnityEngine.Component component)
-    {
-        for (System.Type t = component.GetType(); t != typeof(UnityEngine.MonoBehaviour); t = t.BaseType)
-        {
-            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-            {
-                if (f.GetCustomAttribute<UnityEngine.SerializeField>() == null && !f.IsPublic) continue;
-                var child = new UnityEngine.GameObject(f.Name, typeof(UnityEngine.RectTransform));
-                child.transform.SetParent(component.transform, false);
-                if (f.FieldType == typeof(UnityEngine.GameObject)) f.SetValue(component, child);
-                else if (typeof(UnityEngine.Component).IsAssignableFrom(f.FieldType)) f.SetValue(component, child.AddComponent(f.FieldType));
-            }
-        }
-    }
-
     static ZenmezoServer Begin()
     {
         UnityEngine.Player.Reset();
         UnityEngine.PlayerPrefs.DeleteAll();
         UnityEngine.SceneManagement.SceneManager.sceneBuilder = null;
-        Wire(UnityEngine.Resources.Load<UnityEngine.GameObject>("ZENMEZO/Prefabs/CanvasNotifyMsg").AddComponent<MHOUINotifyMsg>());
+        ZenmezoTests.Wire(UnityEngine.Resources.Load<UnityEngine.GameObject>("ZENMEZO/Prefabs/CanvasNotifyMsg").AddComponent<MHOUINotifyMsg>());
         GameNetwork.GetInstance().ClearRemote();
         // calls an earlier test left waiting find no method on a bare object, and are dropped
         foreach (string key in new[] { "ZENMEZOLobby", "ZENMEZOGame", "GameMove", "Anim", "ZENMEZOLobbyReverse" })
@@ -265,7 +249,7 @@ public class NetJobTests
     {
         ZenmezoServer server = Begin();
         server.Stop();
-        Wire(UnityEngine.Resources.Load<UnityEngine.GameObject>("ZENMEZO/Prefabs/CanvasDialog").AddComponent<MHOUIDialog>());
+        ZenmezoTests.Wire(UnityEngine.Resources.Load<UnityEngine.GameObject>("ZENMEZO/Prefabs/CanvasDialog").AddComponent<MHOUIDialog>());
         UnityEngine.SceneManagement.SceneManager.LoadScene("ZENMEZOLogin");
         UnityEngine.Player.RunFrames(1);
 

@@ -43,7 +43,7 @@ public class ZenmezoTests
 
 
     // what a scene or prefab would have filled: every empty serialized reference gets a child object carrying it
-    static T Wire<T>(T component) where T : Component
+    internal static T Wire<T>(T component) where T : Component
     {
         for (Type t = component.GetType(); t.Assembly != typeof(GameObject).Assembly; t = t.BaseType)
         {
