@@ -285,10 +285,10 @@ public partial class ZenmezoServer
         foreach (ZENMEZOItemEntry e in ZENMEZOItemsDB.db)
         {
             int qty = NumberIn(e.Name);
-            if (e.Type == 1 && e.SubType == 3)
-                tabs[0].Add(new Product { ItemID = e.ID, Quantity = qty, Gold = Math.Max(1, qty / 1000) });
-            else if (e.Type == 3)
+            if (e.Type == 1 && e.SubType == 3 && e.Icon.StartsWith("energy_ball"))
                 tabs[1].Add(new Product { ItemID = e.ID, Quantity = qty, Chip = qty * 300 });
+            else if (e.Type == 1 && e.SubType == 3)
+                tabs[0].Add(new Product { ItemID = e.ID, Quantity = qty, Gold = Math.Max(1, qty / 1000) });
             else if (e.Type == 2 && e.Slot == 1 && e.ID != 1001)
                 tabs[2].Add(new Product { ItemID = e.ID, Quantity = 1, Chip = 3000, Rent = 7 });
             else if (e.Type == 4)
