@@ -10,7 +10,7 @@ using UnityEngine.SceneManagement;
 
 public static class Program
 {
-    // Scene name -> its root objects, each with the scripts it carries (notes/unity.md §2).
+    // Scene name -> its root objects, each with the scripts it carries.
     public static readonly Dictionary<string, string[][]> Scenes = new Dictionary<string, string[][]>
     {
         { "TCGameSelect", new[] { new[] { "Canvas", "SceneGameSelect" } } },
