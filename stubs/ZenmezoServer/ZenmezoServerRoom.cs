@@ -163,13 +163,7 @@ public partial class ZenmezoServer
     {
         Player p = r.Seats[seat];
         User u = p.User;
-        pw.WriteString(u.LoginType);
-        pw.WriteUInt32(u.UserID);
-        pw.WriteString(u.UserName);
-        pw.WriteString(u.DisplayName);
-        pw.WriteString(u.FirstName);
-        pw.WriteString(u.LastName);
-        pw.WriteString(LadderName(u.LadderPoint));
+        WriteNames(pw, u);
         pw.WriteUInt8(p.Color);
         pw.WriteUInt8(p.Bot ? 1 : 0);
         if (p.Bot)

@@ -615,6 +615,13 @@ public partial class ZenmezoServer
 
     void WriteObject(PacketWriter pw, User u)
     {
+        WriteNames(pw, u);
+        pw.WriteString(u.LineUrl);
+    }
+
+    // the names a player shows by, as the room seats and the object lists both begin
+    void WriteNames(PacketWriter pw, User u)
+    {
         pw.WriteString(u.LoginType);
         pw.WriteUInt32(u.UserID);
         pw.WriteString(u.UserName);
@@ -622,7 +629,6 @@ public partial class ZenmezoServer
         pw.WriteString(u.FirstName);
         pw.WriteString(u.LastName);
         pw.WriteString(LadderName(u.LadderPoint));
-        pw.WriteString(u.LineUrl);
     }
 
     // type 0/1: monthly/lifetime ladder; 2/3: top chips (no months kept, so both read the same record)
