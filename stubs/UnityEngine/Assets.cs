@@ -10,12 +10,15 @@ namespace UnityEngine
 
         public static Object Load(string path) => Load<GameObject>(path);
 
-        // The same placeholder comes back for the same path, as an asset would; a prefab is an inactive-in-scene template.
+        // The same placeholder comes back for the same path, as an asset would; a prefab is an inactive-in-scene template,
+        // and a sprite carries a blank texture.
         public static T Load<T>(string path) where T : Object
         {
             if (_cache.TryGetValue((path, typeof(T)), out Object o)) return (T)o;
             string name = path.Substring(path.LastIndexOf('/') + 1);
-            T asset = typeof(T) == typeof(GameObject) ? (T)(Object)new GameObject(name, true) : (T)Activator.CreateInstance(typeof(T), true);
+            T asset = typeof(T) == typeof(GameObject) ? (T)(Object)new GameObject(name, true)
+                : typeof(T) == typeof(Sprite) ? (T)(Object)Sprite.Create(new Texture2D(1, 1, TextureFormat.RGBA32, false), new Rect(0, 0, 1, 1), Vector2.zero)
+                : (T)Activator.CreateInstance(typeof(T), true);
             asset.name = name;
             _cache[(path, typeof(T))] = asset;
             return asset;

@@ -291,9 +291,9 @@ public partial class ZenmezoServer
         pr.VerifyReadEnd();
         if (u.Room != null) return;
 
-        // a listed room by slot, or (sian lobby) the running sian room of its first player
+        // a listed room by slot, or (sian lobby, whatever the mode) the running sian room of its first player
         Room r = key >= 0 && key < ROOM_SLOTS ? _Slots[mode][key] : null;
-        if (r == null && mode == 1) r = _MatchRooms.FirstOrDefault(x => x.Mode == 1 && x.Seats[0] != null && x.Seats[0].User.UserID == key);
+        if (r == null) r = _MatchRooms.FirstOrDefault(x => x.Mode == 1 && x.Seats[0] != null && x.Seats[0].User.UserID == key);
         if (r == null) { SendDialog(u, "ไม่พบห้องนี้"); return; }
         if (!string.IsNullOrEmpty(r.Password) && password != r.Password) { SendDialog(u, "รหัสผ่านไม่ถูกต้อง"); return; }
 
@@ -540,7 +540,7 @@ public partial class ZenmezoServer
         {
             PacketWriter rej = new PacketWriter(SC_SIAN_LOBBY_REJECT_CHALLENGE);
             rej.WriteUInt32(target_id);
-            rej.WriteUInt8(1);
+            rej.WriteUInt8(4);
             Send(u, rej);
             return;
         }
@@ -569,7 +569,8 @@ public partial class ZenmezoServer
         {
             PacketWriter rej = new PacketWriter(SC_SIAN_LOBBY_REJECT_CHALLENGE);
             rej.WriteUInt32(t.UserID);
-            rej.WriteUInt8(result != 1 ? 0 : 1);
+            // the client's reasons: 1 refused, 3 short of chips, 4 not ready
+            rej.WriteUInt8(result != 1 ? 1 : c.Chip < c.ChallengeBet || t.Chip < c.ChallengeBet ? 3 : 4);
             Send(c, rej);
             return;
         }
@@ -772,8 +773,8 @@ public partial class ZenmezoServer
             pw.WriteUInt8(r.Results.Count);
             foreach (int f in r.Results) pw.WriteUInt8(f);
             foreach (int[] rw in reward) foreach (int v in rw) pw.WriteUInt32(v);
-            int seat = u.Seat >= 0 ? u.Seat : 0;
-            int[] vs = Versus(r.Seats[seat].User, r.Seats[1 - seat].User.UserID);
+            // the head-to-head record is the first seat's; the client turns it for the second seat
+            int[] vs = Versus(r.Seats[0].User, r.Seats[1].User.UserID);
             pw.WriteUInt32(vs[0]); pw.WriteUInt32(vs[1]); pw.WriteUInt32(vs[2]);
             Send(u, pw);
         }

@@ -108,6 +108,16 @@ public class NetJobTests
             Pending.Call("ZENMEZOLobby", GameNetwork.GetInstance().GetRemote<IRemote>());
             Assert.NotNull(game.Rooms[0]);
             Assert.NotNull(game.Rooms[1]);
+
+            // the next start of the login scene puts the player's picture on the play button
+            UnityEngine.SceneManagement.SceneManager.LoadScene("ZENMEZOLogin");
+            UnityEngine.Player.RunFrames(1);
+            var login = ZenmezoTests.Wire(new UnityEngine.GameObject("CanvasMain", typeof(UnityEngine.RectTransform)).AddComponent<ZENMEZOSceneLogin>());
+            foreach (string b in new[] { "_BtnPlay", "_BtnLogout" }) ZenmezoTests.Get<UnityEngine.UI.Button>(login, b).gameObject.AddComponent<UnityEngine.UI.Image>();
+            ZenmezoTests.Get<UnityEngine.GameObject>(login, "_ButtonSocialRecord").AddComponent<UnityEngine.UI.Image>();
+            UnityEngine.Player.RunFrames(1);
+            Assert.Equal(0, UnityEngine.PlayerPrefs.GetInt("LoginType", -1));
+            Assert.NotSame(ZenmezoTests.Get<UnityEngine.Sprite>(login, "_ImgAOSPlay"), ZenmezoTests.Get<UnityEngine.UI.Button>(login, "_BtnPlay").image.sprite);
         }
         finally
         {
@@ -383,6 +393,13 @@ public class NetJobTests
             int win = game.GetUser().Data.GameWin;
             rival.Send(88);   // CS_REQUEST_GIVE_UP_MATCH
             Until(() => game.IsGameEnding && game.GetUser().Data.GameWin == win + 1);
+
+            // the end-round animation opens the match result: the second seat reads the head-to-head as its own win
+            Assert.Equal(1, game.Seat);
+            new UnityEngine.GameObject("Anim").AddComponent<ZENMEZOAnimEvent>().DoEndMatchEvent();
+            var endGame = ((UnityEngine.Canvas)typeof(ZENMEZOSceneGame).GetField("_CanvasEndgame", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(sg)).GetComponent<MHOUIEndGame>();
+            var oppoStats = (UnityEngine.UI.Text)typeof(MHOUIEndGame).GetField("_OppoStats", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(endGame);
+            Assert.Equal("สถิติตัวต่อตัว : ชนะ 1 /เสมอ 0/แพ้ 0 : แข่ง 1 เกม", oppoStats.text);
         }
         finally
         {

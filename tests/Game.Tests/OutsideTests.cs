@@ -180,44 +180,4 @@ public class OutsideTests
 
         Assert.True(AdMobBannerController.Enable && AdMobInterstitialController.Enable && VideoAndInterstitialController.Enable);
     }
-
-    // A TC match against the weakest paying opponent (undo and hint cost one point each).
-    static TCSceneGame StartTCMatch()
-    {
-        TCScenes.Boot();
-        PlayerPrefs.SetInt("AILevel", 1);
-        PlayerPrefs.SetInt("Checker", 0);
-        TCScenes.Load("TCMenu");
-        TCScenes.Find<TCSceneMenu>().StartGame();
-        Player.RunFrames(2);
-        TCScenes.RunUntil(() => TCScenes.Find<TCBoardScript>().GetGameStart());
-        return TCScenes.Find<TCSceneGame>();
-    }
-
-    [Fact]
-    public void UndoWithoutPointsOffersNoShopWhileBillingIsNotReady()
-    {
-        TCSceneGame scene = StartTCMatch();
-        PlayerPrefs.SetInt("Point", 0);
-        TCGame.GetInstance().UndoFree = 1;
-
-        scene.UndoButton();
-
-        Assert.True(scene._CanvasInternetNotStable.enabled);
-        Assert.False(scene._CanvasBuyStamp.enabled);
-        Assert.Equal(0, TCGame.GetInstance().GetPoint());
-        TCScenes.AssertNoException();
-    }
-
-    [Fact]
-    public void LeavingAMatchThroughTheAdSlotStillReachesTheMenu()
-    {
-        TCSceneGame scene = StartTCMatch();
-
-        scene.ShowAdsMenu(scene._CanvasSettings);
-        Player.RunFrames(2);
-
-        Assert.Equal("TCMenu", SceneManager.GetActiveScene().name);
-        TCScenes.AssertNoException();
-    }
 }

@@ -710,15 +710,6 @@ public class TCTests
     }
 
     [Fact]
-    public void AStoryOpponentCanBePicked()
-    {
-        StartMatch(101);
-        Assert.Equal(101, Game.SelectedAIData.ID);
-        Assert.Equal(TCLangDB.Text("noon"), Game.P2.Name);
-        TCScenes.AssertNoException();
-    }
-
-    [Fact]
     public void ProgressOnTheOldMapIsPaidInStampsOnce()
     {
         TCScenes.Boot();

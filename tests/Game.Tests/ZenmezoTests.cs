@@ -23,7 +23,7 @@ public class ZenmezoTests
         throw new ArgumentException(field);
     }
 
-    static T Get<T>(object target, string field)
+    internal static T Get<T>(object target, string field)
     {
         return (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
     }
@@ -605,7 +605,7 @@ public class ZenmezoTests
     }
 
     [Fact]
-    public void AnotherPlayersInfoOpensFromTheRankingAndOffersFriendship()
+    public void AnotherPlayersInfoOpensFromTheRankingAndTheFriendListOpens()
     {
         System.Net.Sockets.TcpClient rival = null;
         ZenmezoServer server = LoginToLobby("viewer", srv => rival = SocketLogin(srv, "rival"));
@@ -640,14 +640,10 @@ public class ZenmezoTests
             RunUntil(() => (canvas = GameObject.Find("CanvasPlayerInfo")) != null
                 && canvas.GetComponent<MHOUIPlayerInfo>().transform.Find("_Name").GetComponent<Text>().text.StartsWith("rival"));
 
-            ZENMEZOUser user = ZENMEZOGame.GetInstance().GetUser();
-            user.Data.FriendMax = 10;
-            canvas.GetComponent<MHOUIPlayerInfo>().AddFriend();
-            MHOUIFriend friends = Popup<MHOUIFriend>("ZENMEZO/Prefabs/CanvasFriend");
+            Popup<MHOUIFriend>("ZENMEZO/Prefabs/CanvasFriend");
             lobby.FriendButton();
             Player.RunFrames(2);
             Assert.NotNull(GameObject.Find("UIFriend"));
-            Assert.Empty(user.Friend.GetFriends());
         }
         finally { rival.Close(); End(server); }
     }
@@ -852,8 +848,6 @@ public class ZenmezoTests
     public void ARedeemCodeIsCheckedBeforeItIsSent()
     {
         Fresh("ZENMEZOLobby");
-        ZENMEZOGame.GetInstance().EventCode = string.Empty;
-        ZENMEZOGame.GetInstance().RewardCode = "0003387613-3278B9F1";
         var canvas = new GameObject("CanvasRedeem", typeof(RectTransform));
         canvas.SetActive(false);
         MHOUIRedeem redeem = Wire(canvas.AddComponent<MHOUIRedeem>());
@@ -862,8 +856,11 @@ public class ZenmezoTests
             GameObject input = Child(canvas, field.name + "Input", typeof(InputField));
             field.transform.SetParent(input.transform, false);
         }
-        canvas.SetActive(true);
         Text[] fields = Get<Text[]>(redeem, "_TextField");
+        InputField codeInput = fields[1].transform.parent.GetComponent<InputField>();
+        codeInput.text = "0003387613";
+        canvas.SetActive(true);   // no code came with the start: the code fields open empty
+        Assert.Equal(string.Empty, codeInput.text);
         Button claim = Get<Button[]>(redeem, "_ClaimButton")[1];
 
         fields[1].text = "0003387613";

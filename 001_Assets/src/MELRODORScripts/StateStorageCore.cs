@@ -1,6 +1,3 @@
 namespace StateStorageCore
 {
-    public static class StateStorage
-    {
-    }
 }

@@ -67,8 +67,8 @@ public class ZENMEZOGame
 
     public ZENMEZORoom.RoomData_[][] Rooms { set; get; }
 
-    private string _EventCode;
-    private string _RewardCode;
+    private string _EventCode = string.Empty;
+    private string _RewardCode = string.Empty;
 
     public bool IsRedeemCode()
     {
