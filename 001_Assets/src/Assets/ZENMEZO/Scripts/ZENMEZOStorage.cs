@@ -100,23 +100,15 @@ public class ZENMEZOStorage {
         set { SetBool(KEY_ADMIN_CONSOLE, value); }
     }
 
+    // the invite list is the same record that TC keeps for a player
     public void SetInvite(string username, string d_str, string d_time)
     {
-        if (!d_str.Equals(string.Empty))
-        {
-            d_str = d_str.Substring(0, d_str.Length - 1);
-            d_time = d_time.Substring(0, d_time.Length - 1);
-        }
-        PlayerPrefs.SetString("Invite" + username, d_str);
-        PlayerPrefs.SetString("InviteNextTime" + username, d_time);
-        Save();
+        TCStorage.GetInstance().SetInvite(username, d_str, d_time);
     }
 
     public string[] GetInvite(string username)
     {
-        string a = PlayerPrefs.GetString("Invite" + username, string.Empty);
-        string b = PlayerPrefs.GetString("InviteNextTime" + username, string.Empty);
-        return new string[] { a, b };
+        return TCStorage.GetInstance().GetInvite(username);
     }
 
     private void Save()
