@@ -156,6 +156,7 @@ namespace checker
         // スコアだけを返す
         public int FindBestScore(ZENMEZOBoard root, int ttl)
         {
+            timeout = DateTime.Now.AddSeconds(limit_time);
             List<ZENMEZOMove> rmlist = root.GetAllMove();
             int color = -FromBoardColor(root.GetColor());
             int bestScore = -INFINITE - 1;
