@@ -71,6 +71,10 @@ public class ZENMEZOSetSelector : MonoBehaviour
 
         if (_Selector == null || _Selector.name == "MakSelector")
         {
+            if (_Selector != null)
+            {
+                Destroy(_Selector);
+            }
             this.CreatePointer();
         }
 
@@ -161,6 +165,11 @@ public class ZENMEZOSetSelector : MonoBehaviour
 		
 		onRoot.Sort((a, b)=>a.transform.position.y.CompareTo(b.transform.position.y));
 		
+		if(onRoot.Count == 0)
+        {
+			return;
+		}
+		
 		if(onRoot[0].name == "room")
         {
 			SetSelectTo(onRoot[0].gameObject, -314, 109);
@@ -187,6 +196,10 @@ public class ZENMEZOSetSelector : MonoBehaviour
 
         if (_Selector == null || _Selector.name == "Selector")
         {
+            if (_Selector != null)
+            {
+                Destroy(_Selector);
+            }
             this.CreateMakPointer();
         }
 
