@@ -462,6 +462,10 @@ public class MHOFBManager
 				case ShareType.CHIP: DoShareChip(); break;
 			}
 		}
+		else
+		{
+			FB.LogInWithPublishPermissions( FACEBOOK_PUBLISH_PERM, callbackLoginShareLink );
+		}
 	}
 
 	private void CallShare()
@@ -625,6 +629,7 @@ public class MHOFBManager
 		// DoShare
 		switch ( _ShareType )
 		{
+			case ShareType.GAME: CallShare(); break;
 			case ShareType.WIN: DoShareWin(); break;
 			case ShareType.LEVEL: AutoShareLevelUp(); break;
 			case ShareType.EAT4: AutoShareEat4Steps(); break;
