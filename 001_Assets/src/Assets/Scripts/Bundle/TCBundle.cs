@@ -7,10 +7,12 @@ public class TCBundle
 {
     private readonly MonoBehaviour be;
 
+    private class BundleLoaderBehaviour : MonoBehaviour { }
+
     public TCBundle()
     {
         GameObject current_game_object = new GameObject("BundleLoader");
-        be = current_game_object.AddComponent<MonoBehaviour>();
+        be = current_game_object.AddComponent<BundleLoaderBehaviour>();
         UnityEngine.Object.DontDestroyOnLoad(current_game_object);
     }
 
