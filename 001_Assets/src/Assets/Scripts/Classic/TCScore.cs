@@ -55,7 +55,7 @@ public class TCScore
         int NumberOfMap2 = 0;
         int NumberOfMap3 = 0;
         int[] All = TCGame.GetInstance().LoadAllLevelStatus();
-        for (int i = 2000; i < TCTacticDB._DBExpert.Last().ID - 1; i++)
+        for (int i = 2000; i <= TCTacticDB._DBExpert.Last().ID - 1; i++)
         {
             if (i == 2000 && All[i] == 1)
             {
@@ -75,7 +75,7 @@ public class TCScore
                 }
             }
         }
-        for (int i = 1000; i < TCTacticDB._DBAdvanced.Last().ID - 1; i++)
+        for (int i = 1000; i <= TCTacticDB._DBAdvanced.Last().ID - 1; i++)
         {
             if (i == 1000 && All[i] == 1)
             {
@@ -95,7 +95,7 @@ public class TCScore
                 }
             }
         }
-        for (int i = 0; i < TCTacticDB._DBBeginner.Last().ID - 1; i++)
+        for (int i = 0; i <= TCTacticDB._DBBeginner.Last().ID - 1; i++)
         {
             if (i == 0 && All[i] == 1)
             {
