@@ -24,8 +24,9 @@ public class TCBuyStampDisplayTV : MonoBehaviour
             {
                 BuyStamps[i].GetComponent<TCBuyStampInit>().Init(-1, string.Empty, mEN ? "10 Stamps" : "10 แสตมป์", mEN ? "Free" : "ฟรี");
                 BuyStamps[i].GetComponent<Button>().interactable = TCGame.GetInstance().VideoDisplayReady();
+                continue;
             }
-            BuyStamps[i].GetComponent<TCBuyStampInit>().Init(i, allProductDetail[i].productId, allProductDetail[i].description, allProductDetail[i].price);
+            BuyStamps[i].GetComponent<TCBuyStampInit>().Init(i - 1, allProductDetail[i - 1].productId, allProductDetail[i - 1].description, allProductDetail[i - 1].price);
         }
     }
 
