@@ -29,6 +29,8 @@ public class TCBuyStampInit : MonoBehaviour
 
     public void SetInteractable(bool enable)
     {
+        if (_Button == null)
+            _Button = GetComponentInChildren<Button>();
         if (_Button != null)
         {
             Button m_Button = _Button.GetComponent<Button>();
