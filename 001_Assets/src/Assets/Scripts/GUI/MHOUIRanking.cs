@@ -63,6 +63,7 @@ public class MHOUIRanking : MonoBehaviour
             ZENMEZOGame.ObjectData obj = objs[i];
             GameObject row = (i == 0) ? template : Instantiate(template);
             row.transform.SetParent(_RankParent.transform, false);
+            row.SetActive(true);
             row.name = "rank" + (i + 1);
             row.transform.Find("Rank").GetComponent<Text>().text = (i + 1).ToString();
             row.transform.Find("Name").GetComponent<Text>().text = ZENMEZOHelper.GetDisplayName(obj);
