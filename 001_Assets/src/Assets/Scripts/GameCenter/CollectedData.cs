@@ -53,7 +53,7 @@ public class CollectedData
         return new TCCollectData
         {
             stamps = (int)hashTable["stamps"],
-            levelstatus = hashTable["levelstatus"].ToString(),
+            levelstatus = hashTable["levelstatus"] == null ? null : hashTable["levelstatus"].ToString(),
             levelstar = (int[])hashTable["levelstar"],
             currentbeginnerlevel = (int)hashTable["currentbeginnerlevel"],
             currentadvancedlevel = (int)hashTable["currentadvancedlevel"],
