@@ -112,6 +112,12 @@ public class MHOUISianModeParent : MonoBehaviour
         _Rooms.Remove(owner_id);
         _RoomsIndex.Remove(owner_id);
 
+        if (check_page < _RoomPage)
+        {
+            DestroyChildren(_SianRoomChild);
+            InstantiateRoomList();
+        }
+
         if (mod % _RoomPerPage == 1)
         {
             if (_RoomPage == (max_page - 1) && _RoomPage != 0)
