@@ -2013,7 +2013,7 @@ class Packet : IPacket
         bool new_quest_completed = false;
         for(int i = 0; i < count; ++i) {
             ZENMEZOQuestData _data = ReadDataQuest(pr);
-            data.Add(_data.QuestID, _data);
+            data[_data.QuestID] = _data;
             if(_data.QuestState >= ZENMEZOQuestsDB.GetCondition(_data.QuestID) && _data.Reward && !new_quest_completed){
               new_quest_completed = true;
               PlayerPrefs.SetInt("new_quest", 1);   
