@@ -168,7 +168,7 @@ public class TCInviteFriend
         FacebookDelegate<IAppRequestResult> callback = delegate (IAppRequestResult result) {
             if (result != null)
             {
-                if (!result.Cancelled)
+                if (!result.Cancelled && result.ResultDictionary != null && result.ResultDictionary.ContainsKey("to"))
                 {
                     var dict = result.ResultDictionary;
 
