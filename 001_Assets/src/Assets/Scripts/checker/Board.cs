@@ -274,6 +274,8 @@ namespace checker
 					Board t = new Board(this);
 					t.DoMove(pos, dst);
 					Move m = new Move(pos, dst);
+					m.BoardObj = t;
+					t.InvertColorAndUpdateLastMove(m);
 					
 					moves.Add(m);
 				}
@@ -283,6 +285,8 @@ namespace checker
 					Board t = new Board(this);
 					t.DoMove(pos, dst);
 					Move m = new Move(pos, dst);
+					m.BoardObj = t;
+					t.InvertColorAndUpdateLastMove(m);
 					
 					moves.Add(m);
 				}
