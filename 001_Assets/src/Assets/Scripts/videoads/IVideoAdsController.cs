@@ -182,7 +182,10 @@ namespace Pritaza
 		{
 			if(_VideoAdsReadyCursor > -1)
 			{
-				return true;
+				if(_VideoAdsReadyCursor < _VideoAdsList.Count && _VideoAdsList[_VideoAdsReadyCursor].IsReady()) {
+					return true;
+				}
+				_VideoAdsReadyCursor = -1;
 			}
 						
 			if(_RetrieveAdsSelectorState == RetrieveAdsState.RETRIEVING) 
