@@ -693,8 +693,7 @@ public class TCGame
         if(id > TCTacticDB._DBExpert.Last().ID) {
             return -1;
         }
-        string strLevelStatus = PlayerPrefs.GetString("TacticNewLevelStatus");
-        return int.Parse( strLevelStatus[id - 1].ToString() );
+        return LoadAllLevelStatus()[id - 1];
     }
 
     public void SetLevelStatus(int id, int levelStatus) {
