@@ -37,6 +37,9 @@ namespace UnityEngine
             }
         }
 
+        // The stand-in plays the desktop player's part.
+        public static bool isMobilePlatform => false;
+
         public static void OpenURL(string url) => Debug.Log("Application.OpenURL: " + url);
 
         public static void Quit() => Player.Quit();

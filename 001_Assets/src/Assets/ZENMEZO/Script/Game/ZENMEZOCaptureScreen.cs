@@ -15,7 +15,8 @@ public class ZENMEZOCaptureScreen : MonoBehaviour
     IEnumerator SaveScreen()
     {
         yield return new WaitForEndOfFrame();
-        string file = Path.Combine(Application.persistentDataPath, "zenmezo_" + DateTime.Now.ToString("yyyyMMdd_HHmmss") + ".png");
+        string name = "zenmezo_" + DateTime.Now.ToString("yyyyMMdd_HHmmss") + ".png";
+        string file = Application.isMobilePlatform ? name : Path.Combine(Application.persistentDataPath, name);
         ScreenCapture.CaptureScreenshot(file);
         ZENMEZOGame.GetInstance().ShowNotify("บันทึกภาพหน้าจอแล้ว");
     }
