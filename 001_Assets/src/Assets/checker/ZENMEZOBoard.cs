@@ -413,7 +413,7 @@ public class ZENMEZOBoard {
 			HistoryCode last_record = history[history.Count-1];
 			if (last_record.color == color) {
 				merged = true;
-				last_record.pos2 = maptable[p2];
+				history[history.Count-1] = new HistoryCode(){pos1 = last_record.pos1, pos2 = maptable[p2], action = last_record.action, color = last_record.color };
 			}
 		}
 		if (!merged) {
