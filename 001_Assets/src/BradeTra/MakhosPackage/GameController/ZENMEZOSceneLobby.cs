@@ -895,15 +895,15 @@ public class ZENMEZOSceneLobby : MonoBehaviour {
     _CanvasFreeChip.transform.Find("Background/BtnVideo/free/free_energy").gameObject.SetActive(true);
     _CanvasFreeChip.transform.Find("Background/BtnVideo/free/light").gameObject.SetActive(true);
 
-    GameObject.Find("CanvasMain/lobby/HUD/BtnWatchVideo/aura").gameObject.SetActive(true); //lobby aura
+    transform.Find("lobby/HUD/BtnWatchVideo/aura").gameObject.SetActive(true); //lobby aura
     GameObject.Find("CanvasMain/lobby/HUD/BtnWatchVideo/icon").GetComponent<Image>().color = new Color (1, 1, 1, 1); //lobby icon bg
-    GameObject.Find("CanvasMain/lobby/HUD/BtnWatchVideo/wing").gameObject.SetActive(true); //lobby icon atk
-    GameObject.Find("CanvasMain/lobby/HUD/BtnWatchVideo/wing2").gameObject.SetActive(true); //lobby icon atk
-    GameObject.Find("CanvasMain/lobby/HUD/BtnWatchVideo/wing3").gameObject.SetActive(true); //lobby icon atk
-    GameObject.Find("CanvasMain/lobby/HUD/BtnWatchVideo/wing4").gameObject.SetActive(true); //lobby icon atk
-    GameObject.Find("CanvasMain/lobby/HUD/BtnWatchVideo/wing5").gameObject.SetActive(true); //lobby icon atk
-    GameObject.Find("CanvasMain/lobby/HUD/BtnWatchVideo/wing6").gameObject.SetActive(true); //lobby icon atk
-    GameObject.Find("CanvasMain/lobby/HUD/BtnWatchVideo/wing7").gameObject.SetActive(true); //lobby icon atk
+    transform.Find("lobby/HUD/BtnWatchVideo/wing").gameObject.SetActive(true); //lobby icon atk
+    transform.Find("lobby/HUD/BtnWatchVideo/wing2").gameObject.SetActive(true); //lobby icon atk
+    transform.Find("lobby/HUD/BtnWatchVideo/wing3").gameObject.SetActive(true); //lobby icon atk
+    transform.Find("lobby/HUD/BtnWatchVideo/wing4").gameObject.SetActive(true); //lobby icon atk
+    transform.Find("lobby/HUD/BtnWatchVideo/wing5").gameObject.SetActive(true); //lobby icon atk
+    transform.Find("lobby/HUD/BtnWatchVideo/wing6").gameObject.SetActive(true); //lobby icon atk
+    transform.Find("lobby/HUD/BtnWatchVideo/wing7").gameObject.SetActive(true); //lobby icon atk
     GameObject.Find("CanvasMain/lobby/HUD/BtnWatchVideo/TxtVideoCount").GetComponent<Text>().color = new Color (1, 1, 1, 1); //lobby text
   }
 
@@ -1201,7 +1201,7 @@ public class ZENMEZOSceneLobby : MonoBehaviour {
     ZENMEZOSetSelector.GetInstance().SetSelectTo(GameObject.Find("CanvasTutorial/lobby/BtnUI/BtnPlay"), 0f, 0f);
   }
   public void CloseTutorial() {
-    Destroy(_CanvasTutorial);
+    if (_CanvasTutorial != null) Destroy(_CanvasTutorial.gameObject);
   }
   public void ShowNewbieQuestion() {
     GameObject go = Instantiate(Resources.Load("ZENMEZO/Prefabs/CanvasNewbieQuestion")
