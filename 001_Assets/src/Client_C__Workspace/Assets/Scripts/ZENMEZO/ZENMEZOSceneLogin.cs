@@ -387,6 +387,13 @@ public class ZENMEZOSceneLogin : MonoBehaviour
             this.CloseSettingsButton();
         }
 
+        if (_CanvasOthers == null)
+        {
+            GameObject UICanvasOthers = Instantiate(_Others) as GameObject;
+            _CanvasOthers = UICanvasOthers.GetComponent<Canvas>();
+            UICanvasOthers.name = "CanvasOthers";
+        }
+
         if (!_CanvasOthers.gameObject.activeSelf)
         {
             ZENMEZOHelper.ShowPopup(_CanvasOthers, _Block);
@@ -484,6 +491,10 @@ public class ZENMEZOSceneLogin : MonoBehaviour
         if (_CanvasOthers == null)
         {
             yield return new WaitForSeconds(1f);
+            if (_CanvasOthers != null)
+            {
+                yield break;
+            }
             GameObject UICanvasOthers = Instantiate(_Others) as GameObject;
             _CanvasOthers = UICanvasOthers.GetComponent<Canvas>();
             UICanvasOthers.name = "CanvasOthers";
