@@ -184,10 +184,13 @@ public class MHOUIWaitStart : MonoBehaviour {
             _ButtonStart.SetActive(false);
             if (ZENMEZOGame.GetInstance().IsNoSeat() == false) {
                 _ButtonReady.SetActive(true);
-                _TimeCountDown = 10;
-                _TxtCountDown.text = "กดพร้อมใน";
-                _TxtTimeCountDown.text = ZENMEZOHelper.TimeText(_TimeCountDown);
-                _TxtCountDown.transform.parent.gameObject.SetActive(true);
+                var me = ZENMEZOGame.GetInstance().Seat == 0 ? ZENMEZOGame.GetInstance().P1 : ZENMEZOGame.GetInstance().P2;
+                if (me == null || me.Ready == false) {
+                    _TimeCountDown = 10;
+                    _TxtCountDown.text = "กดพร้อมใน";
+                    _TxtTimeCountDown.text = ZENMEZOHelper.TimeText(_TimeCountDown);
+                    _TxtCountDown.transform.parent.gameObject.SetActive(true);
+                }
             }
         }
     }
