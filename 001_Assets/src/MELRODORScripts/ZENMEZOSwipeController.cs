@@ -25,13 +25,13 @@ public class ZENMEZOSwipeController : MonoBehaviour{
 			if((Mathf.Abs(xdiff) > Mathf.Abs(ydiff))){
 				if(xdiff > _Distance) {
 					SendMessage("SwipeRight");
-				} else {
+				} else if(xdiff < -_Distance) {
 					SendMessage("SwipeLeft");
 				}
 			} else {
 				if(ydiff > _Distance) {
 					SendMessage("SwipeUp");
-				} else {
+				} else if(ydiff < -_Distance) {
 					SendMessage("SwipeDown");
 				}
 			}
