@@ -39,6 +39,7 @@ public class ZENMEZOMatchReplay
     }
 
     private static RePlayData _ReplayData = null;
+    private static int _PlayGeneration = 0;
 
     public static bool IsWorking()
     {
@@ -229,11 +230,12 @@ public class ZENMEZOMatchReplay
         if (_ReplayData.playing)
             yield break;
         _ReplayData.playing = true;
+        int generation = ++_PlayGeneration;
 
         while (_ReplayData.CanPlay())
         {
             yield return new WaitForSeconds(1.0f);
-            if (!_ReplayData.playing)
+            if (!_ReplayData.playing || generation != _PlayGeneration)
                 yield break;
 
             Next();
