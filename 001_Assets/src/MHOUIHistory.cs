@@ -161,6 +161,7 @@ public class MHOUIHistory : MonoBehaviour
         _ObjectDisplay.Clear();
         _CurrentDisplay = null;
         _BackupDisplay = string.Empty;
+        _MarkBlackFirst = false;
     }
 
     private IEnumerator WaitForUpdateContentSize()
