@@ -136,6 +136,8 @@ public class MHOUIRedeem : MonoBehaviour
         if (!ZENMEZOGame.GetInstance().RewardCode.Equals(string.Empty))
         {
             string str = ZENMEZOGame.GetInstance().RewardCode;
+            _TextField[1].transform.parent.GetComponent<InputField>().text = string.Empty;
+            _TextField[2].transform.parent.GetComponent<InputField>().text = string.Empty;
             for (int i = 0; i < str.Length; i++)
             {
                 if (i >= 0 && i < 10)
