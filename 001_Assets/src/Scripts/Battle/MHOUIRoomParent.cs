@@ -255,7 +255,7 @@ public class MHOUIRoomParent : MonoBehaviour
     public void InstantiateRoomList()
     {
         int start = _Page * _RoomPerPage;
-        for (int i = start; i < start + _RoomPerPage; i++)
+        for (int i = start; i < start + _RoomPerPage && i < ZENMEZOGame.GetInstance().Rooms[_Mode].Length; i++)
         {
             GameObject obj = Instantiate(_RoomChild);
             obj.name = "room";
