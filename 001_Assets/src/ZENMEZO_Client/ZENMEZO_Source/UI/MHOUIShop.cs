@@ -128,7 +128,7 @@ public class MHOUIShop : MonoBehaviour
         {
             case ShopMode.MODE_GOLD:
                 RemoteIAPController _iap_controller = RemoteIAPController.GetInstance();
-                Pritaza.ProductDetails[] details = _iap_controller.GetAllProductDetails();
+                Pritaza.ProductDetails[] details = _iap_controller != null ? _iap_controller.GetAllProductDetails() : new Pritaza.ProductDetails[0];
 
                 int row_offset = 0;
                 if (_iap_controller != null && _iap_controller.IsReady())
@@ -209,8 +209,9 @@ public class MHOUIShop : MonoBehaviour
                 _FreeChipPrefab.SetActive(true);
                 ++extra_row;
 
-                UpdateVdoCount();
                 VideoAdsController _VideoController = VideoAdsController.GetInstance();
+                if (_VideoController != null)
+                    UpdateVdoCount();
                 if (_VideoController != null && _VideoController.IsReady())
                 {
                     UpdateVdoIcon();
