@@ -80,7 +80,7 @@ public class TCPurchaseCheckerDisplay : MonoBehaviour {
 		TAGManagerController TAG = TAGManagerController.GetInstance();
         int _NumberOfEntry = MakDB.Count;
         for(int entry_id = 0; entry_id < _NumberOfEntry; entry_id++) {
-			if (TAG != null && ((entry_id == 4 && !TAG.GetAIJODEnable())
+			if ((TAG == null && MakDB.GetMak(entry_id).Type == MakType.ACHIVEMENT) || TAG != null && ((entry_id == 4 && !TAG.GetAIJODEnable())
 				|| (entry_id == 5 && !TAG.GetAIJEABEnable()) || (entry_id == 6 && !TAG.GetAITOEYEnable()) || (entry_id == 7 && !TAG.GetAIJAADRAMAEnable()))) {
 				continue;
 			} else {
