@@ -125,6 +125,7 @@ namespace checker {
 		}
 
 		public int FindBestScore(Board root, int ttl) {
+			timeout = DateTime.Now.AddSeconds (limit_time);
 			List<Move> ml = root.GetAllMove();
 
 			int color = -FromBoardColor(root.GetColor());
