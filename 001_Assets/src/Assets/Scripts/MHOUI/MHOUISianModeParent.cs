@@ -327,6 +327,12 @@ public class MHOUISianModeParent : MonoBehaviour
             _Users.Remove(user_id);
             _UsersIndex.Remove(user_id);
 
+            if (check_page < _UserPage)
+            {
+                DestroyChildren(_SianUserChild);
+                InstantiateUserList();
+            }
+
             if (mod % _UserPerPage == 1)
             {
                 if (_UserPage == (max_page - 1))
