@@ -233,12 +233,16 @@ public class ZENMEZOBoard {
 				ZENMEZOBoard b = new ZENMEZOBoard(this);
 				b.DoMove(pos, dst);
 				ZENMEZOMove m = new ZENMEZOMove(pos, dst);
+				m.BoardObj = b;
+				b.InvertColorAndUpdateLastMove(m);
 				move_list.Add(m);
 			}
 			if (step_right(pos, ref dst)) {
 				ZENMEZOBoard b = new ZENMEZOBoard(this);
 				b.DoMove(pos, dst);
 				ZENMEZOMove m = new ZENMEZOMove(pos, dst);
+				m.BoardObj = b;
+				b.InvertColorAndUpdateLastMove(m);
 				move_list.Add(m);
 			}
 		}
