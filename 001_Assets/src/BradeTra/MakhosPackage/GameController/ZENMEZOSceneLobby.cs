@@ -914,15 +914,15 @@ public class ZENMEZOSceneLobby : MonoBehaviour {
     _CanvasFreeChip.transform.Find("Background/BtnVideo/free/free_energy").gameObject.SetActive(false);
     _CanvasFreeChip.transform.Find("Background/BtnVideo/free/light").gameObject.SetActive(false);
 
-    GameObject.Find("CanvasMain/lobby/HUD/BtnWatchVideo/aura").gameObject.SetActive(false); //lobby aura
+    transform.Find("lobby/HUD/BtnWatchVideo/aura").gameObject.SetActive(false); //lobby aura
     GameObject.Find("CanvasMain/lobby/HUD/BtnWatchVideo/icon").GetComponent<Image>().color = new Color (1, 1, 1, 0.5f); //lobby icon bg
-    GameObject.Find("CanvasMain/lobby/HUD/BtnWatchVideo/wing").gameObject.SetActive(false); //lobby icon atk
-    GameObject.Find("CanvasMain/lobby/HUD/BtnWatchVideo/wing2").gameObject.SetActive(false); //lobby icon atk
-    GameObject.Find("CanvasMain/lobby/HUD/BtnWatchVideo/wing3").gameObject.SetActive(false); //lobby icon atk
-    GameObject.Find("CanvasMain/lobby/HUD/BtnWatchVideo/wing4").gameObject.SetActive(false); //lobby icon atk
-    GameObject.Find("CanvasMain/lobby/HUD/BtnWatchVideo/wing5").gameObject.SetActive(false); //lobby icon atk
-    GameObject.Find("CanvasMain/lobby/HUD/BtnWatchVideo/wing6").gameObject.SetActive(false); //lobby icon atk
-    GameObject.Find("CanvasMain/lobby/HUD/BtnWatchVideo/wing7").gameObject.SetActive(false); //lobby icon atk
+    transform.Find("lobby/HUD/BtnWatchVideo/wing").gameObject.SetActive(false); //lobby icon atk
+    transform.Find("lobby/HUD/BtnWatchVideo/wing2").gameObject.SetActive(false); //lobby icon atk
+    transform.Find("lobby/HUD/BtnWatchVideo/wing3").gameObject.SetActive(false); //lobby icon atk
+    transform.Find("lobby/HUD/BtnWatchVideo/wing4").gameObject.SetActive(false); //lobby icon atk
+    transform.Find("lobby/HUD/BtnWatchVideo/wing5").gameObject.SetActive(false); //lobby icon atk
+    transform.Find("lobby/HUD/BtnWatchVideo/wing6").gameObject.SetActive(false); //lobby icon atk
+    transform.Find("lobby/HUD/BtnWatchVideo/wing7").gameObject.SetActive(false); //lobby icon atk
     GameObject.Find("CanvasMain/lobby/HUD/BtnWatchVideo/TxtVideoCount").GetComponent<Text>().color = new Color (1, 1, 1, 0.5f); //lobby text
   }
 
