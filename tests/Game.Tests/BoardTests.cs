@@ -79,6 +79,20 @@ public class BoardTests
     }
 
     [Fact]
+    public void EachBranchOfAZenmezoMultiJumpKeepsItsOwnHistoryLine()
+    {
+        ZENMEZOBoard.NewMappingSlot();
+        var cells = new string(' ', 64).ToCharArray();
+        cells[60] = 'b';
+        cells[51] = cells[33] = cells[35] = 'w';
+        var board = new ZENMEZOBoard(new string(cells), ZENMEZOBoard.BLACK);
+
+        var lines = board.GetAllMove().OrderBy(m => m.Dst).Select(m => m.BoardObj.GetHistoryCode().Last().GetCodeText());
+
+        Assert.Equal(new[] { "31x13", "31x15" }, lines);
+    }
+
+    [Fact]
     public void EveryTacticLevelLoadsIntoAPlayableBoard()
     {
         PlayerPrefs.DeleteAll();

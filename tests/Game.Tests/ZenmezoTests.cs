@@ -633,6 +633,7 @@ public class ZenmezoTests
                         ui.transform.Find("_RankParent").GetChild(i).Find("Name").GetComponent<Text>().text.StartsWith("rival"));
             });
             Transform list = ui.transform.Find("_RankParent");
+            Assert.All(Enumerable.Range(0, list.childCount), i => Assert.True(list.GetChild(i).gameObject.activeSelf));
             Transform row = Enumerable.Range(0, list.childCount).Select(i => list.GetChild(i))
                 .First(r => r.Find("Name").GetComponent<Text>().text.StartsWith("rival"));
             row.GetComponent<Button>().onClick.Invoke();
@@ -733,7 +734,14 @@ public class ZenmezoTests
             GameObject.Find("CanvasDialog").GetComponent<MHOUIDialog>().OkButton();
             RunUntil(() => SceneManager.GetActiveScene().name == "ZENMEZOGame" && ZENMEZOMatchReplay.IsWorking() && GameObject.Find("CanvasHistory") != null);
             Player.RunFrames(30);
-            GameObject.Find("CanvasHistory").GetComponent<MHOUIHistory>().DoReplayPlay();
+            MHOUIHistory replay = GameObject.Find("CanvasHistory").GetComponent<MHOUIHistory>();
+            int start = game.GetMoveHistory().Count;
+            replay.DoReplayPlay();
+            Player.RunSeconds(1.5f);
+            replay.DoReplayPause();
+            replay.DoReplayPlay();   // resumed within the second: still a move a second
+            Player.RunSeconds(1.8f);
+            Assert.Equal(start + 2, game.GetMoveHistory().Count);
             RunUntil(() => game.current_board.Equals(resigned), 30);
             Assert.Equal(played, game.GetMoveHistory().Count);
             GameObject.Find("CanvasMain").GetComponent<ZENMEZOSceneGame>().DoMatchReplayClose();
@@ -845,6 +853,27 @@ public class ZenmezoTests
     }
 
     [Fact]
+    public void AGuestWhoIsReadyIsNotCountedDownAgainWhenASeatChanges()
+    {
+        Fresh("ZENMEZOGame");
+        ZENMEZOGame game = ZENMEZOGame.GetInstance();
+        game.P1 = new ZENMEZOGamePlayer.GamePlayerData { UserID = 2, DisplayName = "host", Host = true };
+        game.P2 = new ZENMEZOGamePlayer.GamePlayerData { UserID = 1, DisplayName = "me" };
+        game.Seat = 1;
+        BuildGame();
+        MHOUIWaitStart.Open(1, 300, 10, false);
+        MHOUIWaitStart wait = GameObject.Find("UIWaitStart").GetComponent<MHOUIWaitStart>();
+        GameObject countDown = wait.transform.Find("CountDown").gameObject;
+        Assert.True(countDown.activeSelf);   // ten seconds to press ready
+
+        // the server's answers, as Remote applies them: the guest is ready, then the host's seat is sent again
+        game.P2.Ready = true;
+        wait.UpdatePlayerReady(1);
+        wait.UpdatePlayerInfo(0);
+        Assert.False(countDown.activeSelf);
+    }
+
+    [Fact]
     public void ARedeemCodeIsCheckedBeforeItIsSent()
     {
         Fresh("ZENMEZOLobby");
@@ -893,6 +922,7 @@ public class ZenmezoTests
             lobby.ButtonEnable = true;
             Canvas freeChip = Get<Canvas>(lobby, "_CanvasFreeChip");
             int energy = ZENMEZOGame.GetInstance().GetUser().Data.Energy;
+            Player.RunSeconds(1f);   // the lobby's own update has switched the video icon off
             lobby.FreeChipButton();
             Assert.False(freeChip.gameObject.activeSelf);
             Path(GameObject.Find("CanvasMain"), "lobby").AddComponent<ZENMEZOAnimEvent>().PlayLobbyAnim();   // the lobby's closing animation's event
