@@ -972,5 +972,23 @@ public class ZenmezoTests
         Assert.Equal(-1, emo[0].GetComponent<ZENMEZODragInfo>().ID);
         Assert.Equal(0, PlayerPrefs.GetInt("EmotionsShortcutSlot0", -1));
         Assert.Equal(12, emo[2].GetComponent<ZENMEZODragInfo>().ID);
+
+        // the chat's emotion list stays when another pack's stock changes
+        ZENMEZOGame.GetInstance().NewUser(new ZENMEZOUser.UserEntry());
+        foreach (int id in new[] { 401, 402 })
+            ZENMEZOGame.GetInstance().GetUser().Data.Inv.Add(new ZENMEZOUser.InventoryData { Item = new ZENMEZOItemData { ItemID = id }, Quantity = 1 });
+        GameObject chatPrefab = Prefab("ZENMEZO/Prefabs/CanvasChat");
+        chatPrefab.AddComponent<Canvas>();
+        MHOUIChat chat = chatPrefab.AddComponent<MHOUIChat>();
+        Set(chat, "_EmotionChild", Path(chatPrefab, "List/emotion", typeof(Button)));
+        Path(chatPrefab, "List/emotion/Image", typeof(Image), typeof(ZENMEZODragInfo));
+        Set(chat, "_ItemIDEmotionList", new[] { 401, 402, 403, 404 });
+        foreach (Button tab in Get<Button[]>(Wire(chat), "_TabList")) Path(tab.gameObject, "selected");
+        scene.OpenChatCanvas();
+        Transform list = GameObject.Find("CanvasChat").transform.Find("List");
+        Assert.Equal(10, list.childCount);
+        scene.UpdateEmotionPage(new ZENMEZOUser.InventoryData { Item = new ZENMEZOItemData { ItemID = 402 }, Quantity = 2 });
+        Player.RunFrames(1);
+        Assert.Equal(10, list.childCount);
     }
 }

@@ -195,9 +195,9 @@ public class MHOUIChat : MonoBehaviour
     if (this._EmotionTab == -1)
       return;
     bool flag = (double) data.Item.Duration > 0.0 || data.Quantity > 0;
-    this.ClearEmotionList();
     if (this._ItemIDEmotionList[this._EmotionTab] != data.Item.ItemID)
       return;
+    this.ClearEmotionList();
     if (flag)
     {
       this._StickerTemp.SetActive(false);
