@@ -645,6 +645,11 @@ public class ZenmezoTests
             lobby.FriendButton();
             Player.RunFrames(2);
             Assert.NotNull(GameObject.Find("UIFriend"));
+            GameObject.Find("UIFriend").GetComponent<MHOUIFriend>().Close();
+            Player.RunFrames(1);
+            ZENMEZOFriend friends = ZENMEZOGame.GetInstance().GetUser().Friend;
+            friends.OnFriendAdd(new ZENMEZOFriend.Data { user_id = 7, username = "rival" });
+            friends.OnFriendUpdate(7, ZENMEZOFriend.Status.ONLINE);   // the closed window is not drawn
         }
         finally { rival.Close(); End(server); }
     }

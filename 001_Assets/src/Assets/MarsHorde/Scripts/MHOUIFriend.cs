@@ -27,6 +27,14 @@ public class MHOUIFriend : MonoBehaviour
 		UpdateFriendCount();
 	}
 
+	protected void OnDestroy()
+	{
+		if( _Friend != null )
+		{
+			_Friend.RegisterCallback( null, null, null );
+		}
+	}
+
 	// method in class
 	public static void Open()
 	{
