@@ -797,6 +797,9 @@ public class ZenmezoTests
             Assert.Equal(5, bets.childCount);
             Assert.Equal("1,000", bets.Find("bet1/Text").GetComponent<Text>().text);
             Assert.False(bets.Find("bet3").GetComponent<Button>().interactable);   // 10,000 is more than the 5,000 chips held
+            bets.parent.GetComponent<ScrollRect>().horizontalNormalizedPosition = 1.5f;   // dragged on past the last bet
+            bets.parent.GetComponent<ZENMEZOSianBetScrollRectSnap>().OnEndDrag(null);
+            Assert.Equal(2, PlayerPrefs.GetInt(ZENMEZOSianBetScrollRectSnap.KEY_BET_INDEX));   // the dearest bet the chips pay
             bets.Find("bet1").GetComponent<Button>().onClick.Invoke();
 
             Send(rival, 57, 2);   // the rival looks for a 1,000 chip game too
